@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BossController : MonoBehaviour,IHealth {
+
+	public void TakeDamage(int damage)
+    {
+    }
+}

@@ -1,0 +1,224 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameData : MonoBehaviour
+{
+    public static GameData Instance;
+    public static AchievementManagers DataAchievements;
+    public static DailyQuestManagers DataDailyQuest;
+    public PlayerInfoManager PiDatas;
+    public int[] ArrayDroneState;
+    public int[] ArrayShipState;
+
+    private void Awake()
+    {
+        Instance = this;
+        ArrayDroneState = new int[8];
+        ArrayShipState = new int[6];
+        GetDataAchievements();
+        GetDataDailyQuest();  
+        GetDataShips();
+        DroneState();
+        ShipState();
+    }
+
+    private void Start()
+    {
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver,(parm) => OnGameOver());
+        EventDispatcher.Instance.RegisterListener(EventID.OnLevelComplete, (parm) => OnLevelComplete());
+    }
+
+    private void OnLevelComplete()
+    {
+        DataAchievements.ArrayAchievements[12]++;
+        DataDailyQuest.ListDailyQuests[9]++;
+        SaveDataAchievements();
+        SaveDataDailyQuest();
+    }
+    private void OnGameOver()
+    {
+        DataAchievements.ArrayAchievements[13]++;
+        DataDailyQuest.ListDailyQuests[10]++;
+        SaveDataAchievements();
+        SaveDataDailyQuest();
+    }
+
+    #region DATA_ACHIEMENT
+    public void GetDataAchievements()
+    {
+        string JsonData = string.Empty;
+        if (PlayerPrefs.GetString("DataAchievements") == string.Empty)
+        {
+            SetDataAchievements();
+        }
+        JsonData = PlayerPrefs.GetString("DataAchievements");
+        DataAchievements = JsonUtility.FromJson<AchievementManagers>(JsonData);
+    }
+
+    void SetDataAchievements()
+    {
+        AchievementManagers _data1 = new AchievementManagers();
+        _data1.ArrayAchievements = new int[17];
+        string _data2 = JsonUtility.ToJson(_data1);
+        PlayerPrefs.SetString("DataAchievements", _data2);
+    }
+    public static void SaveDataAchievements()
+    {
+        string _data1 = JsonUtility.ToJson(DataAchievements);
+        PlayerPrefs.SetString("DataAchievements", _data1);
+        DataAchievements = JsonUtility.FromJson<AchievementManagers>(_data1);
+    } 
+    #endregion
+
+    #region DATA_DAILY_QUEST
+    public void GetDataDailyQuest()
+    {
+        string JsonData = string.Empty;
+        if (PlayerPrefs.GetString("DataQuests") == string.Empty)
+        {
+            SetDataDailyQuest();
+        }
+        JsonData = PlayerPrefs.GetString("DataQuests");
+        DataDailyQuest = JsonUtility.FromJson<DailyQuestManagers>(JsonData);
+    }
+
+    public static void SetDataDailyQuest()
+    {
+        DailyQuestManagers _data1 = new DailyQuestManagers();
+        _data1.ListDailyQuests = new List<int>();
+        for (int i = 0; i < 18; i++)
+        {
+            _data1.ListDailyQuests.Add(0);
+        }
+        string _data2 = JsonUtility.ToJson(_data1);
+        PlayerPrefs.SetString("DataQuests", _data2);
+    }
+
+    public static void ResetDataDailyQuest()
+    {
+        for (int i = 0; i < DataDailyQuest.ListDailyQuests.Count; i++)
+        {
+            DataDailyQuest.ListDailyQuests[i] = 0;
+        }
+        SaveDataDailyQuest();
+    }
+    public static void SaveDataDailyQuest()
+    {
+        string _data1 = JsonUtility.ToJson(DataDailyQuest);
+        PlayerPrefs.SetString("DataQuests", _data1);
+        DataDailyQuest = JsonUtility.FromJson<DailyQuestManagers>(_data1);
+    }
+    #endregion
+
+    void SetKeyDrone(int _key, int _value,int _index)
+    {
+        if (!PlayerPrefs.HasKey("Dro" + _key))
+        {
+            PlayerPrefs.SetInt("Dro" + _key, _value);
+            ArrayDroneState[_index] = _value;
+        }
+        else
+        {
+            ArrayDroneState[_index] = (PlayerPrefs.GetInt("Dro" + _key));
+        }
+    }
+
+    public void SaveDroneState(int _value, int _key, int _index)
+    {
+        ArrayDroneState[_index] = _value;
+        PlayerPrefs.SetInt("Dro" + _key, _value);
+    }
+
+    void SetKeyShip(int _key, int _value, int _index)
+    {
+        if (!PlayerPrefs.HasKey("Ship" + _key))
+        {
+            PlayerPrefs.SetInt("Ship" + _key, _value);
+            ArrayShipState[_index] = _value;
+        }
+        else
+        {
+            ArrayShipState[_index] = (PlayerPrefs.GetInt("Ship" + _key));
+        }
+    }
+
+    public void SaveShipState(int _value, int _key, int _index)
+    {
+        ArrayShipState[_index] = _value;
+        PlayerPrefs.SetInt("Ship" + _key, _value);
+    }
+
+    #region DATA_SHIP
+
+    public void GetDataShips()
+    {
+        if (!PlayerPrefs.HasKey("ShipData"))
+        {
+            PiDatas = new PlayerInfoManager();
+            PiDatas.ShipInfos = new List<PlayerInfo>();
+
+            for (int i = 1; i <= 6; i++)
+            {
+                PlayerInfo _playerInfo = new PlayerInfo();
+                _playerInfo.Name = "S" + i;
+                _playerInfo.Level = 1;
+
+                PiDatas.ShipInfos.Add(_playerInfo);
+            }
+            string _data = JsonUtility.ToJson(PiDatas);
+            PlayerPrefs.SetString("ShipData", _data);
+        }
+        else
+        {
+            string _data = string.Empty;
+            _data = PlayerPrefs.GetString("ShipData");
+            PiDatas = JsonUtility.FromJson<PlayerInfoManager>(_data);
+        }
+    }
+
+    public void SaveDataShips()
+    {
+        string _data = JsonUtility.ToJson(PiDatas);
+        PlayerPrefs.SetString("ShipData", _data);
+        PiDatas = JsonUtility.FromJson<PlayerInfoManager>(_data);
+    }
+
+    void DroneState()
+    {
+        SetKeyDrone(1, 3, 0);
+        SetKeyDrone(2, 2, 1);
+        SetKeyDrone(3, 2, 2);
+        SetKeyDrone(4, 2, 3);
+        SetKeyDrone(5, 2, 4);
+        SetKeyDrone(6, 2, 5);
+        SetKeyDrone(7, 2, 6);
+        SetKeyDrone(8, 2, 7);
+    }
+
+    void ShipState()
+    {
+        SetKeyShip(1, 3, 0);
+        SetKeyShip(2, 1, 1);
+        SetKeyShip(3, 1, 2);
+        SetKeyShip(4, 2, 3);
+        SetKeyShip(5, 2, 4);
+        SetKeyShip(6, 1, 5);
+
+    }
+    #endregion
+
+
+
+}
+
+[System.Serializable]
+public class AchievementManagers
+{
+    public int[] ArrayAchievements;
+}
+
+[SerializeField]
+public class DailyQuestManagers
+{
+    public List<int> ListDailyQuests;
+}

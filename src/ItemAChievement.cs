@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+///  UI update for Achievement
+/// </summary>
+public class ItemAChievement : MonoBehaviour
+{
+}

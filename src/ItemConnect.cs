@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class ItemConnect : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+    private void OnDisable()
+    {
+    }
+    private void OnDestroy()
+    {
+    }
+}

@@ -1,0 +1,83 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Utilities;
+
+public class LaserB5 : MonoBehaviour
+{
+    LineRenderer lineRenderer;
+    WaitForSeconds wfs1;
+    [SerializeField]
+    float TimeScaleLaser;
+    [SerializeField]
+    float LaserWidth;
+    [SerializeField]
+    float TimeDespawn;
+    [SerializeField]
+    float LenghtLaser;
+
+    Vector3 EndPos;
+    private float currentLerpTime;
+    private float lerpTime = 2;
+
+    private BoxCollider2D BoxLaser;
+
+    private void Awake()
+    {
+        lineRenderer = GetComponentInChildren<LineRenderer>();
+        BoxLaser = GetComponent<BoxCollider2D>();
+        wfs1 = new WaitForSeconds(TimeScaleLaser);
+        EndPos.x = 0;
+        EndPos.y = LenghtLaser;
+    }
+
+    private void OnEnable()
+    {
+        BoxLaser.enabled = false;
+        StartCoroutine(ActiveBoxLaser(0.15f));
+        lineRenderer.widthMultiplier = LaserWidth;
+        StartCoroutine(ScaleLase());
+    }
+
+    void Update()
+    {
+        float perfect = _lerpLaser();
+        Vector2 linePosition = Vector2.Lerp(Vector3.zero, EndPos, perfect * 15f);
+        lineRenderer.SetPosition(0, Vector3.zero);
+        lineRenderer.SetPosition(1, linePosition);
+    }
+
+    IEnumerator ActiveBoxLaser(float second)
+    {
+        yield return new WaitForSeconds(second);
+        ActiveBoxLaser();
+    }
+
+    void ActiveBoxLaser()
+    {
+        BoxLaser.enabled = true;
+    }
+
+    IEnumerator ScaleLase()
+    {
+        yield return new WaitForSeconds(TimeDespawn);
+        while (lineRenderer.widthMultiplier > 0)
+        {
+            lineRenderer.widthMultiplier -= 0.025f;
+            lineRenderer.widthMultiplier = Mathf.Clamp(lineRenderer.widthMultiplier, 0, LaserWidth);
+            yield return wfs1;
+        }
+        PoolManagerController.Bullet.Despawn(transform);
+    }
+
+    float _lerpLaser()
+    {
+        currentLerpTime += Time.deltaTime;
+        if (currentLerpTime > lerpTime)
+        {
+            currentLerpTime = lerpTime;
+        }
+        float perfect = currentLerpTime / lerpTime;
+        return perfect;
+    }
+}

@@ -1,0 +1,78 @@
+using DG.Tweening;
+using Lofle;
+using UnityEngine;
+
+public class SpawnDrone : MonoBehaviour
+{
+    private Vector3 defaulScale;
+    private GameObject Drone;
+    private Drone DroneScript;
+    private int IDDroneSelect;
+    private void Awake()
+    {
+        defaulScale = this.transform.localScale;
+    }
+    // Use this for initialization
+    void Start()
+    {
+        EventDispatcher.Instance.RegisterListener(EventID.OnSelectDrone, (param) => OnSelectDrones((int)param));
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, (param) => GameOver());
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnRestart());
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnUI((int)param));
+        EventDispatcher.Instance.RegisterListener(EventID.OnStartGame, (param) => OnStartGame());
+    }
+
+    void OnUI(int _index)
+    {
+        if (Drone != null)
+        {
+            Drone.transform.position = Vector3Manager.Instance.DEFAULTPOSITIONDRONE;
+        }
+    }
+    void OnRestart()
+    {
+        if (Drone != null && Drone.activeInHierarchy)
+        {
+            PoolManagerController.Drone.Despawn(Drone.transform);
+        }
+        Drone = PoolManagerController.Drone.Spawn(DataManager.Instance.ArrDrones[IDDroneSelect], Vector3.down * 8, Quaternion.identity).gameObject;
+
+    }
+    void GameOver()
+    {
+        if (Drone != null && PoolManagerController.Drone.IsSpawned(Drone.transform))
+        {
+            PoolManagerController.Drone.Despawn(Drone.transform);
+        }
+    }
+    void OnStartGame()
+    {
+        if(Drone != null)
+        {
+            Drone.transform.DOScale(defaulScale, 0.5f);
+        }
+    }
+
+    //Chọn máy bay drone từ UI
+    void OnSelectDrones(int idDrone)
+    {
+        IDDroneSelect = idDrone;
+        Drone = PoolManagerController.Drone.Spawn(DataManager.Instance.ArrDrones[idDrone], Vector3Manager.Instance.DEFAULTPOSITIONDRONE, Quaternion.identity).gameObject;
+        this.Drone.transform.localScale = Vector3Manager.Instance.ScaleDrone;
+        DroneScript = Drone.GetComponent<Drone>();
+        DroneScript.IDDrone = IDDroneSelect;
+
+        if (idDrone == 6)
+        {
+            Drone.transform.position = Vector3.down * 8;
+        }
+    }
+
+    void OnDestroy()
+    {
+        EventDispatcher.Instance.RemoveListener(EventID.OnSelectDrone, (param) => OnSelectDrones((int)param));
+        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, (param) => GameOver());
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, (param) => OnRestart());
+        EventDispatcher.Instance.RemoveListener(EventID.OnStartGame, (param) => OnStartGame());
+    }
+}

@@ -1,0 +1,74 @@
+using UnityEngine;
+public class UnlockDrone : MonoBehaviour
+{
+    public static UnlockDrone Instance;
+
+    [SerializeField] GameObject D4;
+    [SerializeField] GameObject D6;
+    [SerializeField] GameObject D8;
+    [SerializeField] GameObject D9;
+    [SerializeField] GameObject D10;
+
+    public GameObject RewardDrone;
+    private void Awake()
+    {
+        Instance = this;
+    }
+    private void OnEnable()
+    {
+        D4.SetActive(false);
+        D6.SetActive(false);
+        D8.SetActive(false);
+        D9.SetActive(false);
+        D10.SetActive(false);
+    }
+    void Start()
+    {
+        EventDispatcher.Instance.RegisterListener(EventID.OnBossDie, (param) => OnBossDie((int)param));
+    }
+
+    void OnBossDie(int id)
+    {
+        switch (id)
+        {
+            case 1:
+                ActiveDrone(false, true, false, false, false);
+                break;
+            case 2:
+                ActiveDrone(false, false, true, false, false);
+                break;
+            case 3:
+                ActiveDrone(false, false, false, false, true);
+                break;
+            case 4:
+                ActiveDrone(false, false, false, true, false);
+                break;
+            case 5:
+                ActiveDrone(true, false, false, false, false);
+                break;
+            default:
+                break;
+        }
+    }
+
+    void ActiveDrone(bool b1, bool b2, bool b3, bool b4, bool b5)
+    {
+        D4.SetActive(b1);
+        D6.SetActive(b2);
+        D8.SetActive(b3);
+        D9.SetActive(b4);
+        D10.SetActive(b5);
+    }
+
+    public void TapScreen()
+    {
+        UIManager.Instance.BG.SetActive(false);
+        RewardDrone.SetActive(false);
+        Invoke("MoveEnd", 0.5f);
+    }
+    void MoveEnd()
+    {
+        PlayerController.Instance.MovePosComplete();
+        gameObject.SetActive(false);
+    }
+}
