@@ -56,11 +56,11 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T clone = (T)Cloner.Instantiate(original, null);
-            Transform t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-            t.position = position;
-            t.rotation = rotation;
-            return clone;
+            return (T)Cloner.Instantiate(original, null, t =>
+            {
+                t.position = position;
+                t.rotation = rotation;
+            });
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object

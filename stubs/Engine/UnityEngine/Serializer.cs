@@ -101,7 +101,7 @@ namespace UnityEngine
     {
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Instantiate(Object original, Transform parent)
+        internal static Object Instantiate(Object original, Transform parent, Action<Transform> place = null)
         {
             if (original is ScriptableObject so)
             {
@@ -128,6 +128,7 @@ namespace UnityEngine
             {
                 clone.transform.SetParent(parent, false);
             }
+            place?.Invoke(clone.transform);
             clone.active = source.active;
             if (clone.activeInHierarchy)
             {
