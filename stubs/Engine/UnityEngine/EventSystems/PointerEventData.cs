@@ -1,0 +1,27 @@
+// Stand-in for UnityEngine.EventSystems pointer events: PointerEventData and the pointer handler interfaces.
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData
+    {
+        public Vector2 position;
+
+        public PointerEventData(EventSystem eventSystem)
+        {
+        }
+    }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+}
