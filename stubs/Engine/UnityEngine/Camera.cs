@@ -14,7 +14,7 @@ namespace UnityEngine
             {
                 foreach (Camera c in FindObjectsOfType<Camera>())
                 {
-                    if (c.enabled && c.tag == "MainCamera")
+                    if (c.enabled && c.CompareTag("MainCamera"))
                     {
                         return c;
                     }

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Physics2D, RaycastHit2D and LayerMask: queries on collider shapes, and trigger enter/stay at each fixed step.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -24,7 +23,6 @@ namespace UnityEngine
     {
         // Pairs that overlapped at the last fixed step, lower instance id first.
         static HashSet<(Collider2D, Collider2D)> pairs = new HashSet<(Collider2D, Collider2D)>();
-        static readonly Dictionary<(Type, string), MethodInfo> handlers = new Dictionary<(Type, string), MethodInfo>();
 
         static Physics2D()
         {
@@ -111,13 +109,14 @@ namespace UnityEngine
             }
             List<Collider2D> all = Colliders(~0);
             Shape[] shapes = all.ConvertAll(c => c.GetShape()).ToArray();
-            bool[] bodies = all.ConvertAll(HasBody).ToArray();
+            Rigidbody2D[] bodies = all.ConvertAll(Body).ToArray();
             List<(Collider2D, Collider2D)> found = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
-                    if ((bodies[i] || bodies[j]) && all[i].gameObject != all[j].gameObject && shapes[i].Overlaps(shapes[j]))
+                    // Unity's rule: one side has a body, and colliders of one body do not meet each other.
+                    if ((bodies[i] != null || bodies[j] != null) && bodies[i] != bodies[j] && shapes[i].Overlaps(shapes[j]))
                     {
                         found.Add(all[i].GetInstanceID() < all[j].GetInstanceID() ? (all[i], all[j]) : (all[j], all[i]));
                     }
@@ -139,19 +138,20 @@ namespace UnityEngine
             pairs = now;
         }
 
-        static bool Live(Collider2D c) => c != null && c.enabled && c.gameObject.activeInHierarchy;
+        static bool Live(Collider2D c) => c != null && c.isActiveAndEnabled;
 
-        // A Rigidbody2D on the collider's object or a parent.
-        static bool HasBody(Collider2D c)
+        // The Rigidbody2D on the collider's object or its nearest parent with one.
+        static Rigidbody2D Body(Collider2D c)
         {
             for (Transform t = c.transform; t != null; t = t.parent)
             {
-                if (t.GetComponent<Rigidbody2D>() != null)
+                Rigidbody2D body = t.GetComponent<Rigidbody2D>();
+                if (body != null)
                 {
-                    return true;
+                    return body;
                 }
             }
-            return false;
+            return null;
         }
 
         // To every script on the collider's object, disabled ones too.
@@ -159,27 +159,8 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour script in to.GetComponents<MonoBehaviour>())
             {
-                MethodInfo m = Handler(script.GetType(), message);
-                if (m != null)
-                {
-                    m.Invoke(script, new object[] { other });
-                }
+                Engine.Send(script, message, other);
             }
-        }
-
-        // The most-derived method of that name taking a Collider2D, private base-class ones included.
-        static MethodInfo Handler(Type type, string message)
-        {
-            if (handlers.TryGetValue((type, message), out MethodInfo found))
-            {
-                return found;
-            }
-            const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            for (Type t = type; t != null && found == null; t = t.BaseType)
-            {
-                found = t.GetMethod(message, flags, null, new[] { typeof(Collider2D) }, null);
-            }
-            return handlers[(type, message)] = found;
         }
     }
 }
