@@ -69,9 +69,11 @@ namespace UnityEngine
 
         static void Clear()
         {
-            EndFrame();
             touches.Clear();
+            tapped.Clear();
             System.Array.Clear(held);
+            System.Array.Clear(pressed);
+            System.Array.Clear(released);
             mousePosition = Vector3.zero;
         }
     }
