@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Com.LuisPedroFonseca.ProCamera2D;
 using DG.Tweening;
-using ELRIMEX.Constant;
 using Spine.Unity;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using ELRIMEX.Extension;
-using ELRIMEX.Constant;
-using Pooling;
 
 public class B7Rocket : MonoBehaviour
 {

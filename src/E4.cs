@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using Lofle;
 public class E4 : Enemy
 {
     public GameObject Laser;

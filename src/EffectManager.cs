@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lofle;
 public class EffectManager : MonoBehaviour
 {
 

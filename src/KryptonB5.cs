@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ELRIMEX.Constant;
 using UnityEngine;
 
 public class KryptonB5 : MonoBehaviour {

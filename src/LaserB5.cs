@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Utilities;
 
 public class LaserB5 : MonoBehaviour
 {

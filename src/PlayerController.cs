@@ -4,7 +4,6 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using ExtensionMethods;
 
 public class PlayerController : MonoBehaviour, IHealth
 {

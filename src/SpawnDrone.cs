@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Lofle;
 using UnityEngine;
 
 public class SpawnDrone : MonoBehaviour

@@ -44,7 +44,7 @@ public class UIManager : MonoBehaviour
         Loading.Loading();
     }
 
-    public void ActiveUI(Page page, float second, GameObject obj = null) // enumerator, ga tri thoi gian
+    public void ActiveUI(Page page, float second = 0, GameObject obj = null) // enumerator, ga tri thoi gian
     {
         CurPage = ListUI[(int)page];
 

@@ -1,0 +1,29 @@
+/*
+ * The game events that EventDispatcher carries from posters to listeners.
+ */
+public enum EventID
+{
+    OnBossDie,
+    OnEatCoin,
+    OnEatDrone,
+    OnEatShield,
+    OnEatSuper,
+    OnEnemyDie,
+    OnEnemyScore,
+    OnGameOver,
+    OnLevelComplete,
+    OnLoadBoss,
+    OnPlayerDie,
+    OnPlayerEndMove,
+    OnPlayerMove,
+    OnPlayerRevival,
+    OnPlayerStartMove,
+    OnReady,
+    OnRestart,
+    OnReward,
+    OnSelectDrone,
+    OnSelectPlayer,
+    OnStartGame,
+    OnUI,
+    OnWayStart
+}

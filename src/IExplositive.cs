@@ -1,0 +1,7 @@
+/*
+ * An enemy that can explode.
+ */
+public interface IExplositive
+{
+    void Explositive();
+}

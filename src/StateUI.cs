@@ -1,0 +1,12 @@
+/*
+ * The menu page the player came from, so CoinPackage and the Shop know where to go back to.
+ */
+public enum StateUI
+{
+    Home,
+    ArcadeMap,
+    SelectShip,
+    Shop,
+    Jackpot,
+    Quest
+}

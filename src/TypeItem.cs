@@ -1,0 +1,11 @@
+/*
+ * The power-up an item is, or that an enemy drops.
+ */
+public enum TypeItem
+{
+    None,
+    Power,
+    Super,
+    Shield,
+    Drone
+}
