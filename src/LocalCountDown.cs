@@ -41,7 +41,7 @@ public class LocalCountDown : MonoBehaviour
 
     float Remaining
     {
-        get { return Mathf.Max(0f, _endTime - Time.unscaledTime); }
+        get { return Math.Max(0f, _endTime - Time.unscaledTime); }
     }
 
     /// <summary>
@@ -50,7 +50,7 @@ public class LocalCountDown : MonoBehaviour
     public string GetTime()
     {
         Load();
-        TimeSpan left = TimeSpan.FromSeconds(Mathf.Ceil(Remaining));
+        TimeSpan left = TimeSpan.FromSeconds(Math.Ceiling(Remaining));
         return string.Format("{0:00}:{1:00}:{2:00}", (int)left.TotalHours, left.Minutes, left.Seconds);
     }
 
@@ -129,7 +129,7 @@ public class LocalCountDown : MonoBehaviour
         {
             left = (float)(new DateTime(ticks) - DateTime.Now).TotalSeconds;
         }
-        _endTime = Time.unscaledTime + Mathf.Max(0f, left);
+        _endTime = Time.unscaledTime + Math.Max(0f, left);
         _done = left <= 0f;
         _nextTick = Time.unscaledTime + 1f;
     }
