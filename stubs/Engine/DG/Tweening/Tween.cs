@@ -81,7 +81,7 @@ namespace DG.Tweening
             }
             ForceInit();
             float t = elapsed - delay;
-            bool done = loops >= 0 && t >= duration * loops;
+            bool done = loops >= 0 && t >= duration * loops - 1e-4f;   // frame steps add up with float error
             Goto(t, done);
             onUpdate?.Invoke();
             if (done && !killed)
