@@ -7,9 +7,12 @@ namespace UnityEngine
 
     public sealed class HideInInspector : Attribute { }
 
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public RequireComponent(Type type) { }
+        public readonly Type m_Type0;
+
+        public RequireComponent(Type type) { m_Type0 = type; }
     }
 
     public sealed class ContextMenu : Attribute

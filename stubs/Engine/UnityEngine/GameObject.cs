@@ -59,6 +59,13 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (components.All(c => !r.m_Type0.IsInstanceOfType(c)))
+                {
+                    AddComponent(r.m_Type0);
+                }
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             Serializer.ApplyDefaults(c);
             Attach(c);

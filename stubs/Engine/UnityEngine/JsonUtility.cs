@@ -68,7 +68,7 @@ namespace UnityEngine
             {
                 if (depth < 10)
                 {
-                    json[f.Name] = Write(f.GetValue(value), depth + 1);
+                    json[f.Name] = Write(f.GetValue(value) ?? (f.FieldType == typeof(string) ? "" : null), depth + 1);
                 }
             }
             return json;

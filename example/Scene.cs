@@ -1,0 +1,135 @@
+/*
+ * The engine's part for the game's one scene: builds its objects in code with the game's own
+ * components, sets the references the start needs, and leaves the rest as blank placeholders.
+ * Each job's wiring lives in a partial file beside this one.
+ */
+using System.Collections.Generic;
+using Com.LuisPedroFonseca.ProCamera2D;
+using PathologicalGames;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public static partial class Scene
+{
+    public static Transform Canvas;
+    public static UIManager UI;
+    public static GameObject Player;
+
+    static readonly List<GameObject> roots = new List<GameObject>();
+
+    public static T Make<T>(string name, Transform parent = null) where T : Component
+    {
+        T c = Placeholder.Make<T>(name, parent);
+        if (parent == null)
+        {
+            roots.Add(c.gameObject);
+        }
+        return c;
+    }
+
+    public static T Page<T>(string name) where T : Component
+    {
+        return Make<T>(name, Canvas);
+    }
+
+    // Builds the scene and wakes it; the first frame runs the Start methods.
+    public static void Build()
+    {
+        roots.Clear();
+        Make<Camera>("Main Camera").tag = "MainCamera";
+        Make<EventSystem>("EventSystem");
+        Make<ProCamera2DShake>("Shake");
+
+        Make<GameManager>("GameManager");
+        Make<GameData>("GameData");
+        Make<DataManager>("DataManager");
+        Make<SoundController>("SoundController");
+        Make<UnityIap>("UnityIap");
+        Make<API>("API");
+        Make<PoolManagerController>("PoolManager");
+        Make<EffectManager>("EffectManager").tag = "EffectManager";
+        Make<BulletManager>("BulletManager").tag = "BulletManager";
+        Make<ItemManager>("ItemManager");
+        Make<TrapManager>("TrapManager").tag = "Trap";
+        Make<EnemyManager>("EnemyManager").tag = "EnemyManager";
+        Make<GiftBoxPrefabs>("GiftBoxPrefabs");
+        Make<SpawnDrone>("SpawnDrone");
+        Make<BackgroundScroll>("Background");
+        Make<UnlockDrone>("UnlockDrone");
+        Make<StartAppBackPlugin>("StartAppBack");
+
+        PlayerController player = Make<PlayerController>("Player");
+        Player = player.gameObject;
+        Player.tag = "Player";
+        Player.AddComponent<HealthController>();
+        Player.AddComponent<BoxCollider2D>();
+        Player.AddComponent<Rigidbody2D>();
+        Make<GameObjectManager>("GameObjectManager").Player = Player;
+        LevelManager level = Make<LevelManager>("LevelManager");
+        level.Player = Player;
+
+        Canvas = Make<RectTransform>("Canvas");
+        UI = Make<UIManager>("UIManager");
+        UI.ListUI = new GameObject[]
+        {
+            Page<Victory>("PanelVictory").gameObject,
+            Page<GameOver>("PanelGameOver").gameObject,
+            Page<Revive>("PanelRevive").gameObject,
+            Page<GamePlay>("PanelGamePlay").gameObject,
+            Page<Home>("PanelHome").gameObject,
+            Page<Setting>("PanelSetting").gameObject,
+            Page<Pause>("PanelPause").gameObject,
+            Page<ShopControllerNew>("PanelShop").gameObject,
+            Page<ArcadeMapPage>("PanelMap").gameObject,
+            Page<CoinPackage>("PanelCoinPackage").gameObject,
+            Page<SelectShipNew>("PanelSelectShip").gameObject,
+            Page<QuestManager>("PanelQuest").gameObject,
+            Page<XengController>("PanelJackpot").gameObject,
+            Page<RectTransform>("Overlay").gameObject,
+            Page<BuyCoinPU>("PopupBuyCoin").gameObject
+        };
+        UI.Loading = Page<LoadingController>("Loading");
+        UI.DebugPage = Page<DebugPage>("DebugPage");
+        UI.GiftCodePage = Page<GiftCodePage>("GiftCodePage");
+        UI.PanelCreatedit = Page<CreaditPanel>("PanelCredits").gameObject;
+
+        WireMenus();
+        WireMap();
+        WireGameplay();
+        WireShop();
+        WireQuest();
+        WireSpin();
+
+        foreach (GameObject root in roots)
+        {
+            root.SetActive(true);
+        }
+        Player.SetActive(true);
+    }
+
+    public static GameObject PageOf(Page page)
+    {
+        return UI.ListUI[(int)page];
+    }
+
+    // The page a player sees: the last active one in Page order.
+    public static string Shown()
+    {
+        string shown = "none";
+        foreach (GameObject page in UI.ListUI)
+        {
+            if (page.activeInHierarchy && page.name != "Overlay")
+            {
+                shown = page.name;
+            }
+        }
+        return shown;
+    }
+
+    static partial void WireMenus();
+    static partial void WireMap();
+    static partial void WireGameplay();
+    static partial void WireShop();
+    static partial void WireQuest();
+    static partial void WireSpin();
+}

@@ -1,0 +1,52 @@
+/*
+ * Base of the tests: each test starts from an empty scene, fresh time and its own PlayerPrefs file,
+ * and builds the start's scene as the game would run it.
+ */
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    static readonly string PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", PrefsPath);
+        File.Delete(PrefsPath);
+        PlayerPrefs.Reload();
+        Engine.Reset();
+        Debug.logEnabled = false;
+        // The store keeps its controller in a static, as a real run would; each test is a new run.
+        typeof(UnityIap).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    // Builds the scene and runs the first second: Home is up.
+    protected void Start()
+    {
+        Scene.Build();
+        Engine.Run(1f);
+    }
+
+    // A new run of the game on the same saved data.
+    protected void Restart()
+    {
+        Engine.Reset();
+        PlayerPrefs.Reload();
+        Start();
+    }
+
+    protected static void Run(float seconds)
+    {
+        Engine.Run(seconds);
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+    }
+}
