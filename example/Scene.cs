@@ -99,6 +99,8 @@ public static partial class Scene
         WireShop();
         WireQuest();
         WireSpin();
+        WirePlay();
+        WireBosses();
 
         foreach (GameObject root in roots)
         {
@@ -132,4 +134,6 @@ public static partial class Scene
     static partial void WireShop();
     static partial void WireQuest();
     static partial void WireSpin();
+    static partial void WirePlay();
+    static partial void WireBosses();
 }
