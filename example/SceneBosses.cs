@@ -13,14 +13,14 @@ public static partial class Scene
     // Every boss class: B1, B2, B3, B3Fixed, B4, B5, B6, B7. ArrBoss (levels 7..35) holds five of them.
     public static GameObject[] Bosses;
 
-    // The layer of bosses and their guards, that drone lasers and rays look for.
-    public const int EnemyLayer = 8;
+    // The layer of bosses and their guards, that drone lasers and rays look for (the ship is on 8).
+    public const int EnemyLayer = 9;
 
     static partial void WireBosses()
     {
         EffectManager fx = Root<EffectManager>("EffectManager");
         fx.Fx_Boss_Die = fx.Fx_Boss_Die ?? Fx("Fx_Boss_Die");
-        fx.Fx_War_Boss = fx.Fx_War_Boss ?? WarningBossFx();
+        fx.Fx_War_Boss = WarningBossFx();
         fx.Fx_Ice_Tu = fx.Fx_Ice_Tu ?? Fx("Fx_Ice_Tu");
         fx.Fx_Ice_Explosive = fx.Fx_Ice_Explosive ?? Fx("Fx_Ice_Explosive");
         fx.Fx_FireDron2 = fx.Fx_FireDron2 ?? Fx("Fx_FireDron2");
@@ -45,6 +45,10 @@ public static partial class Scene
         Set(d3, "MaxRayLength", 3f);
         bm.BulletDrone3 = d3;
         bm.BullletDrone6 = BulletD6();
+        if (bm.Bullet_Laser.Length == 0)
+        {
+            bm.Bullet_Laser = new[] { Laser("LaserS4", 0.5f).GetComponent<LaserBeam>() };
+        }
         bm.BulletDrone8 = Shell<BulletD8>("BulletDrone8", 60, 0.8f);
         bm.BulletDrone10 = Boomerang();
         bm.B1Skill1 = Node("B1Skill1", null, "EnemyTrap").AddComponent<B1_Skill1>();
@@ -55,6 +59,18 @@ public static partial class Scene
         bm.BlB2 = Shot("BulletB2", 6);
         bm.NamDamL = Fist("NamDamL", new Vector3(0, 0, -30));
         bm.NamDamR = Fist("NamDamR", new Vector3(0, 0, 30));
+
+        // The shield drone puts a fading shield around the ship.
+        foreach (GameObject drone in Root<DataManager>("DataManager").ArrDrones)
+        {
+            D9 d9 = drone.GetComponent<D9>();
+            if (d9 != null)
+            {
+                d9.Shield = Node("ShieldD9", null);
+                d9.Shield.AddComponent<SpriteMask>();
+                d9.Shield.AddComponent<ShieldMask>();
+            }
+        }
 
         Bosses = new[] { B1(), B2(), B3(), B3Fixed(), B4(), B5(), B6(), B7() };
         DataManager data = Root<DataManager>("DataManager");
@@ -380,7 +396,8 @@ public static partial class Scene
         B6Virtual v = Trigger(Node("FlashVirtual", null, "EnemyTrap"), 0.8f).AddComponent<B6Virtual>();
         Node("Spine", v.transform).AddComponent<Spine.Unity.SkeletonAnimation>();
         b.FlashVirtual = v.gameObject;
-        b.Fx_Lighting = Fx("Fx_LightingB6");
+        b.Fx_Lighting = Trigger(Fx("Fx_LightingB6"), 1f);
+        b.Fx_Lighting.tag = "EnemyTrap";
         b.Fx_Spawn = Fx("Fx_SpawnB6");
         b.Fx_Start = Fx("Fx_StartB6");
         Placeholder.Fill(b);
