@@ -44,7 +44,7 @@ public class Enemy : MonoBehaviour,IHealth
     public virtual void OnLevelComplete()
     {
         
-        if(PoolManagerController.Bullet.IsSpawned(transform))
+        if(PoolManagerController.Enemy.IsSpawned(transform))
         PoolManagerController.Enemy.Despawn(transform);
     }
     public void MoveWaitTime(Vector3[] Paths,Vector3 PosInit, Vector3 EndPos, float Speed, float _timeStartMove,TypeRotate typeRotate,float speed2 = 10, Action calback = null)

@@ -78,8 +78,6 @@ public class Victory : MonoBehaviour {
 
         Coin =levelInfo.Coin;
         TextCoin.text = Coin.ToString();
-        int currentCoin = PlayerPrefs.GetInt("Coin");
-        PlayerPrefs.SetInt("Coin",currentCoin + GamePlay.Instance.Coin);
     }
 
     public void Home() {

@@ -49,6 +49,7 @@ public class LevelTests : GameTest
         Assert.True(Fight(Won, 60f));
 
         GamePlay hud = GamePlay.Instance;
+        Assert.True(hud.Coin > 0);
         Assert.Equal(2, PlayerPrefs.GetInt("MaxLV"));
         Assert.True(GameManager.Instance.ListLevelInfos[1].IsOpen);
         Assert.Equal(100 + hud.Coin, PlayerPrefs.GetInt("Coin"));
