@@ -1,0 +1,102 @@
+/*
+ * The shop: upgrading a ship and buying a drone with coins, the not-enough-coins popup, and coin
+ * packs through the store, which answers unpaid unless the test completes the purchase.
+ */
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class ShopTests : GameTest
+{
+    // Starts the game with these coins and opens the shop from Home.
+    ShopControllerNew OpenShop(int coins)
+    {
+        Start();
+        PlayerPrefs.SetInt("Coin", coins);
+        Home.Instance.ShopUI();
+        Run(1f);
+        Assert.Equal("PanelShop", Scene.Shown());
+        return Scene.PageOf(Page.Shop).GetComponent<ShopControllerNew>();
+    }
+
+    [Fact]
+    public void UpgradeTakesTheLevelsPriceAndRaisesTheShip()
+    {
+        ShopControllerNew shop = OpenShop(600);
+
+        shop.BtnUpgrade.onClick.Invoke();
+
+        Assert.Equal(100, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(2, GameData.Instance.PiDatas.ShipInfos[0].Level);
+        Assert.Contains("\"Level\":2", PlayerPrefs.GetString("ShipData"));
+        Assert.Equal(1, GameData.DataAchievements.ArrayAchievements[10]);
+        Assert.Equal("1000", shop.TxtCostUp.text);
+    }
+
+    [Fact]
+    public void TooFewCoinsOpensThePopupWhoseBuyLeadsToThePacksAndBack()
+    {
+        ShopControllerNew shop = OpenShop(499);
+
+        shop.BtnUpgrade.onClick.Invoke();
+        Run(0.1f);
+
+        Assert.Equal(499, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(1, GameData.Instance.PiDatas.ShipInfos[0].Level);
+        Assert.Equal("PopupBuyCoin", Scene.Shown());
+
+        Scene.UI.ListUI[14].GetComponent<BuyCoinPU>().BtnBuy.onClick.Invoke();
+        Run(0.1f);
+        Assert.Equal("PanelCoinPackage", Scene.Shown());
+        Assert.False(shop.gameObject.activeSelf);
+
+        Scene.PageOf(Page.CoinPackage).GetComponent<CoinPackage>().BtnClose.onClick.Invoke();
+        Run(0.1f);
+        Assert.Equal("PanelShop", Scene.Shown());
+    }
+
+    [Fact]
+    public void BuyingADroneWithCoinsAsksThenTakesItsCost()
+    {
+        ShopControllerNew shop = OpenShop(3000);
+        shop.BtnDrone.onClick.Invoke();
+        Run(1f);
+        shop.ScrollLoopD.OnPointerDown(new PointerEventData(null) { position = new Vector2(800, 900) });
+        shop.ScrollLoopD.OnPointerUp(new PointerEventData(null) { position = new Vector2(300, 900) });
+        Run(0.5f);
+
+        shop.BtnBuyCoinD.onClick.Invoke();
+        Run(0.1f);
+        Assert.Equal(3000, PlayerPrefs.GetInt("Coin"));
+        shop.PuDefineBuyDrone.BtnYes.onClick.Invoke();
+
+        Assert.Equal(1000, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(3, PlayerPrefs.GetInt("Dro2"));
+        Assert.Equal(1, GameData.DataAchievements.ArrayAchievements[8]);
+        Assert.False(shop.PuDefineBuyDrone.gameObject.activeSelf);
+        Assert.True(shop.ImgOwnerDrone.activeSelf);
+    }
+
+    [Fact]
+    public void CoinPackUnpaidGrantsNothingAndCompletedGrantsItsCoinsOnce()
+    {
+        Start();
+        Home.Instance.CoinPackUI();
+        Run(0.5f);
+        CoinPackage packs = Scene.PageOf(Page.CoinPackage).GetComponent<CoinPackage>();
+
+        packs.Package1();
+        Run(0.5f);
+        Assert.Equal(100, PlayerPrefs.GetInt("Coin"));
+        Assert.False(UnityIap.Instance.IsRequesting);
+
+        packs.Package1();
+        Product pack = new Product(new ProductDefinition("cat.coinpack1", "cat.coinpack1", ProductType.NonConsumable));
+        UnityIap.Instance.ProcessPurchase(new PurchaseEventArgs(pack));
+        Run(1.5f);
+
+        Assert.Equal(2100, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal("2100", packs.TxtCoin.text);
+    }
+}
