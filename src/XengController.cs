@@ -323,6 +323,8 @@ public class XengController : MonoBehaviour
         BtnClose.interactable = true;
         BtnVideo.interactable = true;
         BtnDolar.interactable = true;
+        // An unlock pays no coins: Back must not credit the last spin's win again.
+        CoinReward = 0;
         // Three different symbols pay 100. The mixed and pair tests come first, so the J1–J5
         // branches are reached only when all three Results are equal. A triple of any other symbol
         // matches no branch and shows no reward.

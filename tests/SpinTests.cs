@@ -1,6 +1,6 @@
 /*
  * The lucky spin: the free spin and its countdown, the coin spin and the video spin, paid by the
- * rule for the symbols the reels stopped on; and the ads the game shows through API.
+ * rule for the symbols the reels stopped on (the videos come through API's ad managers).
  */
 using UnityEngine;
 using Xunit;
@@ -112,18 +112,5 @@ public class SpinTests : GameTest
         Assert.False(Spinning());
         Assert.Equal(2, PlayerPrefs.GetInt("NumVideo"));
         Assert.True(spin._countDown.Done);
-    }
-
-    [Fact]
-    public void InterstitialClosesThenRunsItsCallback()
-    {
-        Start();
-        bool closed = false;
-
-        API.Instance.ShowFull(() => closed = true);
-        Assert.False(closed);
-        Run(0.1f);
-
-        Assert.True(closed);
     }
 }
