@@ -12,6 +12,7 @@ public class GiftCodeInfor
 public class GiftCodePage : MonoBehaviour
 {
     public InputField Input;
+    public string ServerAddress = "https://hp.sydelio.example";
 
     public void ButtonDoneClick()
     {
@@ -32,7 +33,7 @@ public class GiftCodePage : MonoBehaviour
 
     public IEnumerator CheckGiftCode(string code)
     {
-        string link = "https://hp.sydelio.example/api/overdrive/" + System.Uri.EscapeDataString(Input.text);
+        string link = ServerAddress + "/api/overdrive/" + System.Uri.EscapeDataString(Input.text);
         Debug.Log(link);
         WWW client = new WWW(link);
 
