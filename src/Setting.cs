@@ -40,7 +40,7 @@ public class Setting : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         // after the flag is updated.
         SoundController.Instance.OnSound = !BtnSound.IsOn;
         SoundController.Instance.SoundButtonClick();
-        if (!BtnSound.IsOn) SoundController.StopSoundEffect();
+        if (BtnSound.IsOn) SoundController.StopSoundEffect();
     }
 
     public void BtnMusicClick()

@@ -82,10 +82,13 @@ public class MenuTests : GameTest
         Assert.True(music.isPlaying);
         Assert.Equal(1f, music.volume);
 
+        SoundController.Instance.SoundButtonClick();
         setting.BtnSoundClick();
         Assert.False(SoundController.Instance.OnSound);
+        Assert.Empty(SoundController.Instance.Spawns);
         setting.BtnSoundClick();
         Assert.True(SoundController.Instance.OnSound);
+        Assert.NotEmpty(SoundController.Instance.Spawns);
 
         setting.BtnControllClick();
         Assert.Equal(0, PlayerPrefs.GetInt("ControlMode"));
