@@ -1,0 +1,148 @@
+/*
+ * The scene's part for the level map and ship select: the Map page with its level items, the
+ * ship select page with its two carousels, and the ship and drone prefabs that the launch spawns.
+ */
+using System;
+using Spine.Unity;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scene
+{
+    public const int MapLevels = 50;
+
+    static partial void WireMap()
+    {
+        WireMapPage();
+        WireSelectShip();
+        DataManager data = roots.Find(r => r.name == "DataManager").GetComponent<DataManager>();
+        data.ArrPlayer = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            data.ArrPlayer[i] = Ship(i);
+        }
+        // Drone slots 0..7 as the shop and the rewards number them (slot 6 sits on the ship).
+        Type[] drones = { typeof(D1), typeof(D2), typeof(D3), typeof(D4), typeof(D6), typeof(D8), typeof(D9), typeof(D10) };
+        data.ArrDrones = Array.ConvertAll(drones, DronePrefab);
+
+        // The ship waits below the screen until a launch flies it in; one touch kills it.
+        Player.transform.position = Vector3.down * 8;
+        Player.GetComponent<HealthController>().MaxHealth = 10;
+        Player.GetComponent<PlayerController>().PosFire.localPosition = Vector3.up;
+    }
+
+    static void WireMapPage()
+    {
+        ArcadeMapPage map = PageOf(global::Page.Map).GetComponent<ArcadeMapPage>();
+        RectTransform content = Make<RectTransform>("Content", map.ScrollRect.transform);
+        content.sizeDelta = new Vector2(1080, MapLevels * 250 + 1280);
+        content.gameObject.SetActive(true);
+        map.Contain = content;
+        map.ScrollRect.content = content;
+        map.Items = new System.Collections.Generic.List<LevelItemUI>();
+        for (int level = 1; level <= MapLevels; level++)
+        {
+            LevelItemUI item = Make<LevelItemUI>("Level" + level, content);
+            item.gameObject.AddComponent<Image>();
+            item.img2.gameObject.AddComponent<Animation>();
+            item.Font = new[] { new TMP_FontAsset(), new TMP_FontAsset(), new TMP_FontAsset() };
+            item.Level = level;
+            item.IsBoss = level % 7 == 0;
+            ((RectTransform)item.transform).anchoredPosition = new Vector2(0, level * 250);
+            item.gameObject.SetActive(true);
+            map.Items.Add(item);
+        }
+    }
+
+    static void WireSelectShip()
+    {
+        SelectShipNew select = PageOf(global::Page.SelectShip).GetComponent<SelectShipNew>();
+        select.ScrollLoopC = Carousel("Ships", 6, select.transform);
+        select.ScrollLoopD = Carousel("Drones", 8, select.transform);
+        select.ArrCat = Previews("Ship", 6, select.transform);
+        select.ArrDrone = Previews("Drone", 8, select.transform);
+        select.BtnPlay = UiButton("BtnPlay", select.transform);
+        select.BtnShop = UiButton("BtnShop", select.transform);
+    }
+
+    // A carousel whose children each hold an icon (child 0) and a lock overlay (child 1).
+    static ScrollLoop Carousel(string name, int count, Transform parent)
+    {
+        ScrollLoop scroll = Make<ScrollLoop>(name, parent);
+        for (int i = 0; i < count; i++)
+        {
+            Transform slot = new GameObject(name + i).transform;
+            slot.SetParent(scroll.transform, false);
+            new GameObject("Icon").transform.SetParent(slot, false);
+            new GameObject("Lock").transform.SetParent(slot, false);
+        }
+        scroll.gameObject.SetActive(true);
+        return scroll;
+    }
+
+    static GameObject[] Previews(string name, int count, Transform parent)
+    {
+        GameObject[] previews = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            previews[i] = new GameObject(name + "Preview" + (i + 1));
+            previews[i].transform.SetParent(parent, false);
+        }
+        return previews;
+    }
+
+    static Button UiButton(string name, Transform parent)
+    {
+        Button button = Make<Button>(name, parent);
+        button.gameObject.AddComponent<Image>();
+        button.gameObject.SetActive(true);
+        return button;
+    }
+
+    // A ship: a Spine body (with its mesh) that the player carries; ship 6 also swings a sword.
+    static GameObject Ship(int index)
+    {
+        GameObject ship = Make<Transform>("S" + (index + 1), Engine.PrefabRoot).gameObject;
+        GameObject body = new GameObject("Body");
+        body.transform.SetParent(ship.transform, false);
+        body.AddComponent<MeshRenderer>();
+        body.AddComponent<SkeletonAnimation>();
+        if (index == 5)
+        {
+            PlayerSword sword = Make<PlayerSword>("Sword", ship.transform);
+            sword.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            sword.BulletConfig = ScriptableObject.CreateInstance<BulletConfig>();
+            sword.BulletConfig.Damage = new[] { 20, 25, 30, 35, 40, 45, 50, 55, 60, 70 };
+            sword.gameObject.SetActive(true);
+        }
+        ship.SetActive(true);
+        return ship;
+    }
+
+    // A drone: its script (fire point filled in), a Spine body for those that animate.
+    static GameObject DronePrefab(Type script)
+    {
+        GameObject drone = new GameObject(script.Name);
+        drone.SetActive(false);
+        drone.transform.SetParent(Engine.PrefabRoot, false);
+        Drone d = (Drone)drone.AddComponent(script);
+        Placeholder.Fill(d);
+        d.PosFire.transform.localPosition = Vector3.up * 0.5f;
+        d.FireRate = 0.5f;
+        if (d is D2 d2)
+        {
+            typeof(D2).GetField("DelaySpawn", Flags).SetValue(d2, 0.05f);
+            typeof(D2).GetField("Angle", Flags).SetValue(d2, 10f);
+            typeof(D2).GetField("NumberBulletOfTurn", Flags).SetValue(d2, 3);
+        }
+        if (d is D8 || d is D10)
+        {
+            new GameObject("Body").AddComponent<SkeletonAnimation>().transform.SetParent(drone.transform, false);
+        }
+        drone.SetActive(true);
+        return drone;
+    }
+
+    const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+}

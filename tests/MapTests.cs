@@ -1,0 +1,111 @@
+/*
+ * The level map and ship select: picking a level, choosing ship and drone, and the launch.
+ */
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class MapTests : GameTest
+{
+    static ArcadeMapPage Map => Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>();
+    static SelectShipNew Select => Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>();
+
+    // From Home to the map, as the Play button does.
+    void OpenMap()
+    {
+        Start();
+        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
+        Run(1f);
+    }
+
+    // A tap on a level item: down, up and click, as the event system sends them.
+    static void TapLevel(int level)
+    {
+        LevelItemUI item = Map.Items[level - 1];
+        PointerEventData tap = new PointerEventData(null);
+        item.OnPointerDown(tap);
+        item.OnPointerUp(tap);
+        item.OnPointerClick(tap);
+        Run(0.5f);
+    }
+
+    // A horizontal swipe over a carousel (negative dx: to the next item).
+    static void Swipe(ScrollLoop scroll, float dx)
+    {
+        scroll.OnPointerDown(new PointerEventData(null) { position = new Vector2(540, 500) });
+        scroll.OnPointerUp(new PointerEventData(null) { position = new Vector2(540 + dx, 500) });
+        Run(0.5f);
+    }
+
+    [Fact]
+    public void OpenLevelLeadsToShipSelectLockedOneDoesNot()
+    {
+        PlayerPrefs.SetInt("MaxLV", 3);
+        PlayerPrefs.SetString("AllLevel", "{\"Items\":[{\"Level\":\"1\",\"IsOpen\":true},{\"Level\":\"2\",\"IsOpen\":true},{\"Level\":\"3\",\"IsOpen\":true}]}");
+        OpenMap();
+        Assert.Equal("PanelMap", Scene.Shown());
+        Assert.True(Map.Items[6].IsBoss);
+
+        TapLevel(4);
+        Assert.Equal("PanelMap", Scene.Shown());
+
+        TapLevel(2);
+        Assert.Equal("PanelSelectShip", Scene.Shown());
+        Assert.Equal(2, GameManager.Instance.LevelCurrent);
+        Assert.Equal(GameManager.TypeModeGame.Classic, GameManager.Instance.TypeMode);
+    }
+
+    [Fact]
+    public void LockedShipDisablesPlayAndShowsShop()
+    {
+        OpenMap();
+        TapLevel(1);
+        Assert.True(Select.BtnPlay.interactable);
+        Assert.False(Select.BtnShop.gameObject.activeSelf);
+
+        Swipe(Select.ScrollLoopC, -300);
+        Assert.Equal(1, Select.idCat);
+        Assert.False(Select.BtnPlay.interactable);
+        Assert.True(Select.BtnShop.gameObject.activeSelf);
+        Assert.True(Select.ScrollLoopC.transform.GetChild(1).GetChild(1).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ShipSixBecomesBuyableWhenTheOtherFiveAreOwned()
+    {
+        for (int i = 2; i <= 5; i++)
+        {
+            PlayerPrefs.SetInt("Ship" + i, 3);
+        }
+        OpenMap();
+        TapLevel(1);
+        Assert.Equal(2, PlayerPrefs.GetInt("Ship6"));
+
+        Swipe(Select.ScrollLoopC, 300);
+        Assert.Equal(5, Select.idCat);
+        Assert.False(Select.BtnPlay.interactable);
+        Assert.True(Select.BtnShop.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LaunchShowsHudSpawnsShipAndStartsPlaying()
+    {
+        OpenMap();
+        TapLevel(1);
+        Select.BtnPlay.onClick.Invoke();
+        Run(1f);
+
+        Assert.Equal("PanelGamePlay", Scene.Shown());
+        GamePlay hud = GamePlay.Instance;
+        Assert.Equal("Level  1", hud.TextLevel.text);
+        Assert.Equal("0", hud.TextScore.text);
+        Assert.Equal("0", hud.TextCoin.text);
+        Transform ship = Scene.Player.GetComponentInChildren<MeshRenderer>().transform.parent;
+        Assert.StartsWith("S1", ship.name);
+        Assert.True(PoolManagerController.Ship.IsSpawned(ship));
+        Assert.Equal(Vector3.down * 3.5f, Scene.Player.transform.position);
+        Assert.NotNull(Object.FindObjectOfType<D1>());
+        Assert.Equal(0, PlayerPrefs.GetInt("IdDrone", -1));
+        Assert.Equal(GameState.Playing, GameManager.Instance.GameStates);
+    }
+}
