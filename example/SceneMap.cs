@@ -130,11 +130,9 @@ public static partial class Scene
         Placeholder.Fill(d);
         d.PosFire.transform.localPosition = Vector3.up * 0.5f;
         d.FireRate = 0.5f;
-        if (d is D2 d2)
+        if (d is D2)
         {
-            typeof(D2).GetField("DelaySpawn", Flags).SetValue(d2, 0.05f);
-            typeof(D2).GetField("Angle", Flags).SetValue(d2, 10f);
-            typeof(D2).GetField("NumberBulletOfTurn", Flags).SetValue(d2, 3);
+            JsonUtility.FromJsonOverwrite("{\"DelaySpawn\":0.05,\"Angle\":10,\"NumberBulletOfTurn\":3}", d);
         }
         if (d is D8 || d is D10)
         {
@@ -143,6 +141,4 @@ public static partial class Scene
         drone.SetActive(true);
         return drone;
     }
-
-    const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 }

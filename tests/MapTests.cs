@@ -45,6 +45,7 @@ public class MapTests : GameTest
         OpenMap();
         Assert.Equal("PanelMap", Scene.Shown());
         Assert.True(Map.Items[6].IsBoss);
+        Assert.True(Map.ScrollRect.verticalNormalizedPosition > 0);
 
         TapLevel(4);
         Assert.Equal("PanelMap", Scene.Shown());
@@ -53,6 +54,23 @@ public class MapTests : GameTest
         Assert.Equal("PanelSelectShip", Scene.Shown());
         Assert.Equal(2, GameManager.Instance.LevelCurrent);
         Assert.Equal(GameManager.TypeModeGame.Classic, GameManager.Instance.TypeMode);
+    }
+
+    [Fact]
+    public void EndlessOpensShipSelectAndCloseReturnsToTheMap()
+    {
+        OpenMap();
+        Map.Endless();
+        Run(0.5f);
+        Assert.Equal("PanelSelectShip", Scene.Shown());
+        Assert.Equal(GameManager.TypeModeGame.Endless, GameManager.Instance.TypeMode);
+
+        Select.CloseClick();
+        Run(0.5f);
+        Assert.Equal("PanelMap", Scene.Shown());
+        Map.GoHome();
+        Run(0.5f);
+        Assert.Equal("PanelHome", Scene.Shown());
     }
 
     [Fact]
