@@ -53,6 +53,10 @@ public static partial class Scene
             item.gameObject.SetActive(true);
             map.Items.Add(item);
         }
+        // The page's buttons call its handlers, as the editor wires them.
+        Child(map.transform, "HomeObj").gameObject.AddComponent<Button>().onClick.AddListener(map.GoHome);
+        Child(map.transform, "EndlessObj").gameObject.AddComponent<Button>().onClick.AddListener(map.Endless);
+        map.BtnBuyCoin.onClick.AddListener(map.BuyCoin);
     }
 
     static void WireSelectShip()
@@ -64,6 +68,20 @@ public static partial class Scene
         select.ArrDrone = Previews("Drone", 8, select.transform);
         select.BtnPlay = UiButton("BtnPlay", select.transform);
         select.BtnShop = UiButton("BtnShop", select.transform);
+        UiButton("BtnClose", select.transform).onClick.AddListener(select.CloseClick);
+    }
+
+    // The child of that name (the placeholders are named after their fields).
+    public static Transform Child(Transform parent, string name)
+    {
+        foreach (Transform child in parent)
+        {
+            if (child.name == name)
+            {
+                return child;
+            }
+        }
+        return null;
     }
 
     // A carousel whose children each hold an icon (child 0) and a lock overlay (child 1).

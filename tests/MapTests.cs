@@ -3,6 +3,7 @@
  */
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class MapTests : GameTest
@@ -37,6 +38,12 @@ public class MapTests : GameTest
         Run(0.5f);
     }
 
+    static void Click(Transform page, string button)
+    {
+        Scene.Child(page, button).GetComponent<Button>().onClick.Invoke();
+        Run(0.5f);
+    }
+
     [Fact]
     public void OpenLevelLeadsToShipSelectLockedOneDoesNot()
     {
@@ -60,16 +67,13 @@ public class MapTests : GameTest
     public void EndlessOpensShipSelectAndCloseReturnsToTheMap()
     {
         OpenMap();
-        Map.Endless();
-        Run(0.5f);
+        Click(Map.transform, "EndlessObj");
         Assert.Equal("PanelSelectShip", Scene.Shown());
         Assert.Equal(GameManager.TypeModeGame.Endless, GameManager.Instance.TypeMode);
 
-        Select.CloseClick();
-        Run(0.5f);
+        Click(Select.transform, "BtnClose");
         Assert.Equal("PanelMap", Scene.Shown());
-        Map.GoHome();
-        Run(0.5f);
+        Click(Map.transform, "HomeObj");
         Assert.Equal("PanelHome", Scene.Shown());
     }
 
