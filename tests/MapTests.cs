@@ -90,6 +90,10 @@ public class MapTests : GameTest
         Assert.False(Select.BtnPlay.interactable);
         Assert.True(Select.BtnShop.gameObject.activeSelf);
         Assert.True(Select.ScrollLoopC.transform.GetChild(1).GetChild(1).gameObject.activeSelf);
+
+        Select.BtnShop.onClick.Invoke();
+        Run(1f);
+        Assert.Equal("PanelShop", Scene.Shown());
     }
 
     [Fact]
