@@ -3,6 +3,7 @@
  * ship select page with its two carousels, and the ship and drone prefabs that the launch spawns.
  */
 using System;
+using System.Collections.Generic;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
@@ -40,7 +41,7 @@ public static partial class Scene
         content.gameObject.SetActive(true);
         map.Contain = content;
         map.ScrollRect.content = content;
-        map.Items = new System.Collections.Generic.List<LevelItemUI>();
+        map.Items = new List<LevelItemUI>();
         for (int level = 1; level <= MapLevels; level++)
         {
             LevelItemUI item = Make<LevelItemUI>("Level" + level, content);
