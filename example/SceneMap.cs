@@ -27,10 +27,8 @@ public static partial class Scene
         Type[] drones = { typeof(D1), typeof(D2), typeof(D3), typeof(D4), typeof(D6), typeof(D8), typeof(D9), typeof(D10) };
         data.ArrDrones = Array.ConvertAll(drones, DronePrefab);
 
-        // The ship waits below the screen until a launch flies it in; one touch kills it.
+        // The ship waits below the screen until a launch flies it in.
         Player.transform.position = Vector3.down * 8;
-        Player.GetComponent<HealthController>().MaxHealth = 10;
-        Player.GetComponent<PlayerController>().PosFire.localPosition = Vector3.up;
     }
 
     static void WireMapPage()
@@ -144,6 +142,7 @@ public static partial class Scene
     {
         GameObject drone = new GameObject(script.Name);
         drone.SetActive(false);
+        drone.tag = "Drone";
         drone.transform.SetParent(Engine.PrefabRoot, false);
         Drone d = (Drone)drone.AddComponent(script);
         Placeholder.Fill(d);
