@@ -31,7 +31,6 @@ public static partial class Scene
             Root<GiftBoxPrefabs>().ArrGift = new[] { GiftBox("GiftLarge"), GiftBox("GiftMedium"), GiftBox("GiftSmall") };
             WireLevels(Root<LevelManager>());
             WireHud(PageOf(global::Page.GamePlay).GetComponent<GamePlay>());
-            WireShips(Root<DataManager>());
         }
 
         static T Root<T>() where T : Component
@@ -292,20 +291,6 @@ public static partial class Scene
             hud.TextWaveInfo.gameObject.AddComponent<Animation>();
             RectTransform ready = (RectTransform)typeof(GamePlay).GetField("ReadyObj", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hud);
             Placeholder.Fill(ready.gameObject.AddComponent<ReadyAniamation>());
-        }
-
-        // Until the ship-select wiring lands: one ship and one drone, so a level can be launched.
-        static void WireShips(DataManager data)
-        {
-            if (data.ArrPlayer.Length == 0)
-            {
-                data.ArrPlayer = new[] { Prefab<MeshRenderer>("Ship1").gameObject };
-            }
-            if (data.ArrDrones.Length == 0)
-            {
-                D1 drone = Prefab<D1>("Drone1", "Drone");
-                data.ArrDrones = new[] { drone.gameObject };
-            }
         }
     }
 }

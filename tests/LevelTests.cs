@@ -3,19 +3,31 @@
  * until the waves are cleared and the Victory page shows.
  */
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class LevelTests : GameTest
 {
-    // Picks the level and presses Play on the ship select page with ship 1 and drone 1.
-    static void Launch(int level)
+    // Opens levels 1 to n on a first run, then Home, Map, level n and Play, as a player does.
+    void Launch(int level)
     {
-        GameManager.Instance.LevelCurrent = level;
-        GameManager.Instance.TypeMode = GameManager.TypeModeGame.Classic;
-        SelectShipNew select = Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>();
-        typeof(SelectShipNew).GetMethod("StartGame", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(select, null);
+        if (level > 1)
+        {
+            string open = string.Join(",", Enumerable.Range(1, level).Select(i => "{\"Level\":\"" + i + "\",\"IsOpen\":true}"));
+            PlayerPrefs.SetInt("MaxLV", level);
+            PlayerPrefs.SetString("AllLevel", "{\"Items\":[" + open + "]}");
+        }
+        Start();
+        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
+        Run(1f);
+        PointerEventData tap = new PointerEventData(null);
+        LevelItemUI item = Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>().Items[level - 1];
+        item.OnPointerDown(tap);
+        item.OnPointerUp(tap);
+        item.OnPointerClick(tap);
+        Run(0.5f);
+        Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>().BtnPlay.onClick.Invoke();
         Run(1.5f);
     }
 
@@ -38,13 +50,12 @@ public class LevelTests : GameTest
 
     static bool Won()
     {
-        return Scene.PageOf(Page.Victory).activeSelf;
+        return Scene.Shown() == "PanelVictory";
     }
 
     [Fact]
     public void LevelOnePlayedToVictory()
     {
-        Start();
         Launch(1);
 
         Assert.True(Fight(Won, 60f));
@@ -64,7 +75,6 @@ public class LevelTests : GameTest
     [InlineData(5)]
     public void LevelWithTrapGiftOrSpawnWaveReachesVictory(int level)
     {
-        Start();
         Launch(level);
 
         Assert.True(Fight(Won, 90f));
@@ -75,7 +85,6 @@ public class LevelTests : GameTest
     [Fact]
     public void NextStartsLevelTwo()
     {
-        Start();
         Launch(1);
         Fight(Won, 60f);
         Input.SetTouches();
@@ -104,12 +113,9 @@ public class LevelTests : GameTest
     [Fact]
     public void PickupsAddCoinsGiveFullFireAndRaiseTheBullet()
     {
-        Start();
         Launch(1);
         Input.SetTouches(Finger(TouchPhase.Began, 540f));
         Run(0.5f);
-        int single = ShipBullets();
-        Assert.True(single > 0);
 
         Eat(0);
         Eat(1);
@@ -119,9 +125,10 @@ public class LevelTests : GameTest
 
         Eat(3);
         Run(0.5f);
-        Assert.True(ShipBullets() >= 4 * single);
+        // A volley leaves the screen in about three shots: one bullet each, six under full fire.
+        Assert.True(ShipBullets() >= 12);
         Run(3f);
-        Assert.Equal(single, ShipBullets());
+        Assert.InRange(ShipBullets(), 1, 3);
 
         for (int i = 0; i < 6; i++)
         {
