@@ -66,6 +66,10 @@ public class LevelTests : GameTest
         Assert.True(GameManager.Instance.ListLevelInfos[1].IsOpen);
         Assert.Equal(100 + hud.Coin, PlayerPrefs.GetInt("Coin"));
         Assert.Equal(hud.Score, GameManager.Instance.ListLevelInfos[0].Score);
+        Assert.Equal("WAVE 2/2", hud.TextWaveInfo.text);
+        Victory victory = Scene.PageOf(Page.Victory).GetComponent<Victory>();
+        Assert.Equal(hud.Score.ToString(), victory.TextScore.text);
+        Assert.Equal(hud.Coin.ToString(), victory.TextCoin.text);
     }
 
     // Level 3 opens with missiles and a bomb, 4 with gift boxes, 5 with a portal of balloons.
@@ -80,6 +84,7 @@ public class LevelTests : GameTest
         Assert.True(Fight(Won, 90f));
 
         Assert.Equal(level + 1, PlayerPrefs.GetInt("MaxLV"));
+        Assert.Equal(level == 3 ? 3 : 1, GameData.Instance.ArrayShipState[1]);
     }
 
     [Fact]
