@@ -16,7 +16,9 @@ public static partial class Scene
 
     static class GameplayWiring
     {
-        const int PlayerLayer = 8;
+        // Enemies sit on the layer the bosses use; the player on its own, for the traps that look for it.
+        const int EnemyLayer = 8;
+        const int PlayerLayer = 9;
 
         public static void Wire()
         {
@@ -70,7 +72,12 @@ public static partial class Scene
         static BulletConfig Config(int damage, float speed, float rate)
         {
             BulletConfig config = ScriptableObject.CreateInstance<BulletConfig>();
-            config.Damage = new[] { damage, damage + 1, damage + 2, damage + 3, damage + 4, damage + 5, damage + 6, damage + 7, damage + 8, damage + 9 };
+            // One damage per ship level (1 to 10), a fifth more each level.
+            config.Damage = new int[10];
+            for (int i = 0; i < 10; i++)
+            {
+                config.Damage[i] = damage + damage * i / 5;
+            }
             config.SpeedMove = speed;
             config.FireRate = new[] { rate };
             return config;
@@ -87,6 +94,22 @@ public static partial class Scene
             return b;
         }
 
+        // Ship 4's beam: a ray up the screen that hurts what it meets on the enemy layer.
+        static LaserBeam ShipLaser(string name, float width)
+        {
+            LaserBeam beam = Prefab<LaserBeam>(name, "Bullet");
+            beam.gameObject.AddComponent<LineRenderer>();
+            beam.BulletConfig = Config(10, 0f, 0.5f);
+            beam.playerHitLayer = 1 << EnemyLayer;
+            beam.LevelPlayer = 1;
+            beam.laserHitEmitter = Prefab<ParticleSystem>(name + "Hit").gameObject;
+            beam.laserMeltEmitter = Prefab<ParticleSystem>(name + "Melt").gameObject;
+            Set(beam, "TimeLife", 0.3f);
+            Set(beam, "LaserWidth", width);
+            Set(beam, "TimeScale", 0.01f);
+            return beam;
+        }
+
         static GameObject EnemyBullet<T>(string name) where T : Component
         {
             T b = Prefab<T>(name, "EnemyTrap");
@@ -97,19 +120,26 @@ public static partial class Scene
 
         static void WireBullets(BulletManager bullets)
         {
-            bullets.ArrBullet1Player1 = Bullet<Bullet1>("Bullet1", 1, 0.2f);
-            bullets.ArrBullet1Player2 = new[] { Bullet<Bullet1>("Bullet2a", 1, 0.2f), Bullet<Bullet1>("Bullet2b", 2, 0.2f) };
-            bullets.ArrBullet1Player3 = Bullet<Bullet1>("Bullet3", 1, 0.15f);
+            bullets.ArrBullet1Player1 = Bullet<Bullet1>("Bullet1", 20, 0.2f);
+            bullets.ArrBullet1Player2 = new[] { Bullet<Bullet1>("Bullet2a", 20, 0.2f), Bullet<Bullet1>("Bullet2b", 40, 0.2f) };
+            bullets.ArrBullet1Player3 = Bullet<Bullet1>("Bullet3", 20, 0.15f);
+            bullets.Bullet_Laser = new[] { ShipLaser("Laser4a", 0.6f), ShipLaser("Laser4b", 1f) };
             bullets.ArrBullet1Player5 = new Bullet1[5];
             for (int i = 0; i < 5; i++)
             {
-                bullets.ArrBullet1Player5[i] = Bullet<Bullet1>("Bullet5_" + (i + 1), i + 1, 0.25f);
+                Bullet5 shell = Bullet<Bullet5>("Bullet5_" + (i + 1), 20 * (i + 1), 0.25f);
+                shell.layerMask = 1 << EnemyLayer;
+                Set(shell, "RadiusCollider", 1f);
+                Set(shell, "Id", i + 1);
+                bullets.ArrBullet1Player5[i] = shell;
             }
             bullets.ListBulletD1 = new GameObject[6];
             for (int i = 0; i < 6; i++)
             {
-                bullets.ListBulletD1[i] = Bullet<Bullet1>("BulletD1_" + (i + 1), 1, 0.4f).gameObject;
+                bullets.ListBulletD1[i] = Bullet<Bullet1>("BulletD1_" + (i + 1), 20, 0.4f).gameObject;
             }
+            // Beside ship 4 the first drone fires a beam too.
+            bullets.ListBulletD1[3] = ShipLaser("LaserD1", 0.3f).gameObject;
             bullets.ArrBulletEnemy = new[]
             {
                 EnemyBullet<EnemyBullet>("EnemyBullet"),
@@ -138,12 +168,18 @@ public static partial class Scene
                 }
             }
             effects.EnemyDie = new[] { Effect("EnemyDie1"), Effect("EnemyDie2") };
-            // The player's death colours the effect and three children.
-            for (int i = 0; i < 3; i++)
+            // The player's death colours the effect and three children; ship 5's blast tints its eighth.
+            Parts(effects.Fx_PlayerDie, 3);
+            Parts(effects.Fx_Bullet5_Explosive, 8);
+        }
+
+        static void Parts(GameObject fx, int count)
+        {
+            for (int i = 0; i < count; i++)
             {
                 GameObject part = new GameObject("Part" + i);
                 part.AddComponent<ParticleSystem>();
-                part.transform.SetParent(effects.Fx_PlayerDie.transform, false);
+                part.transform.SetParent(fx.transform, false);
             }
         }
 
@@ -173,6 +209,7 @@ public static partial class Scene
         static T Enemy<T>(string name, bool box = true) where T : Enemy
         {
             T e = Prefab<T>(name, "Enemy");
+            e.gameObject.layer = EnemyLayer;
             e.healthEnemy = e.gameObject.AddComponent<HealthController>();
             e.PosFire.localPosition = new Vector3(0f, -0.5f, 0f);
             if (box)
@@ -247,6 +284,7 @@ public static partial class Scene
         {
             MeteorsController meteor = Prefab<MeteorsController>(name, "Enemy");
             meteor.IDMeteor = id;
+            meteor.gameObject.layer = EnemyLayer;
             meteor.gameObject.AddComponent<HealthController>();
             Circle(meteor.gameObject, radius);
             return meteor;
@@ -255,6 +293,7 @@ public static partial class Scene
         static GameObject GiftBox(string name)
         {
             GiftBoxController gift = Prefab<GiftBoxController>(name, "GiftBox");
+            gift.gameObject.layer = EnemyLayer;
             gift.gameObject.AddComponent<HealthController>();
             Box(gift.gameObject, 0.8f, 0.8f);
             return gift.gameObject;
