@@ -141,4 +141,24 @@ public class LevelTests : GameTest
         }
         Assert.Equal(5, PlayerController.Instance.levelBullet);
     }
+
+    [Fact]
+    public void ShipFollowsTheFingerAndTimeSlowsWhileItIsLifted()
+    {
+        Launch(1);
+        Input.SetTouches(Finger(TouchPhase.Began, 540f));
+        Run(0.2f);
+        Input.SetTouches(Finger(TouchPhase.Moved, 700f));
+        Run(1f);
+        Assert.Equal(0.83f, Scene.Player.transform.position.x, 2);
+        Assert.Equal(-3.5f, Scene.Player.transform.position.y, 2);
+
+        Input.SetTouches(Finger(TouchPhase.Ended, 700f));
+        Run(0.2f);
+        Assert.Equal(GameHelper.DelayTimeScale, Time.timeScale);
+
+        Input.SetTouches(Finger(TouchPhase.Began, 700f));
+        Run(0.2f);
+        Assert.Equal(1f, Time.timeScale);
+    }
 }
