@@ -93,7 +93,11 @@ public class ItemDailyNew : MonoBehaviour
         txtComplete.text = "Complete";
         txtComplete.font = FontComplete;
 
+        // A mission already claimed only shows as claimed: it pays nothing more.
+        if (PlayerPrefs.GetInt("Daily" + Id) == 1) return;
         var coinCurr = PlayerPrefs.GetInt("Coin");
+        // Taken now: BtnRewardClick moves ReceiveAchi on before the tween completes.
+        var coinNew = coinCurr + CoinReward.CoinRewards[ReceiveAchi];
 
         // The counter text runs linearly from the saved coins to saved plus reward over 0.5 s, for
         // example 100 to 150. Coin is written only when the tween completes.
@@ -103,7 +107,7 @@ public class ItemDailyNew : MonoBehaviour
             QuestManager.Instance.TxtCoinTotal.text = temp.ToString();
         }, coinCurr, coinCurr + CoinReward.CoinRewards[ReceiveAchi], 0.5f).SetEase(Ease.Linear).OnComplete(() =>
         {
-            PlayerPrefs.SetInt("Coin", coinCurr + CoinReward.CoinRewards[ReceiveAchi]);
+            PlayerPrefs.SetInt("Coin", coinNew);
         });
     }
 

@@ -12,7 +12,7 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
-    static readonly string PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
+    static readonly string PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs-" + Environment.ProcessId + ".json");
 
     protected GameTest()
     {
