@@ -1,5 +1,5 @@
 /*
- * Wiring of the play states: the Pause page's confirmation popup, the ship's health, and the
+ * Wiring of the play states: the Pause page's confirmation popup, the ship's explosion, and the
  * configs that endless mode plays one after another (the classic level files).
  */
 using System.Collections.Generic;
@@ -12,12 +12,6 @@ public static partial class Scene
     {
         Pause pause = PageOf(global::Page.Pause).GetComponent<Pause>();
         pause.PuDefine = Make<PopupDefinePause>("PopupDefinePause", pause.transform);
-
-        HealthController health = Player.GetComponent<HealthController>();
-        if (health.MaxHealth == 0)
-        {
-            health.MaxHealth = 10; // one hit (10) is a death
-        }
 
         // The ship's explosion: a particle system with three particle children (one colour each).
         EffectManager effects = roots.Find(r => r.name == "EffectManager").GetComponent<EffectManager>();

@@ -1,0 +1,190 @@
+/*
+ * The play states: pause, death and revive, game over, and endless mode.
+ */
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class PlayStateTests : GameTest
+{
+    static GameObject Hud => Scene.PageOf(Page.GamePlay);
+    static GameObject PausePage => Scene.PageOf(Page.Pause);
+    static GameObject RevivePage => Scene.PageOf(Page.Revive);
+    static GameObject GameOverPage => Scene.PageOf(Page.GameOver);
+    static Pause PauseScript => PausePage.GetComponent<Pause>();
+    static Revive ReviveScript => RevivePage.GetComponent<Revive>();
+    static PlayerController Ship => PlayerController.Instance;
+
+    // Home → map → level 1 (or Endless) → ship select → Play, then a finger on the screen starts the waves.
+    void Launch(bool endless = false)
+    {
+        API.CoutGameoverAndVictory = 0; // a new run of the game counts game ends from 0
+        Start();
+        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
+        Run(1f);
+        ArcadeMapPage map = Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>();
+        if (endless)
+        {
+            map.Endless();
+        }
+        else
+        {
+            PointerEventData tap = new PointerEventData(null);
+            map.Items[0].OnPointerDown(tap);
+            map.Items[0].OnPointerUp(tap);
+            map.Items[0].OnPointerClick(tap);
+        }
+        Run(0.5f);
+        Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>().BtnPlay.onClick.Invoke();
+        Run(1.5f);
+        Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(540, 400), phase = TouchPhase.Began });
+        Run(0.5f);
+    }
+
+    // A hit as an enemy bullet gives it; the explosion reaches the pages 0.65 s later.
+    static void Die()
+    {
+        ((IHealth)Ship).TakeDamage(10);
+        Run(1f);
+    }
+
+    // Every enemy on screen takes a deadly hit, as the debug page's Kill does.
+    static void KillEnemies()
+    {
+        UIManager.Instance.DebugPage.KillEnemy();
+        Run(0.1f);
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndContinueResumes()
+    {
+        Launch();
+        Assert.True(GamePlay.Instance.BtnPause.interactable);
+
+        GamePlay.Instance.BtnPause.onClick.Invoke();
+        Run(0.5f);
+        Assert.True(PausePage.activeSelf);
+        Assert.False(Hud.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(GameState.Pause, GameManager.Instance.GameStates);
+
+        PauseScript.Continue();
+        Run(0.1f);
+        Assert.False(PausePage.activeSelf);
+        Assert.True(Hud.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(GameState.Playing, GameManager.Instance.GameStates);
+    }
+
+    [Fact]
+    public void RestartFromPauseAsksThenResetsTheRun()
+    {
+        Launch();
+        Run(4f);
+        KillEnemies();
+        Assert.True(GamePlay.Instance.Score > 0);
+        GamePlay.Instance.BtnPause.onClick.Invoke();
+        Run(0.1f);
+        PopupDefinePause popup = PauseScript.PuDefine;
+
+        PauseScript.Restart();
+        Run(0.1f);
+        Assert.True(popup.gameObject.activeSelf);
+        popup.BtnNo.onClick.Invoke();
+        Assert.False(popup.gameObject.activeSelf);
+        Assert.True(PausePage.activeSelf);
+
+        PauseScript.Restart();
+        Run(0.1f);
+        popup.BtnYes.onClick.Invoke();
+        Assert.False(PausePage.activeSelf);
+        Assert.True(Hud.activeSelf);
+        Assert.Equal(0, GamePlay.Instance.Score);
+        Assert.Equal(0, GamePlay.Instance.Coin);
+        Assert.Equal(-8f, Ship.transform.position.y, 2);
+        Assert.Empty(Object.FindObjectsOfType<Enemy>());
+        Run(1f);
+        Assert.Equal(-3.5f, Ship.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void DeathOpensReviveAndVideoBringsTheShipBack()
+    {
+        Launch();
+        Die();
+        Assert.True(RevivePage.activeSelf);
+        Assert.False(GamePlay.Instance.BtnPause.interactable);
+
+        ReviveScript.BtnWatchVideo.onClick.Invoke();
+        Run(0.2f);
+        Assert.False(RevivePage.activeSelf);
+        Assert.Equal(Ship.healthPlayer.MaxHealth, Ship.healthPlayer.CurrentHealth);
+        Assert.True(Ship.healthPlayer.isProtected);
+        Run(2f);
+        Assert.False(Ship.healthPlayer.isProtected);
+    }
+
+    [Fact]
+    public void ReviveWithCoinsTakesThousandAndNeedsMoreThanThat()
+    {
+        PlayerPrefs.SetInt("Coin", 1500);
+        Launch();
+        Die();
+        ReviveScript.BtnCoinRevive.onClick.Invoke();
+        Run(0.2f);
+        Assert.False(RevivePage.activeSelf);
+        Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(Ship.healthPlayer.MaxHealth, Ship.healthPlayer.CurrentHealth);
+
+        PlayerPrefs.SetInt("Coin", 1000);
+        Run(2f);
+        Die();
+        ReviveScript.BtnCoinRevive.onClick.Invoke();
+        Run(0.2f);
+        Assert.True(RevivePage.activeSelf);
+        Assert.Equal(1000, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(0f, Ship.healthPlayer.CurrentHealth);
+    }
+
+    [Fact]
+    public void CountdownEndShowsGameOverWithTheCoinsCredited()
+    {
+        Launch();
+        int coins = PlayerPrefs.GetInt("Coin");
+        Die();
+        int run = GamePlay.Instance.Coin;
+        Run(5.5f);
+        Assert.True(RevivePage.activeSelf);
+
+        Run(1f);
+        Assert.False(RevivePage.activeSelf);
+        Assert.True(GameOverPage.activeSelf);
+        Assert.False(Hud.activeSelf);
+        Assert.Equal(coins + run, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(run.ToString(), GameOverPage.GetComponent<GameOver>().TxtCoin.text);
+        Assert.Equal(1, GameData.DataAchievements.ArrayAchievements[13]);
+    }
+
+    [Fact]
+    public void EndlessRunPassesToTheNextConfigAndSavesItsHighScore()
+    {
+        Launch(endless: true);
+        FieldInfo config = typeof(LevelManager).GetField("levelEndless", BindingFlags.Instance | BindingFlags.NonPublic);
+        LevelManager levels = Object.FindObjectOfType<LevelManager>();
+        for (int i = 0; i < 60 && (int)config.GetValue(levels) == 0; i++)
+        {
+            Run(1f);
+            KillEnemies();
+        }
+        Assert.Equal(1, (int)config.GetValue(levels));
+        int score = GamePlay.Instance.Score;
+        Assert.True(score > 0);
+
+        Die();
+        ReviveScript.BtnClose.onClick.Invoke();
+        Run(0.5f);
+        Assert.True(GameOverPage.activeSelf);
+        Assert.Equal(score, PlayerPrefs.GetInt("HightScoreEL"));
+    }
+}
