@@ -16,7 +16,7 @@ public class PlayStateTests : GameTest
     static Revive ReviveScript => RevivePage.GetComponent<Revive>();
     static PlayerController Ship => PlayerController.Instance;
 
-    // Home → map → level 1 (or Endless) → ship select → Play, then a finger on the screen starts the waves.
+    // Home → map → level 1 (or Endless) → ship select → Play; a finger held on the screen starts the waves.
     void Launch(bool endless = false)
     {
         API.CoutGameoverAndVictory = 0; // a new run of the game counts game ends from 0
@@ -39,12 +39,13 @@ public class PlayStateTests : GameTest
         Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>().BtnPlay.onClick.Invoke();
         Run(1.5f);
         Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(540, 400), phase = TouchPhase.Began });
-        Run(0.5f);
+        Run(2.5f); // past the start's two seconds of protection
     }
 
     // A hit as an enemy bullet gives it; the explosion reaches the pages 0.65 s later.
     static void Die()
     {
+        Debug.logEnabled = true; System.Console.WriteLine("DIE hp " + Ship.healthPlayer.CurrentHealth);
         ((IHealth)Ship).TakeDamage(10);
         Run(1f);
     }
@@ -145,6 +146,22 @@ public class PlayStateTests : GameTest
         Assert.True(RevivePage.activeSelf);
         Assert.Equal(1000, PlayerPrefs.GetInt("Coin"));
         Assert.Equal(0f, Ship.healthPlayer.CurrentHealth);
+    }
+
+    [Fact]
+    public void ThirdDeathEndsTheRunAtOnce()
+    {
+        Launch();
+        for (int i = 0; i < 2; i++)
+        {
+            Die();
+            ReviveScript.BtnWatchVideo.onClick.Invoke();
+            Run(2.2f);
+        }
+        Die();
+        Run(1f);
+        Assert.False(RevivePage.activeSelf);
+        Assert.True(GameOverPage.activeSelf);
     }
 
     [Fact]
