@@ -45,9 +45,15 @@ public class PlayStateTests : GameTest
     // A hit as an enemy bullet gives it; the explosion reaches the pages 0.65 s later.
     static void Die()
     {
-        Debug.logEnabled = true; System.Console.WriteLine("DIE hp " + Ship.healthPlayer.CurrentHealth);
         ((IHealth)Ship).TakeDamage(10);
         Run(1f);
+    }
+
+    // A five-coin piece (10 coins) dropped onto the ship, as a dying enemy drops it.
+    static void DropCoin()
+    {
+        PoolManagerController.Item.Spawn(ItemManager.Instance.arrItem[2], Ship.transform.position, Quaternion.identity);
+        Run(0.1f);
     }
 
     // Every enemy on screen takes a deadly hit, as the debug page's Kill does.
@@ -84,7 +90,9 @@ public class PlayStateTests : GameTest
         Launch();
         Run(4f);
         KillEnemies();
+        DropCoin();
         Assert.True(GamePlay.Instance.Score > 0);
+        Assert.Equal(10, GamePlay.Instance.Coin);
         GamePlay.Instance.BtnPause.onClick.Invoke();
         Run(0.1f);
         PopupDefinePause popup = PauseScript.PuDefine;
@@ -107,6 +115,23 @@ public class PlayStateTests : GameTest
         Assert.Empty(Object.FindObjectsOfType<Enemy>());
         Run(1f);
         Assert.Equal(-3.5f, Ship.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void MapFromPauseQuitsTheLevel()
+    {
+        Launch();
+        GamePlay.Instance.BtnPause.onClick.Invoke();
+        Run(0.1f);
+        PauseScript.Map();
+        Run(0.1f);
+        PauseScript.PuDefine.BtnYes.onClick.Invoke();
+        Run(0.5f);
+        Assert.Equal("PanelMap", Scene.Shown());
+        Assert.False(Hud.activeSelf);
+        Assert.False(Scene.Player.activeSelf);
+        Assert.Empty(Object.FindObjectsOfType<Enemy>());
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -162,15 +187,20 @@ public class PlayStateTests : GameTest
         Run(1f);
         Assert.False(RevivePage.activeSelf);
         Assert.True(GameOverPage.activeSelf);
+
+        GameOverPage.GetComponent<GameOver>().Restart();
+        Run(1f);
+        Assert.False(GameOverPage.activeSelf);
+        Assert.True(Hud.activeSelf);
+        Assert.Equal(Ship.healthPlayer.MaxHealth, Ship.healthPlayer.CurrentHealth);
     }
 
     [Fact]
     public void CountdownEndShowsGameOverWithTheCoinsCredited()
     {
         Launch();
-        int coins = PlayerPrefs.GetInt("Coin");
+        DropCoin();
         Die();
-        int run = GamePlay.Instance.Coin;
         Run(5.5f);
         Assert.True(RevivePage.activeSelf);
 
@@ -178,8 +208,8 @@ public class PlayStateTests : GameTest
         Assert.False(RevivePage.activeSelf);
         Assert.True(GameOverPage.activeSelf);
         Assert.False(Hud.activeSelf);
-        Assert.Equal(coins + run, PlayerPrefs.GetInt("Coin"));
-        Assert.Equal(run.ToString(), GameOverPage.GetComponent<GameOver>().TxtCoin.text);
+        Assert.Equal(110, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal("10", GameOverPage.GetComponent<GameOver>().TxtCoin.text);
         Assert.Equal(1, GameData.DataAchievements.ArrayAchievements[13]);
     }
 
@@ -187,6 +217,7 @@ public class PlayStateTests : GameTest
     public void EndlessRunPassesToTheNextConfigAndSavesItsHighScore()
     {
         Launch(endless: true);
+        Assert.False(GamePlay.Instance.TextLevel.gameObject.activeSelf);
         FieldInfo config = typeof(LevelManager).GetField("levelEndless", BindingFlags.Instance | BindingFlags.NonPublic);
         LevelManager levels = Object.FindObjectOfType<LevelManager>();
         for (int i = 0; i < 60 && (int)config.GetValue(levels) == 0; i++)
