@@ -3,6 +3,7 @@
  * ship select page with its two carousels, and the ship and drone prefabs that the launch spawns.
  */
 using System;
+using System.Collections.Generic;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
@@ -26,10 +27,8 @@ public static partial class Scene
         Type[] drones = { typeof(D1), typeof(D2), typeof(D3), typeof(D4), typeof(D6), typeof(D8), typeof(D9), typeof(D10) };
         data.ArrDrones = Array.ConvertAll(drones, DronePrefab);
 
-        // The ship waits below the screen until a launch flies it in; one touch kills it.
+        // The ship waits below the screen until a launch flies it in.
         Player.transform.position = Vector3.down * 8;
-        Player.GetComponent<HealthController>().MaxHealth = 10;
-        Player.GetComponent<PlayerController>().PosFire.localPosition = Vector3.up;
     }
 
     static void WireMapPage()
@@ -40,7 +39,7 @@ public static partial class Scene
         content.gameObject.SetActive(true);
         map.Contain = content;
         map.ScrollRect.content = content;
-        map.Items = new System.Collections.Generic.List<LevelItemUI>();
+        map.Items = new List<LevelItemUI>();
         for (int level = 1; level <= MapLevels; level++)
         {
             LevelItemUI item = Make<LevelItemUI>("Level" + level, content);
@@ -53,6 +52,10 @@ public static partial class Scene
             item.gameObject.SetActive(true);
             map.Items.Add(item);
         }
+        // The page's buttons call its handlers, as the editor wires them.
+        Child(map.transform, "HomeObj").gameObject.AddComponent<Button>().onClick.AddListener(map.GoHome);
+        Child(map.transform, "EndlessObj").gameObject.AddComponent<Button>().onClick.AddListener(map.Endless);
+        map.BtnBuyCoin.onClick.AddListener(map.BuyCoin);
     }
 
     static void WireSelectShip()
@@ -64,6 +67,20 @@ public static partial class Scene
         select.ArrDrone = Previews("Drone", 8, select.transform);
         select.BtnPlay = UiButton("BtnPlay", select.transform);
         select.BtnShop = UiButton("BtnShop", select.transform);
+        UiButton("BtnClose", select.transform).onClick.AddListener(select.CloseClick);
+    }
+
+    // The child of that name (the placeholders are named after their fields).
+    public static Transform Child(Transform parent, string name)
+    {
+        foreach (Transform child in parent)
+        {
+            if (child.name == name)
+            {
+                return child;
+            }
+        }
+        return null;
     }
 
     // A carousel whose children each hold an icon (child 0) and a lock overlay (child 1).
@@ -125,16 +142,15 @@ public static partial class Scene
     {
         GameObject drone = new GameObject(script.Name);
         drone.SetActive(false);
+        drone.tag = "Drone";
         drone.transform.SetParent(Engine.PrefabRoot, false);
         Drone d = (Drone)drone.AddComponent(script);
         Placeholder.Fill(d);
         d.PosFire.transform.localPosition = Vector3.up * 0.5f;
         d.FireRate = 0.5f;
-        if (d is D2 d2)
+        if (d is D2)
         {
-            typeof(D2).GetField("DelaySpawn", Flags).SetValue(d2, 0.05f);
-            typeof(D2).GetField("Angle", Flags).SetValue(d2, 10f);
-            typeof(D2).GetField("NumberBulletOfTurn", Flags).SetValue(d2, 3);
+            JsonUtility.FromJsonOverwrite("{\"DelaySpawn\":0.05,\"Angle\":10,\"NumberBulletOfTurn\":3}", d);
         }
         if (d is D8 || d is D10)
         {
@@ -143,6 +159,4 @@ public static partial class Scene
         drone.SetActive(true);
         return drone;
     }
-
-    const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 }

@@ -3,6 +3,7 @@
  */
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class MapTests : GameTest
@@ -37,6 +38,12 @@ public class MapTests : GameTest
         Run(0.5f);
     }
 
+    static void Click(Transform page, string button)
+    {
+        Scene.Child(page, button).GetComponent<Button>().onClick.Invoke();
+        Run(0.5f);
+    }
+
     [Fact]
     public void OpenLevelLeadsToShipSelectLockedOneDoesNot()
     {
@@ -45,6 +52,7 @@ public class MapTests : GameTest
         OpenMap();
         Assert.Equal("PanelMap", Scene.Shown());
         Assert.True(Map.Items[6].IsBoss);
+        Assert.True(Map.ScrollRect.verticalNormalizedPosition > 0);
 
         TapLevel(4);
         Assert.Equal("PanelMap", Scene.Shown());
@@ -53,6 +61,20 @@ public class MapTests : GameTest
         Assert.Equal("PanelSelectShip", Scene.Shown());
         Assert.Equal(2, GameManager.Instance.LevelCurrent);
         Assert.Equal(GameManager.TypeModeGame.Classic, GameManager.Instance.TypeMode);
+    }
+
+    [Fact]
+    public void EndlessOpensShipSelectAndCloseReturnsToTheMap()
+    {
+        OpenMap();
+        Click(Map.transform, "EndlessObj");
+        Assert.Equal("PanelSelectShip", Scene.Shown());
+        Assert.Equal(GameManager.TypeModeGame.Endless, GameManager.Instance.TypeMode);
+
+        Click(Select.transform, "BtnClose");
+        Assert.Equal("PanelMap", Scene.Shown());
+        Click(Map.transform, "HomeObj");
+        Assert.Equal("PanelHome", Scene.Shown());
     }
 
     [Fact]
@@ -68,6 +90,10 @@ public class MapTests : GameTest
         Assert.False(Select.BtnPlay.interactable);
         Assert.True(Select.BtnShop.gameObject.activeSelf);
         Assert.True(Select.ScrollLoopC.transform.GetChild(1).GetChild(1).gameObject.activeSelf);
+
+        Select.BtnShop.onClick.Invoke();
+        Run(1f);
+        Assert.Equal("PanelShop", Scene.Shown());
     }
 
     [Fact]
