@@ -1,0 +1,139 @@
+/*
+ * Classic levels: launched as the Play button does, then played with a finger on the screen
+ * until the waves are cleared and the Victory page shows.
+ */
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class LevelTests : GameTest
+{
+    // Opens levels 1 to n on a first run, then Home, Map, level n and Play, as a player does.
+    void Launch(int level)
+    {
+        if (level > 1)
+        {
+            string open = string.Join(",", Enumerable.Range(1, level).Select(i => "{\"Level\":\"" + i + "\",\"IsOpen\":true}"));
+            PlayerPrefs.SetInt("MaxLV", level);
+            PlayerPrefs.SetString("AllLevel", "{\"Items\":[" + open + "]}");
+        }
+        Start();
+        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
+        Run(1f);
+        PointerEventData tap = new PointerEventData(null);
+        LevelItemUI item = Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>().Items[level - 1];
+        item.OnPointerDown(tap);
+        item.OnPointerUp(tap);
+        item.OnPointerClick(tap);
+        Run(0.5f);
+        Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>().BtnPlay.onClick.Invoke();
+        Run(1.5f);
+    }
+
+    static Touch Finger(TouchPhase phase, float x)
+    {
+        return new Touch { fingerId = 0, phase = phase, position = new Vector2(x, 288f) };
+    }
+
+    // Puts a finger down and sweeps it left and right under the formation until done.
+    static bool Fight(System.Func<bool> done, float maxSeconds)
+    {
+        Input.SetTouches(Finger(TouchPhase.Began, 540f));
+        Engine.Frame();
+        return Engine.RunUntil(() =>
+        {
+            Input.SetTouches(Finger(TouchPhase.Moved, 540f + 220f * Mathf.Sin(Time.unscaledTime * 2f)));
+            return done();
+        }, maxSeconds);
+    }
+
+    static bool Won()
+    {
+        return Scene.Shown() == "PanelVictory";
+    }
+
+    [Fact]
+    public void LevelOnePlayedToVictory()
+    {
+        Launch(1);
+
+        Assert.True(Fight(Won, 60f));
+
+        GamePlay hud = GamePlay.Instance;
+        Assert.True(hud.Coin > 0);
+        Assert.Equal(2, PlayerPrefs.GetInt("MaxLV"));
+        Assert.True(GameManager.Instance.ListLevelInfos[1].IsOpen);
+        Assert.Equal(100 + hud.Coin, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(hud.Score, GameManager.Instance.ListLevelInfos[0].Score);
+    }
+
+    // Level 3 opens with missiles and a bomb, 4 with gift boxes, 5 with a portal of balloons.
+    [Theory]
+    [InlineData(3)]
+    [InlineData(4)]
+    [InlineData(5)]
+    public void LevelWithTrapGiftOrSpawnWaveReachesVictory(int level)
+    {
+        Launch(level);
+
+        Assert.True(Fight(Won, 90f));
+
+        Assert.Equal(level + 1, PlayerPrefs.GetInt("MaxLV"));
+    }
+
+    [Fact]
+    public void NextStartsLevelTwo()
+    {
+        Launch(1);
+        Fight(Won, 60f);
+        Input.SetTouches();
+
+        Scene.PageOf(Page.Victory).GetComponent<Victory>().NextLevel();
+        Run(1.5f);
+
+        Assert.Equal(2, GameManager.Instance.LevelCurrent);
+        Assert.True(Scene.PageOf(Page.GamePlay).activeSelf);
+        Assert.True(Fight(Won, 60f));
+        Assert.Equal(3, PlayerPrefs.GetInt("MaxLV"));
+    }
+
+    // Drops item k of ItemManager on the ship, as a dying enemy does, and lets it be picked up.
+    static void Eat(int k)
+    {
+        PoolManagerController.Item.Spawn(ItemManager.Instance.arrItem[k], PlayerController.Instance.transform.position, Quaternion.identity);
+        Run(0.1f);
+    }
+
+    static int ShipBullets()
+    {
+        return Object.FindObjectsOfType<Bullet1>().Count(b => b.name == "Bullet1(Clone)");
+    }
+
+    [Fact]
+    public void PickupsAddCoinsGiveFullFireAndRaiseTheBullet()
+    {
+        Launch(1);
+        Input.SetTouches(Finger(TouchPhase.Began, 540f));
+        Run(0.5f);
+
+        Eat(0);
+        Eat(1);
+        Eat(2);
+        Assert.Equal(17, GamePlay.Instance.Coin);
+        Assert.Equal("17", GamePlay.Instance.TextCoin.text);
+
+        Eat(3);
+        Run(0.5f);
+        // A volley leaves the screen in about three shots: one bullet each, six under full fire.
+        Assert.True(ShipBullets() >= 12);
+        Run(3f);
+        Assert.InRange(ShipBullets(), 1, 3);
+
+        for (int i = 0; i < 6; i++)
+        {
+            Eat(4);
+        }
+        Assert.Equal(5, PlayerController.Instance.levelBullet);
+    }
+}
