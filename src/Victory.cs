@@ -115,7 +115,7 @@ public class Victory : MonoBehaviour {
 
     public void WachVideo() {
         
-        int coinCurr = PlayerPrefs.GetInt("Coin");
+        int coinCurr = PlayerPrefs.GetInt("Coin") - Coin;
         API.Instance.ShowVideo(() => {
             DOTween.To((float value)=>{
                 Coin = (int)value;

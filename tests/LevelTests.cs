@@ -53,12 +53,21 @@ public class LevelTests : GameTest
         return Scene.Shown() == "PanelVictory";
     }
 
+    // Plays to the Victory page and lifts the finger; every sixth ending an interstitial comes first.
+    static bool PlayToVictory(float maxSeconds)
+    {
+        bool won = Fight(Won, maxSeconds);
+        Input.SetTouches();
+        Run(1f);
+        return won;
+    }
+
     [Fact]
     public void LevelOnePlayedToVictory()
     {
         Launch(1);
 
-        Assert.True(Fight(Won, 60f));
+        Assert.True(PlayToVictory(60f));
 
         GamePlay hud = GamePlay.Instance;
         Assert.True(hud.Coin > 0);
@@ -72,6 +81,21 @@ public class LevelTests : GameTest
         Assert.Equal(hud.Coin.ToString(), victory.TextCoin.text);
     }
 
+    [Fact]
+    public void VideoDoublesTheRunCoins()
+    {
+        Launch(1);
+        PlayToVictory(60f);
+        int run = GamePlay.Instance.Coin;
+
+        Victory victory = Scene.PageOf(Page.Victory).GetComponent<Victory>();
+        victory.WachVideo();
+        Run(1f);
+
+        Assert.Equal(100 + 2 * run, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal((2 * run).ToString(), victory.TextCoin.text);
+    }
+
     // Level 3 opens with missiles and a bomb, 4 with gift boxes, 5 with a portal of balloons.
     [Theory]
     [InlineData(3)]
@@ -81,7 +105,7 @@ public class LevelTests : GameTest
     {
         Launch(level);
 
-        Assert.True(Fight(Won, 90f));
+        Assert.True(PlayToVictory(90f));
 
         Assert.Equal(level + 1, PlayerPrefs.GetInt("MaxLV"));
         Assert.Equal(level == 3 ? 3 : 1, GameData.Instance.ArrayShipState[1]);
@@ -91,15 +115,14 @@ public class LevelTests : GameTest
     public void NextStartsLevelTwo()
     {
         Launch(1);
-        Fight(Won, 60f);
-        Input.SetTouches();
+        PlayToVictory(60f);
 
         Scene.PageOf(Page.Victory).GetComponent<Victory>().NextLevel();
         Run(1.5f);
 
         Assert.Equal(2, GameManager.Instance.LevelCurrent);
         Assert.True(Scene.PageOf(Page.GamePlay).activeSelf);
-        Assert.True(Fight(Won, 60f));
+        Assert.True(PlayToVictory(60f));
         Assert.Equal(3, PlayerPrefs.GetInt("MaxLV"));
     }
 
