@@ -96,6 +96,26 @@ public class LevelTests : GameTest
         Assert.Equal((2 * run).ToString(), victory.TextCoin.text);
     }
 
+    [Fact]
+    public void RestartPlaysTheLevelAgainAndHomeGoesHome()
+    {
+        Launch(1);
+        PlayToVictory(60f);
+        Victory victory = Scene.PageOf(Page.Victory).GetComponent<Victory>();
+
+        victory.Restart();
+        Run(1f);
+        Assert.Equal("PanelGamePlay", Scene.Shown());
+        Assert.Equal("0", GamePlay.Instance.TextScore.text);
+        Assert.True(PlayToVictory(60f));
+        Assert.Equal(1, GameManager.Instance.LevelCurrent);
+
+        victory.Home();
+        Run(1f);
+        Assert.Equal("PanelHome", Scene.Shown());
+        Assert.False(Scene.Player.activeSelf);
+    }
+
     // Level 3 opens with missiles and a bomb, 4 with gift boxes, 5 with a portal of balloons.
     [Theory]
     [InlineData(3)]
