@@ -160,9 +160,11 @@ public static partial class Scene
 
         static void WireEffects(EffectManager effects)
         {
+            // The boss and drone effects are left to the boss wiring.
+            string[] bosses = { "Fx_War_Boss", "Fx_Boss_Die", "Fx_Bullet_Boss", "Fx_Ice_Tu", "Fx_Ice_Explosive", "Fx_FireDron2" };
             foreach (FieldInfo f in typeof(EffectManager).GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (f.FieldType == typeof(GameObject))
+                if (f.FieldType == typeof(GameObject) && System.Array.IndexOf(bosses, f.Name) < 0)
                 {
                     f.SetValue(effects, Effect(f.Name));
                 }
