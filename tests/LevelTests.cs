@@ -36,27 +36,17 @@ public class LevelTests : GameTest
         return new Touch { fingerId = 0, phase = phase, position = new Vector2(x, 288f) };
     }
 
-    // Puts a finger down and sweeps it left and right under the formation until done.
-    static bool Fight(System.Func<bool> done, float maxSeconds)
+    // Puts a finger down and sweeps it left and right under the formation until the Victory page
+    // shows, then lifts it; every sixth ending an interstitial comes before the figures.
+    static bool PlayToVictory(float maxSeconds)
     {
         Input.SetTouches(Finger(TouchPhase.Began, 540f));
         Engine.Frame();
-        return Engine.RunUntil(() =>
+        bool won = Engine.RunUntil(() =>
         {
             Input.SetTouches(Finger(TouchPhase.Moved, 540f + 220f * Mathf.Sin(Time.unscaledTime * 2f)));
-            return done();
+            return Scene.Shown() == "PanelVictory";
         }, maxSeconds);
-    }
-
-    static bool Won()
-    {
-        return Scene.Shown() == "PanelVictory";
-    }
-
-    // Plays to the Victory page and lifts the finger; every sixth ending an interstitial comes first.
-    static bool PlayToVictory(float maxSeconds)
-    {
-        bool won = Fight(Won, maxSeconds);
         Input.SetTouches();
         Run(1f);
         return won;
