@@ -467,7 +467,7 @@ public class LevelManager : MonoBehaviour
                 waveIndex = 0;
                 levelEndless++;
 
-                if(levelEndless >= WaveCFs.Length - 1)
+                if(levelEndless >= WaveCFs.Length)
                 {
                     levelEndless = 0;
                 }

@@ -220,6 +220,8 @@ public class PlayStateTests : GameTest
         Assert.False(GamePlay.Instance.TextLevel.gameObject.activeSelf);
         FieldInfo config = typeof(LevelManager).GetField("levelEndless", BindingFlags.Instance | BindingFlags.NonPublic);
         LevelManager levels = Object.FindObjectOfType<LevelManager>();
+        FieldInfo configs = typeof(LevelManager).GetField("WaveCFs", BindingFlags.Instance | BindingFlags.NonPublic);
+        configs.SetValue(levels, ((WayConfigData[])configs.GetValue(levels))[..2]); // the next config is the last
         for (int i = 0; i < 60 && (int)config.GetValue(levels) == 0; i++)
         {
             Run(1f);
