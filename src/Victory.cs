@@ -78,8 +78,6 @@ public class Victory : MonoBehaviour {
 
         Coin =levelInfo.Coin;
         TextCoin.text = Coin.ToString();
-        int currentCoin = PlayerPrefs.GetInt("Coin");
-        PlayerPrefs.SetInt("Coin",currentCoin + GamePlay.Instance.Coin);
     }
 
     public void Home() {
@@ -117,7 +115,7 @@ public class Victory : MonoBehaviour {
 
     public void WachVideo() {
         
-        int coinCurr = PlayerPrefs.GetInt("Coin");
+        int coinCurr = PlayerPrefs.GetInt("Coin") - Coin;
         API.Instance.ShowVideo(() => {
             DOTween.To((float value)=>{
                 Coin = (int)value;
