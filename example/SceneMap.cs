@@ -27,6 +27,10 @@ public static partial class Scene
         Type[] drones = { typeof(D1), typeof(D2), typeof(D3), typeof(D4), typeof(D6), typeof(D8), typeof(D9), typeof(D10) };
         data.ArrDrones = Array.ConvertAll(drones, DronePrefab);
 
+        // Ship 4 fires lasers: a thin beam, then a wide one from bullet level 4.
+        BulletManager bullets = roots.Find(r => r.name == "BulletManager").GetComponent<BulletManager>();
+        bullets.Bullet_Laser = new[] { Laser("Laser", "0.15"), Laser("LaserWide", "0.3") };
+
         // The ship waits below the screen until a launch flies it in.
         Player.transform.position = Vector3.down * 8;
     }
@@ -128,9 +132,12 @@ public static partial class Scene
         if (index == 5)
         {
             PlayerSword sword = Make<PlayerSword>("Sword", ship.transform);
-            sword.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
-            sword.BulletConfig = ScriptableObject.CreateInstance<BulletConfig>();
-            sword.BulletConfig.Damage = new[] { 20, 25, 30, 35, 40, 45, 50, 55, 60, 70 };
+            // The slash reaches over the ship's front.
+            BoxCollider2D reach = sword.gameObject.AddComponent<BoxCollider2D>();
+            reach.isTrigger = true;
+            reach.size = new Vector2(4f, 3f);
+            reach.offset = new Vector2(0f, 2f);
+            sword.BulletConfig = Config(2, 1.333f);
             sword.gameObject.SetActive(true);
         }
         ship.SetActive(true);
@@ -158,5 +165,31 @@ public static partial class Scene
         }
         drone.SetActive(true);
         return drone;
+    }
+
+    // A beam that grows, lasts a moment and fades, hurting what it meets on the default layer.
+    static LaserBeam Laser(string name, string width)
+    {
+        LaserBeam laser = Make<LaserBeam>(name, Engine.PrefabRoot);
+        laser.gameObject.AddComponent<LineRenderer>();
+        laser.BulletConfig = Config(1, 0.5f);
+        laser.playerHitLayer = 1;
+        laser.maxLaserSize = 10;
+        JsonUtility.FromJsonOverwrite("{\"TimeLife\":0.3,\"LaserWidth\":" + width + ",\"TimeScale\":0.02}", laser);
+        laser.gameObject.SetActive(true);
+        return laser;
+    }
+
+    // Damage for ship levels 1 to 10 and the time between shots.
+    static BulletConfig Config(int damage, float rate)
+    {
+        BulletConfig config = ScriptableObject.CreateInstance<BulletConfig>();
+        config.Damage = new int[10];
+        for (int i = 0; i < 10; i++)
+        {
+            config.Damage[i] = damage + i;
+        }
+        config.FireRate = new[] { rate };
+        return config;
     }
 }
