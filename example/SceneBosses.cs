@@ -13,8 +13,8 @@ public static partial class Scene
     // Every boss class: B1, B2, B3, B3Fixed, B4, B5, B6, B7. ArrBoss (levels 7..35) holds five of them.
     public static GameObject[] Bosses;
 
-    // The layer of bosses and their guards, that drone lasers and rays look for (the ship is on 8).
-    public const int EnemyLayer = 9;
+    // The layer of enemies, bosses and their guards, that lasers and rays look for (the ship is on 9).
+    public const int EnemyLayer = 8;
 
     static partial void WireBosses()
     {
@@ -32,12 +32,15 @@ public static partial class Scene
         }
 
         BulletManager bm = Root<BulletManager>("BulletManager");
-        bm.ListBulletD1 = new[]
+        if (bm.ListBulletD1.Length == 0)
         {
-            Shell<Bullet1>("BulletD1S1", 40, 0.4f).gameObject, Shell<Bullet1>("BulletD1S2", 40, 0.4f).gameObject,
-            Shell<Bullet1>("BulletD1S3", 40, 0.4f).gameObject, Laser("LaserD1S4", 0.8f),
-            Shell<Bullet1>("BulletD1S5", 40, 0.4f).gameObject, Shell<Bullet1>("BulletD1S6", 40, 0.4f).gameObject
-        };
+            bm.ListBulletD1 = new[]
+            {
+                Shell<Bullet1>("BulletD1S1", 40, 0.4f).gameObject, Shell<Bullet1>("BulletD1S2", 40, 0.4f).gameObject,
+                Shell<Bullet1>("BulletD1S3", 40, 0.4f).gameObject, Laser("LaserD1S4", 0.8f),
+                Shell<Bullet1>("BulletD1S5", 40, 0.4f).gameObject, Shell<Bullet1>("BulletD1S6", 40, 0.4f).gameObject
+            };
+        }
         bm.BulletDrone2 = Shell<Bullet1>("BulletDrone2", 30, 0.6f);
         bm.BulletDrone2.gameObject.AddComponent<BulletD2>();
         BulletD3 d3 = Shell<BulletD3>("BulletDrone3", 50, 0.5f);

@@ -3,29 +3,34 @@
  * boss slot, B3's first defeat unlocks drone 8 through the reward panel, and every drone fires.
  */
 using System.Collections;
-using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class BossTests : GameTest
 {
-    // A new game; a level-node tap on level n, the drone chosen, Play; a touch starts the level.
+    // A new game with levels 1..n open; Home, Map, level n, the drone chosen, Play; a touch starts it.
     void Launch(int level, int drone = 0, bool touch = true)
     {
         PlayerPrefs.DeleteAll();
+        string open = string.Join(",", Enumerable.Range(1, level).Select(i => "{\"Level\":\"" + i + "\",\"IsOpen\":true}"));
+        PlayerPrefs.SetInt("MaxLV", level);
+        PlayerPrefs.SetString("AllLevel", "{\"Items\":[" + open + "]}");
         Restart();
-        GameManager.Instance.LevelCurrent = level;
-        GameObject page = Scene.PageOf(Page.SelectShip);
-        page.SetActive(true);
-        Run(0.1f);
-        SelectShipNew select = page.GetComponent<SelectShipNew>();
+        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
+        Run(1f);
+        PointerEventData tap = new PointerEventData(null);
+        Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>().Items[level - 1].OnPointerClick(tap);
+        Run(0.5f);
+        SelectShipNew select = Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>();
         select.idDrone = drone;
         select.BtnPlay.onClick.Invoke();
         Run(1.5f);
         if (touch)
         {
-            Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(540, 400), phase = TouchPhase.Began });
+            Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(540, 288), phase = TouchPhase.Began });
             Run(0.5f);
         }
     }
@@ -62,8 +67,19 @@ public class BossTests : GameTest
         Launch(7);
         Assert.True(Engine.RunUntil(() => { Hit(5); return Object.FindObjectOfType<Boss>() != null; }, 240));
         Assert.IsType<B1>(Object.FindObjectOfType<Boss>());
-        Assert.True(Engine.RunUntil(() => { Hit(20); return Scene.Shown() == "PanelVictory"; }, 120));
+        Assert.NotNull(Object.FindObjectOfType<WarningBoss>());
+        Drone drone = Object.FindObjectOfType<Drone>();
+        Assert.True(drone.isFire);
+        Assert.True(Engine.RunUntil(() => GamePlay.Instance.BarHealthBoss.anchoredPosition.y == -50, 5));
+        // The finger sweeps to dodge the boss's shots while the bullets hit it.
+        Assert.True(Engine.RunUntil(() =>
+        {
+            Hit(20);
+            Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Moved, position = new Vector2(540f + 300f * Mathf.Sin(Time.time * 3f), 288f) });
+            return Scene.Shown() == "PanelVictory";
+        }, 60));
         Assert.Equal(8, PlayerPrefs.GetInt("MaxLV"));
+        Assert.False(drone.isFire);
     }
 
     [Fact]
@@ -85,8 +101,10 @@ public class BossTests : GameTest
     public void FirstDefeatOfB3MakesDrone8Buyable()
     {
         Launch(21, touch: false);
+        GameObjectManager.Instance.Player.GetComponent<HealthController>().isProtected = true;
         SpawnBoss();
         Assert.True(Engine.RunUntil(() => { Hit(10); return UnlockDrone.Instance.RewardDrone.activeSelf; }, 200));
+        Assert.True(UnlockDrone.Instance.RewardDrone.transform.Cast<Transform>().First(t => t.name == "D10").gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Boss3Die"));
         Assert.Equal(2, PlayerPrefs.GetInt("Dro8"));
         Assert.Equal(2, GameData.Instance.ArrayDroneState[7]);
@@ -100,26 +118,11 @@ public class BossTests : GameTest
         for (int d = 0; d < 8; d++)
         {
             Launch(1, d);
-            Drone drone = Object.FindObjectOfType<Drone>();
             BulletManager bm = BulletManager.Instance;
-            HashSet<string> shots = new HashSet<string> { bm.BulletDrone2.name, bm.BulletDrone3.name, bm.BullletDrone6.name, bm.BulletDrone8.name, bm.BulletDrone10.name, bm.Bullet_Laser[0].name, "ShieldD9" };
-            foreach (GameObject b in bm.ListBulletD1)
-            {
-                shots.Add(b.name);
-            }
-            Assert.True(Engine.RunUntil(() => Fired(shots, drone.transform), 5), drone.name + " fires");
+            // Drones D1, D2, D3, D4, D6, D8, D9 and D10, by their slots.
+            string[] shots = { bm.ListBulletD1[0].name, bm.BulletDrone2.name, bm.BulletDrone3.name, bm.Bullet_Laser[0].name, bm.BullletDrone6.name, bm.BulletDrone8.name, "ShieldD9", bm.BulletDrone10.name };
+            string shot = shots[d] + "(Clone)";
+            Assert.True(Engine.RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<Transform>(), t => t.name == shot), 5), shot);
         }
-    }
-
-    static bool Fired(HashSet<string> shots, Transform drone)
-    {
-        foreach (Transform t in Object.FindObjectsOfType<Transform>())
-        {
-            if (shots.Contains(t.name.Replace("(Clone)", "")))
-            {
-                return true;
-            }
-        }
-        return false;
     }
 }
