@@ -286,6 +286,10 @@ public static partial class Scene
     static GameObject B1()
     {
         B1 b = Boss<B1>("B1", 1500);
+        // Its shield takes the bullets that reach it and no damage.
+        b.ShieldBoss = Trigger(Node("ShieldBoss", b.transform, "Enemy"), 1f);
+        b.ShieldBoss.AddComponent<BossController>();
+        b.ShieldBoss.transform.localPosition = Vector3.down;
         b.Ice1 = Node("Ice1", b.transform);
         b.Ice1.AddComponent<SpriteRenderer>();
         b.Ice2 = Node("Ice2", b.transform);
