@@ -21,7 +21,8 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.Reload();
         Engine.Reset();
         Debug.logEnabled = false;
-        // The store keeps its controller in a static, as a real run would; each test is a new run.
+        // The store and the ad counter keep its controller in a static, as a real run would; each test is a new run.
+        API.CoutGameoverAndVictory = 0;
         typeof(UnityIap).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
