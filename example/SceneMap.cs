@@ -167,13 +167,13 @@ public static partial class Scene
         return drone;
     }
 
-    // A beam that grows, lasts a moment and fades, hurting what it meets on the default layer.
+    // A beam that grows, lasts a moment and fades, hurting what it meets on the enemies' layer.
     static LaserBeam Laser(string name, string width)
     {
         LaserBeam laser = Make<LaserBeam>(name, Engine.PrefabRoot);
         laser.gameObject.AddComponent<LineRenderer>();
         laser.BulletConfig = Config(1, 0.5f);
-        laser.playerHitLayer = 1;
+        laser.playerHitLayer = 1 << 8;
         laser.maxLaserSize = 10;
         JsonUtility.FromJsonOverwrite("{\"TimeLife\":0.3,\"LaserWidth\":" + width + ",\"TimeScale\":0.02}", laser);
         laser.gameObject.SetActive(true);
