@@ -125,4 +125,16 @@ public class BossTests : GameTest
             Assert.True(Engine.RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<Transform>(), t => t.name == shot), 5), shot);
         }
     }
+
+    [Fact]
+    public void DroneStopsWhenTheShipDies()
+    {
+        Launch(1, 1);
+        Run(2.5f);
+        Drone drone = Object.FindObjectOfType<Drone>();
+        GameObjectManager.Instance.Player.GetComponent<PlayerController>().TakeDamage(10);
+        Run(3f);
+        Assert.False(drone.isFire);
+        Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name == "BulletDrone2(Clone)");
+    }
 }
