@@ -321,6 +321,15 @@ public static partial class Scene
             {
                 Set(b, "BS" + i, Shot("BulletB4S" + i, 4));
             }
+            // Against ship 4 it turns six lasers with it.
+            LaserBeamB4 laser = Part<LaserBeamB4>("LaserB4", null, "EnemyTrap");
+            laser.gameObject.AddComponent<LineRenderer>();
+            laser.playerHitLayer = 1 << 9;
+            laser.maxLaserSize = 12;
+            Set(laser, "TimeLife", 1.5f);
+            Set(laser, "LaserWidth", 0.2f);
+            Set(laser, "TimeScale", 0.01f);
+            Set(b, "BS4", laser.gameObject);
             Set(b, "LineWarning", LineWarning("LineWarningB4", true));
             Set(b, "FxSpawnMiniBoss", Fx("FxSpawnMiniBoss"));
             Placeholder.Fill(b);
