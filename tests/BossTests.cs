@@ -113,6 +113,18 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void LaterDefeatsOfB3GoStraightToVictory()
+    {
+        Launch(21, touch: false);
+        PlayerPrefs.SetInt("Boss3Die", 1);
+        GameObjectManager.Instance.Player.GetComponent<HealthController>().isProtected = true;
+        SpawnBoss();
+        Assert.True(Engine.RunUntil(() => { Hit(10); return Scene.Shown() == "PanelVictory"; }, 200));
+        Assert.False(UnlockDrone.Instance.RewardDrone.activeSelf);
+        Assert.Equal(2, PlayerPrefs.GetInt("Boss3Die"));
+    }
+
+    [Fact]
     public void EachDroneFires()
     {
         for (int d = 0; d < 8; d++)
