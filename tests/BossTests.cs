@@ -47,12 +47,19 @@ public class BossTests : GameTest
         }
     }
 
-    // LevelManager's boss spawn for the current level: warning, then the boss of its slot.
-    static void SpawnBoss()
+    // The ship's shield holds while LevelManager brings in the boss of the level's slot (or boss
+    // class b of Scene.Bosses placed there): its warning, then the boss.
+    void Fight(int level, int b = -1)
     {
-        LevelManager level = Object.FindObjectOfType<LevelManager>();
+        Launch(level, touch: false);
+        GameObjectManager.Instance.Player.GetComponent<HealthController>().isProtected = true;
+        if (b >= 0)
+        {
+            DataManager.Instance.ArrBoss[level / 7 - 1] = Scene.Bosses[b];
+        }
+        LevelManager manager = Object.FindObjectOfType<LevelManager>();
         MethodInfo spawn = typeof(LevelManager).GetMethod("SpawnBoss", BindingFlags.Instance | BindingFlags.NonPublic);
-        level.StartCoroutine((IEnumerator)spawn.Invoke(level, null));
+        manager.StartCoroutine((IEnumerator)spawn.Invoke(manager, null));
     }
 
     // A boss's shot, laser, lightning or mace is out.
@@ -87,22 +94,17 @@ public class BossTests : GameTest
     {
         for (int i = 0; i < 8; i++)
         {
-            Launch(7, touch: false);
-            GameObjectManager.Instance.Player.GetComponent<HealthController>().isProtected = true;
-            GameObject prefab = Scene.Bosses[i];
-            DataManager.Instance.ArrBoss[0] = prefab;
-            SpawnBoss();
-            Assert.True(Engine.RunUntil(Attacking, 20), prefab.name + " attacks");
-            Assert.True(Engine.RunUntil(() => { Hit(2); return PlayerPrefs.GetInt("MaxLV") == 8; }, 400), prefab.name + " dies");
+            Fight(7, i);
+            string prefab = Scene.Bosses[i].name;
+            Assert.True(Engine.RunUntil(Attacking, 20), prefab + " attacks");
+            Assert.True(Engine.RunUntil(() => { Hit(2); return PlayerPrefs.GetInt("MaxLV") == 8; }, 400), prefab + " dies");
         }
     }
 
     [Fact]
     public void FirstDefeatOfB3MakesDrone8Buyable()
     {
-        Launch(21, touch: false);
-        GameObjectManager.Instance.Player.GetComponent<HealthController>().isProtected = true;
-        SpawnBoss();
+        Fight(21);
         Assert.True(Engine.RunUntil(() => { Hit(10); return UnlockDrone.Instance.RewardDrone.activeSelf; }, 200));
         Assert.True(UnlockDrone.Instance.RewardDrone.transform.Cast<Transform>().First(t => t.name == "D10").gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Boss3Die"));
@@ -115,10 +117,9 @@ public class BossTests : GameTest
     [Fact]
     public void LaterDefeatsOfB3GoStraightToVictory()
     {
-        Launch(21, touch: false);
+        Fight(21);
+        // B3 fell in an earlier run (the count is read when it dies).
         PlayerPrefs.SetInt("Boss3Die", 1);
-        GameObjectManager.Instance.Player.GetComponent<HealthController>().isProtected = true;
-        SpawnBoss();
         Assert.True(Engine.RunUntil(() => { Hit(10); return Scene.Shown() == "PanelVictory"; }, 200));
         Assert.False(UnlockDrone.Instance.RewardDrone.activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt("Boss3Die"));
