@@ -136,6 +136,9 @@ public class BossTests : GameTest
             string[] shots = { bm.ListBulletD1[0].name, bm.BulletDrone2.name, bm.BulletDrone3.name, bm.Bullet_Laser[0].name, bm.BullletDrone6.name, bm.BulletDrone8.name, "ShieldD9", bm.BulletDrone10.name };
             string shot = shots[d] + "(Clone)";
             Assert.True(Engine.RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<Transform>(), t => t.name == shot), 5), shot);
+            // It flies beside the ship (D9 on it).
+            Vector3 beside = Object.FindObjectOfType<Drone>().transform.position - GameObjectManager.Instance.Player.transform.position;
+            Assert.True(beside.magnitude < 1.2f, shot + " beside the ship");
         }
     }
 
