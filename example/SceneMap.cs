@@ -135,9 +135,9 @@ public static partial class Scene
             // The slash reaches over the ship's front.
             BoxCollider2D reach = sword.gameObject.AddComponent<BoxCollider2D>();
             reach.isTrigger = true;
-            reach.size = new Vector2(4f, 3f);
-            reach.offset = new Vector2(0f, 2f);
-            sword.BulletConfig = Config(2, 1.333f);
+            reach.size = new Vector2(4f, 6f);
+            reach.offset = new Vector2(0f, 3.5f);
+            sword.BulletConfig = Config(60, 1.333f);
             sword.gameObject.SetActive(true);
         }
         ship.SetActive(true);
