@@ -6,7 +6,6 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 public class BossTests : GameTest
@@ -15,15 +14,10 @@ public class BossTests : GameTest
     void Launch(int level, int drone = 0, bool touch = true)
     {
         PlayerPrefs.DeleteAll();
-        string open = string.Join(",", Enumerable.Range(1, level).Select(i => "{\"Level\":\"" + i + "\",\"IsOpen\":true}"));
-        PlayerPrefs.SetInt("MaxLV", level);
-        PlayerPrefs.SetString("AllLevel", "{\"Items\":[" + open + "]}");
+        OpenLevels(level);
         Restart();
-        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
-        Run(1f);
-        PointerEventData tap = new PointerEventData(null);
-        Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>().Items[level - 1].OnPointerClick(tap);
-        Run(0.5f);
+        OpenMap();
+        TapLevel(level);
         SelectShipNew select = Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>();
         select.idDrone = drone;
         select.BtnPlay.onClick.Invoke();

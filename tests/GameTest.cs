@@ -4,8 +4,10 @@
  */
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -39,6 +41,32 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         PlayerPrefs.Reload();
         Start();
+    }
+
+    // Saves levels 1 to n as open, as after playing them.
+    protected static void OpenLevels(int n)
+    {
+        string open = string.Join(",", Enumerable.Range(1, n).Select(i => "{\"Level\":\"" + i + "\",\"IsOpen\":true}"));
+        PlayerPrefs.SetInt("MaxLV", n);
+        PlayerPrefs.SetString("AllLevel", "{\"Items\":[" + open + "]}");
+    }
+
+    // From Home to the map, as the Play button does.
+    protected static void OpenMap()
+    {
+        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
+        Run(1f);
+    }
+
+    // A tap on a level item: down, up and click, as the event system sends them.
+    protected static void TapLevel(int level)
+    {
+        LevelItemUI item = Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>().Items[level - 1];
+        PointerEventData tap = new PointerEventData(null);
+        item.OnPointerDown(tap);
+        item.OnPointerUp(tap);
+        item.OnPointerClick(tap);
+        Run(0.5f);
     }
 
     protected static void Run(float seconds)

@@ -4,7 +4,6 @@
  */
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 public class LevelTests : GameTest
@@ -14,19 +13,11 @@ public class LevelTests : GameTest
     {
         if (level > 1)
         {
-            string open = string.Join(",", Enumerable.Range(1, level).Select(i => "{\"Level\":\"" + i + "\",\"IsOpen\":true}"));
-            PlayerPrefs.SetInt("MaxLV", level);
-            PlayerPrefs.SetString("AllLevel", "{\"Items\":[" + open + "]}");
+            OpenLevels(level);
         }
         Start();
-        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
-        Run(1f);
-        PointerEventData tap = new PointerEventData(null);
-        LevelItemUI item = Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>().Items[level - 1];
-        item.OnPointerDown(tap);
-        item.OnPointerUp(tap);
-        item.OnPointerClick(tap);
-        Run(0.5f);
+        OpenMap();
+        TapLevel(level);
         Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>().BtnPlay.onClick.Invoke();
         Run(1.5f);
     }

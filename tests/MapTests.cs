@@ -11,25 +11,6 @@ public class MapTests : GameTest
     static ArcadeMapPage Map => Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>();
     static SelectShipNew Select => Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>();
 
-    // From Home to the map, as the Play button does.
-    void OpenMap()
-    {
-        Start();
-        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
-        Run(1f);
-    }
-
-    // A tap on a level item: down, up and click, as the event system sends them.
-    static void TapLevel(int level)
-    {
-        LevelItemUI item = Map.Items[level - 1];
-        PointerEventData tap = new PointerEventData(null);
-        item.OnPointerDown(tap);
-        item.OnPointerUp(tap);
-        item.OnPointerClick(tap);
-        Run(0.5f);
-    }
-
     // A horizontal swipe over a carousel (negative dx: to the next item).
     static void Swipe(ScrollLoop scroll, float dx)
     {
@@ -49,6 +30,7 @@ public class MapTests : GameTest
     {
         PlayerPrefs.SetInt("MaxLV", 3);
         PlayerPrefs.SetString("AllLevel", "{\"Items\":[{\"Level\":\"1\",\"IsOpen\":true},{\"Level\":\"2\",\"IsOpen\":true},{\"Level\":\"3\",\"IsOpen\":true}]}");
+        Start();
         OpenMap();
         Assert.Equal("PanelMap", Scene.Shown());
         Assert.True(Map.Items[6].IsBoss);
@@ -66,6 +48,7 @@ public class MapTests : GameTest
     [Fact]
     public void EndlessOpensShipSelectAndCloseReturnsToTheMap()
     {
+        Start();
         OpenMap();
         Click(Map.transform, "EndlessObj");
         Assert.Equal("PanelSelectShip", Scene.Shown());
@@ -80,6 +63,7 @@ public class MapTests : GameTest
     [Fact]
     public void LockedShipDisablesPlayAndShowsShop()
     {
+        Start();
         OpenMap();
         TapLevel(1);
         Assert.True(Select.BtnPlay.interactable);
@@ -103,6 +87,7 @@ public class MapTests : GameTest
         {
             PlayerPrefs.SetInt("Ship" + i, 3);
         }
+        Start();
         OpenMap();
         TapLevel(1);
         Assert.Equal(2, PlayerPrefs.GetInt("Ship6"));
@@ -116,6 +101,7 @@ public class MapTests : GameTest
     [Fact]
     public void LaunchShowsHudSpawnsShipAndStartsPlaying()
     {
+        Start();
         OpenMap();
         TapLevel(1);
         Select.BtnPlay.onClick.Invoke();

@@ -3,7 +3,6 @@
  */
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 public class PlayStateTests : GameTest
@@ -21,21 +20,16 @@ public class PlayStateTests : GameTest
     {
         API.CoutGameoverAndVictory = 0; // a new run of the game counts game ends from 0
         Start();
-        Scene.PageOf(Page.Home).GetComponent<Home>().Play();
-        Run(1f);
-        ArcadeMapPage map = Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>();
+        OpenMap();
         if (endless)
         {
-            map.Endless();
+            Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>().Endless();
+            Run(0.5f);
         }
         else
         {
-            PointerEventData tap = new PointerEventData(null);
-            map.Items[0].OnPointerDown(tap);
-            map.Items[0].OnPointerUp(tap);
-            map.Items[0].OnPointerClick(tap);
+            TapLevel(1);
         }
-        Run(0.5f);
         Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>().BtnPlay.onClick.Invoke();
         Run(1.5f);
         Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(540, 400), phase = TouchPhase.Began });
