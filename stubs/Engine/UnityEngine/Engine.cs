@@ -154,7 +154,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
-                if (child.gameObject.active && nowActive == go.activeInHierarchy)
+                if (child.gameObject.active)
                 {
                     ActivationChanged(child.gameObject, nowActive);
                 }
