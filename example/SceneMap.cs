@@ -27,10 +27,6 @@ public static partial class Scene
         Type[] drones = { typeof(D1), typeof(D2), typeof(D3), typeof(D4), typeof(D6), typeof(D8), typeof(D9), typeof(D10) };
         data.ArrDrones = Array.ConvertAll(drones, DronePrefab);
 
-        // Ship 4 fires lasers: a thin beam, then a wide one from bullet level 4.
-        BulletManager bullets = roots.Find(r => r.name == "BulletManager").GetComponent<BulletManager>();
-        bullets.Bullet_Laser = new[] { Laser("Laser", "0.15"), Laser("LaserWide", "0.3") };
-
         // The ship waits below the screen until a launch flies it in.
         Player.transform.position = Vector3.down * 8;
     }
@@ -165,19 +161,6 @@ public static partial class Scene
         }
         drone.SetActive(true);
         return drone;
-    }
-
-    // A beam that grows, lasts a moment and fades, hurting what it meets on the enemies' layer.
-    static LaserBeam Laser(string name, string width)
-    {
-        LaserBeam laser = Make<LaserBeam>(name, Engine.PrefabRoot);
-        laser.gameObject.AddComponent<LineRenderer>();
-        laser.BulletConfig = Config(1, 0.5f);
-        laser.playerHitLayer = 1 << 8;
-        laser.maxLaserSize = 10;
-        JsonUtility.FromJsonOverwrite("{\"TimeLife\":0.3,\"LaserWidth\":" + width + ",\"TimeScale\":0.02}", laser);
-        laser.gameObject.SetActive(true);
-        return laser;
     }
 
     // Damage for ship levels 1 to 10 and the time between shots.
