@@ -4,6 +4,7 @@
  * Each job's wiring lives in a partial file beside this one.
  */
 using System.Collections.Generic;
+using System.Reflection;
 using Com.LuisPedroFonseca.ProCamera2D;
 using PathologicalGames;
 using UnityEngine;
@@ -107,6 +108,22 @@ public static partial class Scene
             root.SetActive(true);
         }
         Player.SetActive(true);
+    }
+
+    // A private serialized field, as the editor reads and sets it.
+    static T Field<T>(object o, string field)
+    {
+        return (T)FieldOf(o, field).GetValue(o);
+    }
+
+    static void Set(object o, string field, object value)
+    {
+        FieldOf(o, field).SetValue(o, value);
+    }
+
+    static FieldInfo FieldOf(object o, string field)
+    {
+        return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
     }
 
     public static GameObject PageOf(Page page)

@@ -4,7 +4,6 @@
  * panel of UnlockDrone.
  */
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -115,12 +114,6 @@ public static partial class Scene
             go.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
             go.GetComponent<BoxCollider2D>().isTrigger = true;
             return go;
-        }
-
-        // A private serialized field, as the editor would set it.
-        static void Set(object o, string field, object value)
-        {
-            o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
         }
 
         static BulletConfig Config(int damage, float speed, float rate)

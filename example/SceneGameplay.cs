@@ -40,11 +40,6 @@ public static partial class Scene
             return roots.Find(r => r.GetComponent<T>() != null).GetComponent<T>();
         }
 
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
         // A template under the prefab root: active itself, asleep until cloned.
         static T Prefab<T>(string name, string tag = "Untagged") where T : Component
         {
@@ -330,7 +325,7 @@ public static partial class Scene
         static void WireHud(GamePlay hud)
         {
             hud.TextWaveInfo.gameObject.AddComponent<Animation>();
-            RectTransform ready = (RectTransform)typeof(GamePlay).GetField("ReadyObj", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(hud);
+            RectTransform ready = Field<RectTransform>(hud, "ReadyObj");
             Placeholder.Fill(ready.gameObject.AddComponent<ReadyAniamation>());
         }
     }

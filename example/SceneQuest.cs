@@ -3,7 +3,6 @@
  * (what the counter at Id-1 counts, three tiers each), the daily tab with its row prefab, the tab
  * buttons and the close button.
  */
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,12 +28,12 @@ public static partial class Scene
     static partial void WireQuest()
     {
         QuestManager q = PageOf(global::Page.Quest).GetComponent<QuestManager>();
-        Transform content = QuestField<Transform>(q, "ContentAchievement");
-        content.SetParent(QuestField<GameObject>(q, "ScrollAchieve").transform, false);
-        QuestField<Transform>(q, "ContentDaily").SetParent(QuestField<GameObject>(q, "ScrollDaily").transform, false);
-        Labelled(QuestField<Button>(q, "BtnAchi"));
-        Labelled(QuestField<Button>(q, "BtnDaily"));
-        QuestField<Button>(q, "BtnClose").onClick.AddListener(q.CloseClick);
+        Transform content = Field<Transform>(q, "ContentAchievement");
+        content.SetParent(Field<GameObject>(q, "ScrollAchieve").transform, false);
+        Field<Transform>(q, "ContentDaily").SetParent(Field<GameObject>(q, "ScrollDaily").transform, false);
+        Labelled(Field<Button>(q, "BtnAchi"));
+        Labelled(Field<Button>(q, "BtnDaily"));
+        Field<Button>(q, "BtnClose").onClick.AddListener(q.CloseClick);
 
         for (int id = 1; id <= 17; id++)
         {
@@ -55,7 +54,7 @@ public static partial class Scene
         ItemDailyNew daily = Make<ItemDailyNew>("ItemDailyNew", Engine.PrefabRoot);
         Labelled(daily.BtnReward).gameObject.SetActive(false);
         daily.gameObject.SetActive(true);
-        QuestField(q, "ItemDaily", daily.gameObject);
+        Set(q, "ItemDaily", daily.gameObject);
     }
 
     // A button as the editor makes it: an Image on it and a text label under it.
@@ -66,15 +65,5 @@ public static partial class Scene
         label.transform.SetParent(b.transform, false);
         label.AddComponent<TextMeshProUGUI>();
         return b;
-    }
-
-    static T QuestField<T>(object o, string field)
-    {
-        return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-    }
-
-    static void QuestField(object o, string field, object value)
-    {
-        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
     }
 }
