@@ -110,6 +110,33 @@ public static partial class Scene
         Player.SetActive(true);
     }
 
+    // A carousel whose children each hold an icon (child 0) and a lock overlay (child 1).
+    static ScrollLoop Carousel(string name, int count, Transform parent)
+    {
+        ScrollLoop scroll = Make<ScrollLoop>(name, parent);
+        for (int i = 0; i < count; i++)
+        {
+            Transform slot = new GameObject(name + i).transform;
+            slot.SetParent(scroll.transform, false);
+            new GameObject("Icon").transform.SetParent(slot, false);
+            new GameObject("Lock").transform.SetParent(slot, false);
+        }
+        scroll.gameObject.SetActive(true);
+        return scroll;
+    }
+
+    // count active children of parent, named name1, name2 ...
+    static GameObject[] Children(string name, Transform parent, int count)
+    {
+        GameObject[] items = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            items[i] = new GameObject(name + (i + 1));
+            items[i].transform.SetParent(parent, false);
+        }
+        return items;
+    }
+
     // A private serialized field, as the editor reads and sets it.
     static T Field<T>(object o, string field)
     {

@@ -63,8 +63,8 @@ public static partial class Scene
         SelectShipNew select = PageOf(global::Page.SelectShip).GetComponent<SelectShipNew>();
         select.ScrollLoopC = Carousel("Ships", 6, select.transform);
         select.ScrollLoopD = Carousel("Drones", 8, select.transform);
-        select.ArrCat = Previews("Ship", 6, select.transform);
-        select.ArrDrone = Previews("Drone", 8, select.transform);
+        select.ArrCat = Children("ShipPreview", select.transform, 6);
+        select.ArrDrone = Children("DronePreview", select.transform, 8);
         select.BtnPlay = UiButton("BtnPlay", select.transform);
         select.BtnShop = UiButton("BtnShop", select.transform);
         UiButton("BtnClose", select.transform).onClick.AddListener(select.CloseClick);
@@ -81,32 +81,6 @@ public static partial class Scene
             }
         }
         return null;
-    }
-
-    // A carousel whose children each hold an icon (child 0) and a lock overlay (child 1).
-    static ScrollLoop Carousel(string name, int count, Transform parent)
-    {
-        ScrollLoop scroll = Make<ScrollLoop>(name, parent);
-        for (int i = 0; i < count; i++)
-        {
-            Transform slot = new GameObject(name + i).transform;
-            slot.SetParent(scroll.transform, false);
-            new GameObject("Icon").transform.SetParent(slot, false);
-            new GameObject("Lock").transform.SetParent(slot, false);
-        }
-        scroll.gameObject.SetActive(true);
-        return scroll;
-    }
-
-    static GameObject[] Previews(string name, int count, Transform parent)
-    {
-        GameObject[] previews = new GameObject[count];
-        for (int i = 0; i < count; i++)
-        {
-            previews[i] = new GameObject(name + "Preview" + (i + 1));
-            previews[i].transform.SetParent(parent, false);
-        }
-        return previews;
     }
 
     static Button UiButton(string name, Transform parent)

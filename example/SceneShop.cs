@@ -31,8 +31,8 @@ public static partial class Scene
         {
             shop.ShopDroneDatas[i] = ShopConfig("Drone" + (i + 1), i == 0 ? 0 : 1000 * (i + 1), i == 0 ? "" : "$0.99");
         }
-        shop.ScrollLoopC = Carousel("ScrollLoopC", t, 6);
-        shop.ScrollLoopD = Carousel("ScrollLoopD", t, 8);
+        shop.ScrollLoopC = Carousel("ScrollLoopC", 6, t);
+        shop.ScrollLoopD = Carousel("ScrollLoopD", 8, t);
         shop.ArrCat = Children("Cats", t, 6);
         shop.ArrDrone = Children("Drones", t, 8);
         shop.ImgTriangle = Children("Triangles", t, 6);
@@ -53,25 +53,5 @@ public static partial class Scene
         c.CostCoin = coin;
         c.CostDola = price;
         return c;
-    }
-
-    static ScrollLoop Carousel(string name, Transform parent, int count)
-    {
-        ScrollLoop loop = Make<ScrollLoop>(name, parent);
-        Children("Item", loop.transform, count);
-        loop.gameObject.SetActive(true);
-        return loop;
-    }
-
-    // count active children of parent, named name1, name2 ...
-    static GameObject[] Children(string name, Transform parent, int count)
-    {
-        GameObject[] items = new GameObject[count];
-        for (int i = 0; i < count; i++)
-        {
-            items[i] = new GameObject(name + (i + 1));
-            items[i].transform.SetParent(parent, false);
-        }
-        return items;
     }
 }
