@@ -110,6 +110,12 @@ public static partial class Scene
         Player.SetActive(true);
     }
 
+    // A scene object made by the start, found among the top-level objects (they are not awake yet).
+    static T Root<T>() where T : Component
+    {
+        return roots.Find(r => r.GetComponent<T>() != null).GetComponent<T>();
+    }
+
     // A carousel whose children each hold an icon (child 0) and a lock overlay (child 1).
     static ScrollLoop Carousel(string name, int count, Transform parent)
     {

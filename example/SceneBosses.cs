@@ -24,7 +24,7 @@ public static partial class Scene
 
         public static void Wire()
         {
-            EffectManager fx = Root<EffectManager>("EffectManager");
+            EffectManager fx = Root<EffectManager>();
             fx.Fx_Boss_Die = Fx("Fx_Boss_Die");
             fx.Fx_War_Boss = WarningBossFx();
             fx.Fx_Ice_Tu = Fx("Fx_Ice_Tu");
@@ -32,7 +32,7 @@ public static partial class Scene
             fx.Fx_FireDron2 = Fx("Fx_FireDron2");
             fx.Fx_Bullet_Boss = Fx("Fx_Bullet_Boss");
 
-            BulletManager bm = Root<BulletManager>("BulletManager");
+            BulletManager bm = Root<BulletManager>();
             bm.BulletDrone2 = Shell<Bullet1>("BulletDrone2", 30, 0.6f);
             bm.BulletDrone2.gameObject.AddComponent<BulletD2>();
             BulletD3 d3 = Shell<BulletD3>("BulletDrone3", 50, 0.5f);
@@ -52,7 +52,7 @@ public static partial class Scene
             bm.NamDamR = Fist("NamDamR", new Vector3(0, 0, 30));
 
             // The shield drone puts a fading shield around the ship.
-            foreach (GameObject drone in Root<DataManager>("DataManager").ArrDrones)
+            foreach (GameObject drone in Root<DataManager>().ArrDrones)
             {
                 D9 d9 = drone.GetComponent<D9>();
                 if (d9 != null)
@@ -64,14 +64,14 @@ public static partial class Scene
             }
 
             Bosses = new[] { B1(), B2(), B3(), B3Fixed(), B4(), B5(), B6(), B7() };
-            DataManager data = Root<DataManager>("DataManager");
+            DataManager data = Root<DataManager>();
             data.ArrBoss = new[] { Bosses[0], Bosses[1], Bosses[2], Bosses[4], Bosses[5] };
             GameObject icon = Trigger(Node("IconBoss", null, "IconBoss"), 0.6f);
             icon.AddComponent<IconBoss>();
             data.IconBoss = icon;
 
             // The reward panel shows the drone won; a tap anywhere goes on.
-            UnlockDrone unlock = Root<UnlockDrone>("UnlockDrone");
+            UnlockDrone unlock = Root<UnlockDrone>();
             GameObject reward = Page<Button>("PanelRewardDrone").gameObject;
             reward.GetComponent<Button>().onClick.AddListener(unlock.TapScreen);
             unlock.RewardDrone = reward;
@@ -79,12 +79,6 @@ public static partial class Scene
             {
                 Set(unlock, d, Node(d, reward.transform));
             }
-        }
-
-        // A scene object made by the start, found among the top-level objects (they are not awake yet).
-        static T Root<T>(string name) where T : Component
-        {
-            return roots.Find(r => r.name == name).GetComponent<T>();
         }
 
         // An object under parent (the prefab holder when null), active in itself.

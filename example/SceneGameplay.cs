@@ -35,11 +35,6 @@ public static partial class Scene
             WireHud(PageOf(global::Page.GamePlay).GetComponent<GamePlay>());
         }
 
-        static T Root<T>() where T : Component
-        {
-            return roots.Find(r => r.GetComponent<T>() != null).GetComponent<T>();
-        }
-
         // A template under the prefab root: active itself, asleep until cloned.
         static T Prefab<T>(string name, string tag = "Untagged") where T : Component
         {

@@ -17,7 +17,7 @@ public static partial class Scene
     {
         WireMapPage();
         WireSelectShip();
-        DataManager data = roots.Find(r => r.name == "DataManager").GetComponent<DataManager>();
+        DataManager data = Root<DataManager>();
         data.ArrPlayer = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
