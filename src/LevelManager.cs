@@ -498,6 +498,7 @@ public class LevelManager : MonoBehaviour
         else if(GameManager.Instance.TypeMode == GameManager.TypeModeGame.Endless)
         {
             Debug.Log("Endless!");
+            ResetWayIndex();
             LoadLevelData2(WaveCFs[levelEndless]);
         }
     }

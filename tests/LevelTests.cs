@@ -127,6 +127,27 @@ public class LevelTests : GameTest
         Assert.Equal(3, PlayerPrefs.GetInt("MaxLV"));
     }
 
+    [Fact]
+    public void EndlessAfterAWonLevelStartsAtItsFirstWave()
+    {
+        Launch(1);
+        PlayToVictory(60f);
+        Scene.PageOf(Page.Victory).GetComponent<Victory>().Home();
+        Run(1f);
+        OpenMap();
+        Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>().Endless();
+        Run(0.5f);
+        Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>().BtnPlay.onClick.Invoke();
+        Run(1.5f);
+        Assert.Empty(Object.FindObjectsOfType<Enemy>());
+
+        Input.SetTouches(Finger(TouchPhase.Began, 540f));
+        int most = 0;
+        Engine.RunUntil(() => (most = System.Math.Max(most, Object.FindObjectsOfType<Enemy>().Length)) < 0, 3f);
+
+        Assert.Equal(3, most); // the first wave of the first endless config
+    }
+
     // Drops item k of ItemManager on the ship, as a dying enemy does, and lets it be picked up.
     static void Eat(int k)
     {
