@@ -79,6 +79,7 @@ public class ItemAchi : MonoBehaviour
 
             GameManager.Instance.TypeMode = GameManager.TypeModeGame.Endless;
             UIManager.Instance.ActiveUI(Page.SelectShip, 0f);
+            ActiveUI();
             return;
         }
         if (Id == 15)
