@@ -39,6 +39,12 @@ public static partial class Scene
         shop.ImgUpgrade = Children("Levels", shop.UpgradeObj, 10);
         shop.PuDefineBuyShip = Make<PopupDefineBuy>("PuDefineBuyShip", t);
         shop.PuDefineBuyDrone = Make<PopupDefineBuy>("PuDefineBuyDrone", t);
+        // The ship's buy buttons show only while it is for sale, its upgrade only once it is owned.
+        foreach (Component c in new Component[] { shop.BtnBuyCoinS, shop.BtnbuyDolaS, shop.TxtCoinS, shop.TxtDolaS })
+        {
+            c.transform.SetParent(shop.LockObj.transform, false);
+        }
+        shop.BtnUpgrade.transform.SetParent(shop.UnlockObj.transform, false);
         shop.BtnShip.onClick.AddListener(shop.ShipUI);
         shop.BtnDrone.onClick.AddListener(shop.DoneUI);
 

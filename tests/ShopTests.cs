@@ -35,6 +35,27 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void AnOwnedShipShowsOnlyItsUpgradeAShipForSaleOnlyItsBuyButtons()
+    {
+        ShopControllerNew shop = OpenShop(0);
+        Assert.True(shop.BtnUpgrade.gameObject.activeInHierarchy);
+        Assert.False(shop.BtnBuyCoinS.gameObject.activeInHierarchy);
+        Assert.False(shop.BtnbuyDolaS.gameObject.activeInHierarchy);
+
+        for (int i = 0; i < 3; i++) // to ship 4, for sale at the start
+        {
+            shop.ScrollLoopC.OnPointerDown(new PointerEventData(null) { position = new Vector2(800, 900) });
+            shop.ScrollLoopC.OnPointerUp(new PointerEventData(null) { position = new Vector2(300, 900) });
+            Run(0.5f);
+        }
+
+        Assert.Equal(3, shop.ScrollLoopC.CurIndex);
+        Assert.False(shop.BtnUpgrade.gameObject.activeInHierarchy);
+        Assert.True(shop.BtnBuyCoinS.gameObject.activeInHierarchy);
+        Assert.True(shop.BtnbuyDolaS.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
     public void TooFewCoinsOpensThePopupWhoseBuyLeadsToThePacksAndBack()
     {
         ShopControllerNew shop = OpenShop(499);
