@@ -69,6 +69,14 @@ public abstract class GameTest : IDisposable
         Run(0.5f);
     }
 
+    // A horizontal swipe over a carousel (negative dx: to the next item).
+    protected static void Swipe(ScrollLoop scroll, float dx)
+    {
+        scroll.OnPointerDown(new PointerEventData(null) { position = new Vector2(540, 500) });
+        scroll.OnPointerUp(new PointerEventData(null) { position = new Vector2(540 + dx, 500) });
+        Run(0.5f);
+    }
+
     protected static void Run(float seconds)
     {
         Engine.Run(seconds);

@@ -2,7 +2,6 @@
  * The level map and ship select: picking a level, choosing ship and drone, and the launch.
  */
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -10,14 +9,6 @@ public class MapTests : GameTest
 {
     static ArcadeMapPage Map => Scene.PageOf(Page.Map).GetComponent<ArcadeMapPage>();
     static SelectShipNew Select => Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>();
-
-    // A horizontal swipe over a carousel (negative dx: to the next item).
-    static void Swipe(ScrollLoop scroll, float dx)
-    {
-        scroll.OnPointerDown(new PointerEventData(null) { position = new Vector2(540, 500) });
-        scroll.OnPointerUp(new PointerEventData(null) { position = new Vector2(540 + dx, 500) });
-        Run(0.5f);
-    }
 
     static void Click(Transform page, string button)
     {

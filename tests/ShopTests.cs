@@ -3,7 +3,6 @@
  * packs through the store, which answers unpaid unless the test completes the purchase.
  */
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -44,9 +43,7 @@ public class ShopTests : GameTest
 
         for (int i = 0; i < 3; i++) // to ship 4, for sale at the start
         {
-            shop.ScrollLoopC.OnPointerDown(new PointerEventData(null) { position = new Vector2(800, 900) });
-            shop.ScrollLoopC.OnPointerUp(new PointerEventData(null) { position = new Vector2(300, 900) });
-            Run(0.5f);
+            Swipe(shop.ScrollLoopC, -500);
         }
 
         Assert.Equal(3, shop.ScrollLoopC.CurIndex);
@@ -83,9 +80,7 @@ public class ShopTests : GameTest
         ShopControllerNew shop = OpenShop(3000);
         shop.BtnDrone.onClick.Invoke();
         Run(1f);
-        shop.ScrollLoopD.OnPointerDown(new PointerEventData(null) { position = new Vector2(800, 900) });
-        shop.ScrollLoopD.OnPointerUp(new PointerEventData(null) { position = new Vector2(300, 900) });
-        Run(0.5f);
+        Swipe(shop.ScrollLoopD, -500);
 
         shop.BtnBuyCoinD.onClick.Invoke();
         Run(0.1f);
