@@ -19,6 +19,8 @@ public class B1_Skill1 : MonoBehaviour
     float CameraWidth;
     B1 Boss;
     public bool isHut, isCom;
+    private System.Action<object> onRestartHandler;
+    private System.Action<object> onUIHandler;
 
     /// <summary>
     /// Setting the direction normalizes it, so SpeedMove alone sets the pace.
@@ -60,9 +62,11 @@ public class B1_Skill1 : MonoBehaviour
     void Start()
     {
         // Restart, game over and any UI event all despawn a shot that is in flight.
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnRestart());
-        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, (param) => OnRestart());
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnUI((int)param));
+        onRestartHandler = (param) => OnRestart();
+        onUIHandler = (param) => OnUI((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onRestartHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, onRestartHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
     }
     private void Update()
     {
@@ -142,6 +146,10 @@ public class B1_Skill1 : MonoBehaviour
 
     private void OnDestroy()
     {
-        
+        if (onRestartHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onRestartHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, onRestartHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
     }
 }

@@ -3,12 +3,16 @@ using UnityEngine;
 public class B7_Skill2 : MonoBehaviour
 {
     public float Speed;
+    private System.Action<object> onGameOverHandler;
+    private System.Action<object> onUIHandler;
     // Use this for initialization
     void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, (param) => OnGameOver());
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnGameOver());
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnUI((int)param));
+        onGameOverHandler = (param) => OnGameOver();
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, onGameOverHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onGameOverHandler);
+        onUIHandler = (param) => OnUI((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
     }
 
     void OnUI(int index)
@@ -37,5 +41,14 @@ public class B7_Skill2 : MonoBehaviour
         {
             PoolManagerController.Bullet.Despawn(transform);
         }
+    }
+
+    void OnDestroy()
+    {
+        if (onGameOverHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
     }
 }

@@ -12,13 +12,21 @@ public class BackgroundScroll : MonoBehaviour
     [SerializeField] float Speed;
     bool isStartGame;
     Vector2 VectorScroll;
+    private System.Action<object> onReadyHandler;
+    private System.Action<object> onStartGameHandler;
+    private System.Action<object> onRestartHandler;
+    private System.Action<object> onUIHandler;
 
     private void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnReady, (param) => OnReady());
-        EventDispatcher.Instance.RegisterListener(EventID.OnStartGame, (param) => OnStartGame());
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnRestart());
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnMap((int)param));
+        onReadyHandler = (param) => OnReady();
+        EventDispatcher.Instance.RegisterListener(EventID.OnReady, onReadyHandler);
+        onStartGameHandler = (param) => OnStartGame();
+        EventDispatcher.Instance.RegisterListener(EventID.OnStartGame, onStartGameHandler);
+        onRestartHandler = (param) => OnRestart();
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onRestartHandler);
+        onUIHandler = (param) => OnMap((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
     }
 
     /// <summary>
@@ -77,8 +85,11 @@ public class BackgroundScroll : MonoBehaviour
 
     private void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnReady, (param) => OnReady());
-        EventDispatcher.Instance.RemoveListener(EventID.OnUI, (param) => OnMap((int)param));
-        EventDispatcher.Instance.RemoveListener(EventID.OnStartGame, (param) => OnStartGame());
+        if (onReadyHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnReady, onReadyHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnStartGame, onStartGameHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onRestartHandler);
     }
 }

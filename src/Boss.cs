@@ -28,6 +28,10 @@ public class Boss : MonoBehaviour, IHealth
     public BossStates BS;
 
     public MeshRenderer BossMeshRender;
+    private System.Action<object> onGameOverHandler;
+    private System.Action<object> onPlayerDieHandler;
+    private System.Action<object> onPlayerRevivalHandler;
+    private System.Action<object> onUIHandler;
 
     public readonly string MoveFunction = "AutoMove";
 
@@ -52,11 +56,15 @@ public class Boss : MonoBehaviour, IHealth
 
     public virtual void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, (param) => OnGameOver());
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnGameOver());
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, (param) => OnPlayerDie());
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, (param) => OnPlayerRevive());
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnUI((int)param));
+        onGameOverHandler = (param) => OnGameOver();
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, onGameOverHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onGameOverHandler);
+        onPlayerDieHandler = (param) => OnPlayerDie();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        onPlayerRevivalHandler = (param) => OnPlayerRevive();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, onPlayerRevivalHandler);
+        onUIHandler = (param) => OnUI((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
         HealthBoss.OnStateDead += OnDead;
     }
 
@@ -147,6 +155,13 @@ public class Boss : MonoBehaviour, IHealth
     public virtual void OnDestroy()
     {
         HealthBoss.OnStateDead -= OnDead;
+        if (onGameOverHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerRevival, onPlayerRevivalHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
     }
 
     public void MoveCotinue()

@@ -7,12 +7,16 @@ using UnityEngine;
 public class BulletMove : MonoBehaviour
 {
     public float Speed;
+    private System.Action<object> onGameOverHandler;
+    private System.Action<object> onUIHandler;
 
     void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => { OnGameOver(); });
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => { OnUI((int)param); });
-        EventDispatcher.Instance.RegisterListener(EventID.OnBossDie, (param) => { OnGameOver(); });
+        onGameOverHandler = (param) => { OnGameOver(); };
+        onUIHandler = (param) => { OnUI((int)param); };
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onGameOverHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnBossDie, onGameOverHandler);
     }
 
     void OnGameOver()
@@ -33,9 +37,11 @@ public class BulletMove : MonoBehaviour
 
     void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, (param) => { OnGameOver(); });
-        EventDispatcher.Instance.RemoveListener(EventID.OnBossDie, (param) => { OnGameOver(); });
-        EventDispatcher.Instance.RemoveListener(EventID.OnUI, (param) => { OnUI((int)param); });
+        if (onGameOverHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnBossDie, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
     }
 
     void Update()

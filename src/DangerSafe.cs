@@ -8,6 +8,7 @@ using UnityEngine;
 public class DangerSafe : MonoBehaviour
 {
     [SerializeField] private float TimeDespawn;
+    private System.Action<object> onRestartHandler;
 
     private void OnEnable()
     {
@@ -17,8 +18,9 @@ public class DangerSafe : MonoBehaviour
 
     void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => { OnRestart(); });
-        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver,(param) => { OnRestart(); });
+        onRestartHandler = (param) => { OnRestart(); };
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onRestartHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, onRestartHandler);
     }
 
     void OnRestart()
@@ -43,7 +45,9 @@ public class DangerSafe : MonoBehaviour
 
     void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, (param) => { OnRestart(); });
-        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, (param) => { OnRestart(); });
+        if (onRestartHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onRestartHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, onRestartHandler);
     }
 }

@@ -21,6 +21,12 @@ public class Drone : MonoBehaviour
     [HideInInspector] public PlayerController PlayerControll;
     public int IDDrone;
     public WaitForSeconds wfsFire;
+    private System.Action<object> attackHandler;
+    private System.Action<object> onLevelCompleteHandler;
+    private System.Action<object> onUIHandler;
+    private System.Action<object> onPlayerDieHandler;
+    private System.Action<object> onRestartHandler;
+    private System.Action<object> onStartMoveHandler;
     public virtual void Awake()
     {
         BulletMng = GameObject.FindGameObjectWithTag("BulletManager");
@@ -35,19 +41,25 @@ public class Drone : MonoBehaviour
     {
         Player = GameObject.FindWithTag("Player");
         PlayerControll = Player.GetComponent<PlayerController>();
-        EventDispatcher.Instance.RegisterListener(EventID.OnStartGame, (param) => Attack());
-        EventDispatcher.Instance.RegisterListener(EventID.OnLevelComplete, (param) => OnLevelComplete());
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnMap((int)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, (param) => OnPlayerDie());
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, (param) => Attack());
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnRestart());
+        attackHandler = (param) => Attack();
+        EventDispatcher.Instance.RegisterListener(EventID.OnStartGame, attackHandler);
+        onLevelCompleteHandler = (param) => OnLevelComplete();
+        EventDispatcher.Instance.RegisterListener(EventID.OnLevelComplete, onLevelCompleteHandler);
+        onUIHandler = (param) => OnMap((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
+        onPlayerDieHandler = (param) => OnPlayerDie();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, attackHandler);
+        onRestartHandler = (param) => OnRestart();
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onRestartHandler);
         offset = new Vector3(-1f, 0f, 0f);
         float limitY = Camera.main.orthographicSize;
         float limitX = Camera.main.aspect * limitY;
         _limitMaxX = limitX - 0.35f;
         _limitMinX = -_limitMaxX;
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerStartMove, (param) => OnStartMove());
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerMove, (param) => OnStartMove());
+        onStartMoveHandler = (param) => OnStartMove();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerStartMove, onStartMoveHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerMove, onStartMoveHandler);
     }
     private void OnStartMove()
     {
@@ -141,10 +153,15 @@ public class Drone : MonoBehaviour
 
     void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnStartGame, (param) => Attack());
-        EventDispatcher.Instance.RemoveListener(EventID.OnLevelComplete, (param) => OnLevelComplete());
-        EventDispatcher.Instance.RemoveListener(EventID.OnUI, (param) => OnMap((int)param));
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerDie, (param) => OnPlayerDie());
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerRevival, (param) => Attack());
+        if (attackHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnStartGame, attackHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnLevelComplete, onLevelCompleteHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerRevival, attackHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onRestartHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerStartMove, onStartMoveHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerMove, onStartMoveHandler);
     }
 }

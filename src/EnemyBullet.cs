@@ -2,17 +2,22 @@ using UnityEngine;
 
 public class EnemyBullet : MonoBehaviour
 {
+    private System.Action<object> onLevelCompleteHandler;
+    private System.Action<object> onRestartHandler;
+
     // Start is called before the first frame update
     void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnLevelComplete, (param) => OnLevelComplete());
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) =>
+        onLevelCompleteHandler = (param) => OnLevelComplete();
+        onRestartHandler = (param) =>
         {
             if (PoolManagerController.Bullet.IsSpawned(transform))
             {
                 PoolManagerController.Bullet.Despawn(transform);
             }
-        });
+        };
+        EventDispatcher.Instance.RegisterListener(EventID.OnLevelComplete, onLevelCompleteHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onRestartHandler);
     }
 
     // Update is called once per frame
@@ -40,10 +45,9 @@ public class EnemyBullet : MonoBehaviour
     }
     private void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnLevelComplete, (param) => OnLevelComplete());
-        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, (param) =>
-        {
-            PoolManagerController.Bullet.Despawn(transform);
-        });
+        if (onLevelCompleteHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnLevelComplete, onLevelCompleteHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onRestartHandler);
     }
 }

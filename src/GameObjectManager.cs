@@ -11,6 +11,12 @@ public class GameObjectManager : MonoBehaviour
     public GameObject Player;
 
     private TrailRegisterEvent[] Trails;
+    private System.Action<object> onPlayerRevivalHandler;
+    private System.Action<object> onReadyHandler;
+    private System.Action<object> onRestartHandler;
+    private System.Action<object> onPlayerDieHandler;
+    private System.Action<object> onUIHandler;
+    private System.Action<object> onGameOverHandler;
     private void Awake()
     {
         Instance = this;
@@ -22,12 +28,18 @@ public class GameObjectManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, (param) => OnPlayerRevival());
-        EventDispatcher.Instance.RegisterListener(EventID.OnReady, (param) => OnReady());
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnRestart());
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, (param) => OnPlayerDie());
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnUI((int)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, (param) => OnGameOver());
+        onPlayerRevivalHandler = (param) => OnPlayerRevival();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, onPlayerRevivalHandler);
+        onReadyHandler = (param) => OnReady();
+        EventDispatcher.Instance.RegisterListener(EventID.OnReady, onReadyHandler);
+        onRestartHandler = (param) => OnRestart();
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onRestartHandler);
+        onPlayerDieHandler = (param) => OnPlayerDie();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        onUIHandler = (param) => OnUI((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
+        onGameOverHandler = (param) => OnGameOver();
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, onGameOverHandler);
     }
 
     void OnPlayerRevival()
@@ -115,9 +127,13 @@ public class GameObjectManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerRevival, (param) => OnPlayerRevival());
-        EventDispatcher.Instance.RemoveListener(EventID.OnReady, (param) => OnReady());
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerDie, (param) => OnPlayerDie());
-        EventDispatcher.Instance.RemoveListener(EventID.OnUI, (param) => OnUI((int)param));
+        if (onPlayerRevivalHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerRevival, onPlayerRevivalHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnReady, onReadyHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onRestartHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, onGameOverHandler);
     }
 }

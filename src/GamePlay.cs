@@ -36,6 +36,16 @@ public class GamePlay : MonoBehaviour
 
     [SerializeField]
     private RectTransform ReadyObj; // animation ready
+    private System.Action<object> onEatCoinHandler;
+    private System.Action<object> onEnemyScoreHandler;
+    private System.Action<object> onPlayerStartMoveHandler;
+    private System.Action<object> onPlayerEndMoveHandler;
+    private System.Action<object> onLevelCompleteHandler;
+    private System.Action<object> onUIHandler;
+    private System.Action<object> onWayStartHandler;
+    private System.Action<object> onLoadBossHandler;
+    private System.Action<object> onPlayerDieHandler;
+    private System.Action<object> onPlayerRevivalHandler;
 
     void Awake()
     {
@@ -92,16 +102,26 @@ public class GamePlay : MonoBehaviour
 
     private void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnEatCoin, (param) => OnEatCoin((int)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnEnemyScore, (param) => OnEnemyDieScore((int)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerStartMove, (param) => OnPlayerStartMove());
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerEndMove, (param) => OnPlayerEndMove());
-        EventDispatcher.Instance.RegisterListener(EventID.OnLevelComplete, (param) => OnLevelComplete());
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnUI((int)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnWayStart, (param) => OnStartWave((Wave)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnLoadBoss, (param) => OnLoadBoss());
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, (param) => OnPlayerDie());
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, (param) => OnPlayerRevival());
+        onEatCoinHandler = (param) => OnEatCoin((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnEatCoin, onEatCoinHandler);
+        onEnemyScoreHandler = (param) => OnEnemyDieScore((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnEnemyScore, onEnemyScoreHandler);
+        onPlayerStartMoveHandler = (param) => OnPlayerStartMove();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerStartMove, onPlayerStartMoveHandler);
+        onPlayerEndMoveHandler = (param) => OnPlayerEndMove();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerEndMove, onPlayerEndMoveHandler);
+        onLevelCompleteHandler = (param) => OnLevelComplete();
+        EventDispatcher.Instance.RegisterListener(EventID.OnLevelComplete, onLevelCompleteHandler);
+        onUIHandler = (param) => OnUI((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
+        onWayStartHandler = (param) => OnStartWave((Wave)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnWayStart, onWayStartHandler);
+        onLoadBossHandler = (param) => OnLoadBoss();
+        EventDispatcher.Instance.RegisterListener(EventID.OnLoadBoss, onLoadBossHandler);
+        onPlayerDieHandler = (param) => OnPlayerDie();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        onPlayerRevivalHandler = (param) => OnPlayerRevival();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, onPlayerRevivalHandler);
         BtnPause.onClick.AddListener(Pause);
     }
 
@@ -306,15 +326,17 @@ public class GamePlay : MonoBehaviour
 
     private void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnEatCoin, (param) => OnEatCoin((int)param));
-        EventDispatcher.Instance.RemoveListener(EventID.OnEnemyScore, (param) => OnEnemyDieScore((int)param));
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerStartMove, (param) => OnPlayerStartMove());
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerEndMove, (param) => OnPlayerEndMove());
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerDie, (param) => OnPlayerDie());
-        EventDispatcher.Instance.RemoveListener(EventID.OnLevelComplete, (param) => OnLevelComplete());
-        EventDispatcher.Instance.RemoveListener(EventID.OnUI, (param) => OnUI((int)param));
-        EventDispatcher.Instance.RemoveListener(EventID.OnWayStart, (param) => OnStartWave((Wave)param));
-        EventDispatcher.Instance.RemoveListener(EventID.OnLoadBoss, (param) => OnLoadBoss());
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerRevival, (param) => OnPlayerRevival());
+        if (onEatCoinHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnEatCoin, onEatCoinHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnEnemyScore, onEnemyScoreHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerStartMove, onPlayerStartMoveHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerEndMove, onPlayerEndMoveHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnLevelComplete, onLevelCompleteHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnWayStart, onWayStartHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnLoadBoss, onLoadBossHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerRevival, onPlayerRevivalHandler);
     }
 }

@@ -17,6 +17,7 @@ public class GiftBoxController : MonoBehaviour , IHealth {
     private float Hp;
     private float Speed;
     private int TotalSuper, TotalCoin , TotalUpgrade;
+    private System.Action<object> onRestartHandler;
 
     private void Awake()
     {
@@ -61,7 +62,8 @@ public class GiftBoxController : MonoBehaviour , IHealth {
 
     private void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnRestart());
+        onRestartHandler = (param) => OnRestart();
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onRestartHandler);
     }
 
     void OnRestart()
@@ -120,6 +122,8 @@ public class GiftBoxController : MonoBehaviour , IHealth {
 
     private void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, (param) => OnRestart());
+        if (onRestartHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onRestartHandler);
     }
 }

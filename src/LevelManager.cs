@@ -30,6 +30,14 @@ public class LevelManager : MonoBehaviour
     public GameObject Player;
     private HealthController HealthPlayer;
     public List<GameObject>  ListAll;
+    private System.Action<object> onEnemyDieHandler;
+    private System.Action<object> onPlayerDieHandler;
+    private System.Action<object> onPlayerRevivalHandler;
+    private System.Action<object> onStartGameHandler;
+    private System.Action<object> onRestartHandler;
+    private System.Action<object> onGameOverHandler;
+    private System.Action<object> onLevelCompleteHandler;
+    private System.Action<object> onUIHandler;
   
     #endregion
 
@@ -50,14 +58,22 @@ public class LevelManager : MonoBehaviour
     private void Start()
     {
         ResetWayIndex();
-        EventDispatcher.Instance.RegisterListener(EventID.OnEnemyDie, (param) => OnEnemyDie((string)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, (param) => OnPlayerDie());
-        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, (param) => OnPlayerRevive());
-        EventDispatcher.Instance.RegisterListener(EventID.OnStartGame, (param) => OnStartGame());
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnRestart());
-        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, (param) => OnGameOver());
-        EventDispatcher.Instance.RegisterListener(EventID.OnLevelComplete, (param) => OnLevelComplete());
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnMap((int)param));        
+        onEnemyDieHandler = (param) => OnEnemyDie((string)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnEnemyDie, onEnemyDieHandler);
+        onPlayerDieHandler = (param) => OnPlayerDie();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        onPlayerRevivalHandler = (param) => OnPlayerRevive();
+        EventDispatcher.Instance.RegisterListener(EventID.OnPlayerRevival, onPlayerRevivalHandler);
+        onStartGameHandler = (param) => OnStartGame();
+        EventDispatcher.Instance.RegisterListener(EventID.OnStartGame, onStartGameHandler);
+        onRestartHandler = (param) => OnRestart();
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onRestartHandler);
+        onGameOverHandler = (param) => OnGameOver();
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, onGameOverHandler);
+        onLevelCompleteHandler = (param) => OnLevelComplete();
+        EventDispatcher.Instance.RegisterListener(EventID.OnLevelComplete, onLevelCompleteHandler);
+        onUIHandler = (param) => OnMap((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
     }
 
     private void Update()
@@ -1425,12 +1441,15 @@ public class LevelManager : MonoBehaviour
 
     private void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnEnemyDie, (param) => OnEnemyDie((string)param));
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerDie, (param) => OnPlayerDie());
-        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerRevival, (param) => OnPlayerRevive());
-        EventDispatcher.Instance.RemoveListener(EventID.OnStartGame, (param) => OnStartGame());
-        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, (param) => OnRestart());
-        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, (param) => OnGameOver());
-        EventDispatcher.Instance.RemoveListener(EventID.OnUI, (param) => OnMap((int)param));           
+        if (onEnemyDieHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnEnemyDie, onEnemyDieHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerDie, onPlayerDieHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnPlayerRevival, onPlayerRevivalHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnStartGame, onStartGameHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onRestartHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnLevelComplete, onLevelCompleteHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
     }
 }

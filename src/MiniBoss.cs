@@ -9,6 +9,8 @@ public class MiniBoss : MonoBehaviour, IHealth
     [SerializeField] private float TimeDespawn;
     [SerializeField] private GameObject Hut;
     private HealthController HealthMB;
+    private System.Action<object> onGameOverHandler;
+    private System.Action<object> onBossDieHandler;
     private void Awake()
     {
         HealthMB = GetComponent<HealthController>();
@@ -22,10 +24,12 @@ public class MiniBoss : MonoBehaviour, IHealth
     }
     private void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, (param) => OnGameOver());
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnGameOver());
-        EventDispatcher.Instance.RegisterListener(EventID.OnBossDie, (param) => OnBossDie((int)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnBossDie((int)param));
+        onGameOverHandler = (param) => OnGameOver();
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, onGameOverHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onGameOverHandler);
+        onBossDieHandler = (param) => OnBossDie((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnBossDie, onBossDieHandler);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onBossDieHandler);
         HealthMB.OnStateDead += OnDead;
     }
 
@@ -94,9 +98,12 @@ public class MiniBoss : MonoBehaviour, IHealth
     }
     private void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnBossDie, (param) => OnBossDie((int)param));
-        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, (param) => OnGameOver());
-        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, (param) => OnGameOver());
+        if (onGameOverHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnBossDie, onBossDieHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onBossDieHandler);
         HealthMB.OnStateDead -= OnDead;
     }
 }

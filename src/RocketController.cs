@@ -15,6 +15,7 @@ public class RocketController : MonoBehaviour
 	[HideInInspector]
 	public float TimeWait;
 	Vector3 PositionRocket;
+	System.Action<object> onGameOverListener;
 
 	void Awake ()
 	{
@@ -22,7 +23,9 @@ public class RocketController : MonoBehaviour
 	}
 	void OnEnable ()
 	{	
-		EventDispatcher.Instance.RegisterListener (EventID.OnGameOver, (param) => OnGameOver ());
+		if (onGameOverListener == null)
+			onGameOverListener = (param) => OnGameOver ();
+		EventDispatcher.Instance.RegisterListener (EventID.OnGameOver, onGameOverListener);
 
 		Vector3Manager.Instance.POSWARNINGROCKET.x = transform.position.x - 1;
 		Vector3Manager.Instance.POSWARNINGROCKET.y = 6f;
@@ -73,7 +76,7 @@ public class RocketController : MonoBehaviour
 
 	void OnDisable ()
 	{		
-		EventDispatcher.Instance.RemoveListener (EventID.OnGameOver, (param) => OnGameOver ());
+		EventDispatcher.Instance.RemoveListener (EventID.OnGameOver, onGameOverListener);
 
 		spriteLine.DOKill ();
 		RocketSprite.transform.DOKill ();

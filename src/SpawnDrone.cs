@@ -7,6 +7,11 @@ public class SpawnDrone : MonoBehaviour
     private GameObject Drone;
     private Drone DroneScript;
     private int IDDroneSelect;
+    private System.Action<object> onSelectDroneHandler;
+    private System.Action<object> onGameOverHandler;
+    private System.Action<object> onRestartHandler;
+    private System.Action<object> onUIHandler;
+    private System.Action<object> onStartGameHandler;
     private void Awake()
     {
         defaulScale = this.transform.localScale;
@@ -14,11 +19,16 @@ public class SpawnDrone : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        EventDispatcher.Instance.RegisterListener(EventID.OnSelectDrone, (param) => OnSelectDrones((int)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, (param) => GameOver());
-        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnRestart());
-        EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnUI((int)param));
-        EventDispatcher.Instance.RegisterListener(EventID.OnStartGame, (param) => OnStartGame());
+        onSelectDroneHandler = (param) => OnSelectDrones((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnSelectDrone, onSelectDroneHandler);
+        onGameOverHandler = (param) => GameOver();
+        EventDispatcher.Instance.RegisterListener(EventID.OnGameOver, onGameOverHandler);
+        onRestartHandler = (param) => OnRestart();
+        EventDispatcher.Instance.RegisterListener(EventID.OnRestart, onRestartHandler);
+        onUIHandler = (param) => OnUI((int)param);
+        EventDispatcher.Instance.RegisterListener(EventID.OnUI, onUIHandler);
+        onStartGameHandler = (param) => OnStartGame();
+        EventDispatcher.Instance.RegisterListener(EventID.OnStartGame, onStartGameHandler);
     }
 
     void OnUI(int _index)
@@ -69,9 +79,12 @@ public class SpawnDrone : MonoBehaviour
 
     void OnDestroy()
     {
-        EventDispatcher.Instance.RemoveListener(EventID.OnSelectDrone, (param) => OnSelectDrones((int)param));
-        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, (param) => GameOver());
-        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, (param) => OnRestart());
-        EventDispatcher.Instance.RemoveListener(EventID.OnStartGame, (param) => OnStartGame());
+        if (onSelectDroneHandler == null)
+            return;
+        EventDispatcher.Instance.RemoveListener(EventID.OnSelectDrone, onSelectDroneHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnGameOver, onGameOverHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnRestart, onRestartHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnStartGame, onStartGameHandler);
+        EventDispatcher.Instance.RemoveListener(EventID.OnUI, onUIHandler);
     }
 }

@@ -231,4 +231,65 @@ public class PlayStateTests : GameTest
         Assert.True(GameOverPage.activeSelf);
         Assert.Equal(score, PlayerPrefs.GetInt("HightScoreEL"));
     }
+
+    // The dispatcher's callbacks that still call into script.
+    static int Listening(MonoBehaviour script)
+    {
+        int n = 0;
+        FieldInfo field = typeof(EventDispatcher).GetField("_listeners", BindingFlags.Instance | BindingFlags.NonPublic);
+        foreach (System.Collections.IEnumerable list in ((System.Collections.IDictionary)field.GetValue(EventDispatcher.Instance)).Values)
+        {
+            foreach (System.Delegate callback in list)
+            {
+                n += callback.Target == (object)script ? 1 : 0;
+            }
+        }
+        return n;
+    }
+
+    static T Spawn<T>(PathologicalGames.SpawnPool pool, GameObject prefab) where T : Component
+    {
+        return pool.Spawn(prefab, Vector3.up * 3, Quaternion.identity).GetComponent<T>();
+    }
+
+    [Fact]
+    public void DestroyedOrPooledPartsStopListening()
+    {
+        Launch();
+        // A missile back in its pool listens no more, and once again when reused.
+        RocketController rocket = Spawn<RocketController>(PoolManagerController.Enemy, TrapManager.Instance.MissilesPrefabs.gameObject);
+        PoolManagerController.Enemy.Despawn(rocket.transform);
+        Assert.Equal(0, Listening(rocket));
+        Assert.Same(rocket, Spawn<RocketController>(PoolManagerController.Enemy, TrapManager.Instance.MissilesPrefabs.gameObject));
+        Assert.Equal(1, Listening(rocket));
+
+        // The run's managers and drone, and what waves, traps and bosses spawn, all destroyed.
+        Boss boss = Spawn<Boss>(PoolManagerController.Enemy, DataManager.Instance.ArrBoss[0]);
+        MonoBehaviour[] parts =
+        {
+            GamePlay.Instance, Object.FindObjectOfType<LevelManager>(), GameObjectManager.Instance,
+            Object.FindObjectOfType<SpawnDrone>(), Object.FindObjectOfType<Drone>(), boss,
+            Spawn<B1_Skill1>(PoolManagerController.Bullet, BulletManager.Instance.B1Skill1.gameObject),
+            Spawn<BulletMove>(PoolManagerController.Bullet, BulletManager.Instance.BlB2),
+            Spawn<EnemyBullet>(PoolManagerController.Bullet, BulletManager.Instance.ArrBulletEnemy[0]),
+            Spawn<B7_Skill2>(PoolManagerController.Bullet, Scene.Bosses[7].GetComponent<B7>().BulletS2_1),
+            Spawn<MiniBoss>(PoolManagerController.Enemy, Scene.Bosses[4].GetComponent<B4>().SuperMan.gameObject),
+            Spawn<DangerSafe>(PoolManagerController.Others, EnemyManager.Intance.DangerObj),
+            Spawn<GiftBoxController>(PoolManagerController.Item, GiftBoxPrefabs.Instance.ArrGift[2]),
+        };
+        Run(0.1f);
+        foreach (MonoBehaviour part in parts)
+        {
+            Assert.True(Listening(part) > 0, part.name);
+            Object.Destroy(part.gameObject);
+        }
+        Run(0.1f);
+
+        EventDispatcher.Instance.PostEvent(EventID.OnEatCoin, 10);
+        Assert.Equal(0, GamePlay.Instance.Coin);
+        foreach (MonoBehaviour part in parts)
+        {
+            Assert.True(Listening(part) == 0, part.name);
+        }
+    }
 }
