@@ -142,6 +142,7 @@ public class B1_Skill1 : MonoBehaviour
     private void OnDisable()
     {
         NumCollider = 0;
+        transform.DOKill();
     }
 
     private void OnDestroy()

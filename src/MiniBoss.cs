@@ -95,6 +95,7 @@ public class MiniBoss : MonoBehaviour, IHealth
     private void OnDisable()
     {
         StopCoroutine(CrtAttack);
+        CancelInvoke();
     }
     private void OnDestroy()
     {

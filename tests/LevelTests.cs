@@ -206,4 +206,40 @@ public class LevelTests : GameTest
         Run(0.2f);
         Assert.Equal(1f, Time.timeScale);
     }
+
+    // Boss parts taken back to their pools early, as the ship's bullets or a restart do, then reused.
+    [Fact]
+    public void BossPartsTakenBackEarlyStartAfreshWhenReused()
+    {
+        Launch(1);
+        PlayerController.Instance.healthPlayer.isProtected = true; // the ship's shield holds
+
+        // A mini boss of B4 felled before its 6 s are up, then summoned again: it gets its full time.
+        GameObject superMan = Scene.Bosses[4].GetComponent<B4>().SuperMan.gameObject;
+        Transform mini = PoolManagerController.Enemy.Spawn(superMan, new Vector3(2f, 0f), Quaternion.identity);
+        Run(2f);
+        mini.GetComponent<MiniBoss>().TakeDamage(100);
+        Run(0.1f);
+        Assert.Same(mini, PoolManagerController.Enemy.Spawn(superMan, new Vector3(2f, 0f), Quaternion.identity));
+        Run(5.5f);
+        Assert.True(PoolManagerController.Enemy.IsSpawned(mini));
+
+        // B1's shield shot on its way back when the player restarts from Pause: it stays in its pool.
+        PoolManagerController.Enemy.Spawn(DataManager.Instance.ArrBoss[0], Vector3.up * 8, Quaternion.identity);
+        B1_Skill1 shot = null;
+        Assert.True(Engine.RunUntil(() => (shot = Object.FindObjectOfType<B1_Skill1>()) != null && shot.NumCollider >= 4, 20f));
+        Run(0.1f);
+        GamePlay.Instance.BtnPause.onClick.Invoke();
+        Run(0.1f);
+        Pause pause = Scene.PageOf(Page.Pause).GetComponent<Pause>();
+        pause.Restart();
+        Run(0.1f);
+        pause.PuDefine.BtnYes.onClick.Invoke();
+        Run(0.1f);
+        Vector3 at = shot.transform.position;
+        Run(1f);
+        Assert.False(shot.gameObject.activeSelf);
+        Assert.Equal(at, shot.transform.position);
+        Assert.False(shot.isCom);
+    }
 }
