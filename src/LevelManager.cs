@@ -515,6 +515,7 @@ public class LevelManager : MonoBehaviour
         {
             Debug.Log("Endless!");
             ResetWayIndex();
+            levelEndless = 0;
             LoadLevelData2(WaveCFs[levelEndless]);
         }
     }

@@ -230,6 +230,13 @@ public class PlayStateTests : GameTest
         Run(0.5f);
         Assert.True(GameOverPage.activeSelf);
         Assert.Equal(score, PlayerPrefs.GetInt("HightScoreEL"));
+
+        // Restart: the new run starts at the first config again.
+        GameOverPage.GetComponent<GameOver>().Restart();
+        Run(1f);
+        Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(540, 400), phase = TouchPhase.Began });
+        Run(0.5f);
+        Assert.Equal(0, (int)config.GetValue(levels));
     }
 
     // The dispatcher's callbacks that still call into script.
