@@ -304,7 +304,7 @@ public class LevelManager : MonoBehaviour
                                     StartCoroutine(SpawnBoss());
                                 }
                             }
-                            else
+                            else if (waveIndex < WaveCF.Waves.Count - 1)
                             {
                                 waveIndex++;
 
@@ -317,7 +317,7 @@ public class LevelManager : MonoBehaviour
                             {
                                 StartCoroutine(PosEvenComplete(1));
                             }
-                            else
+                            else if (waveIndex < WaveCF.Waves.Count - 1)
                             {
                                 waveIndex++;
 
@@ -391,7 +391,7 @@ public class LevelManager : MonoBehaviour
                                     StartCoroutine(SpawnBoss());
                                 }
                             }
-                            else
+                            else if (waveIndex < WaveCF.Waves.Count - 1)
                             {
                                 Debug.Log("Load wave next!");
                                 waveIndex++;
@@ -407,7 +407,7 @@ public class LevelManager : MonoBehaviour
                                 this.PostEvent(EventID.OnLevelComplete);
                                 Debug.Log("Level complete!");
                             }
-                            else
+                            else if (waveIndex < WaveCF.Waves.Count - 1)
                             {
                                 waveIndex++;
 
@@ -433,7 +433,7 @@ public class LevelManager : MonoBehaviour
                                     StartCoroutine(SpawnBoss());
                                 }
                             }
-                            else
+                            else if (waveIndex < WaveCF.Waves.Count - 1)
                             {
                                 Debug.Log("Load wave next!");
                                 waveIndex++;
@@ -448,7 +448,7 @@ public class LevelManager : MonoBehaviour
                                 this.PostEvent(EventID.OnLevelComplete);
                                 Debug.Log("Level complete!");
                             }
-                            else
+                            else if (waveIndex < WaveCF.Waves.Count - 1)
                             {
                                 waveIndex++;
 
@@ -490,7 +490,7 @@ public class LevelManager : MonoBehaviour
 
                 LoadLevelData2(WaveCFs[levelEndless]);
             }
-            else
+            else if (waveIndex < WaveCFs[levelEndless].Waves.Count - 1)
             {
                 StopAllCoroutines();
                 ListAll.Clear();

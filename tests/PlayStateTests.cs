@@ -239,7 +239,22 @@ public class PlayStateTests : GameTest
         Assert.Equal(0, (int)config.GetValue(levels));
     }
 
-    // The dispatcher's callbacks that still call into script.
+    [Fact]
+    public void LastEnemyFallingWhileTheShipIsDownEndsTheLevelOnRevive()
+    {
+        Launch();
+        Assert.True(Engine.RunUntil(() =>
+        {
+            KillEnemies();
+            return GamePlay.Instance.TextWaveInfo.text == "WAVE 2/2" && Object.FindObjectsOfType<Enemy>().Length > 0;
+        }, 60f));
+        Die();
+        KillEnemies();
+        Assert.Empty(Object.FindObjectsOfType<Enemy>());
+
+        ReviveScript.BtnWatchVideo.onClick.Invoke();
+        Assert.True(Engine.RunUntil(() => Scene.Shown() == "PanelVictory", 20f));
+    }
     static int Listening(MonoBehaviour script)
     {
         int n = 0;
