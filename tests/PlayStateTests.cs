@@ -255,6 +255,8 @@ public class PlayStateTests : GameTest
         ReviveScript.BtnWatchVideo.onClick.Invoke();
         Assert.True(Engine.RunUntil(() => Scene.Shown() == "PanelVictory", 20f));
     }
+
+    // The dispatcher's callbacks that still call into script.
     static int Listening(MonoBehaviour script)
     {
         int n = 0;
@@ -307,8 +309,9 @@ public class PlayStateTests : GameTest
         }
         Run(0.1f);
 
+        int coin = GamePlay.Instance.Coin;
         EventDispatcher.Instance.PostEvent(EventID.OnEatCoin, 10);
-        Assert.Equal(0, GamePlay.Instance.Coin);
+        Assert.Equal(coin, GamePlay.Instance.Coin);
         foreach (MonoBehaviour part in parts)
         {
             Assert.True(Listening(part) == 0, part.name);
