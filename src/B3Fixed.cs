@@ -210,7 +210,7 @@ public class B3Fixed : Boss
             }
         }
 
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Space))
         {
             TakeDamage(9000);
         }

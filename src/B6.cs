@@ -518,7 +518,7 @@ public class B6 : Boss
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Space))
         {
             TakeDamage(90);
         }

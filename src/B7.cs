@@ -341,7 +341,7 @@ public class B7 : Boss
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Space))
         {
             TakeDamage(300);
         }

@@ -56,6 +56,14 @@ public class BossTests : GameTest
         manager.StartCoroutine((IEnumerator)spawn.Invoke(manager, null));
     }
 
+    // The boss of the fight once it has come in and can be hurt.
+    static T Engaged<T>() where T : Boss
+    {
+        T boss = null;
+        Assert.True(Engine.RunUntil(() => (boss = Object.FindObjectOfType<T>()) != null && !boss.HealthBoss.isProtected, 20));
+        return boss;
+    }
+
     // A boss's shot, laser, lightning or mace is out.
     static bool Attacking()
     {
@@ -117,6 +125,21 @@ public class BossTests : GameTest
         Assert.True(Engine.RunUntil(() => { Hit(10); return Scene.Shown() == "PanelVictory"; }, 200));
         Assert.False(UnlockDrone.Instance.RewardDrone.activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt("Boss3Die"));
+    }
+
+    [Fact]
+    public void SpaceKeyDoesNotHurtTheBossInAReleaseBuild()
+    {
+        // B3Fixed and B7.
+        foreach (int b in new[] { 3, 7 })
+        {
+            Fight(7, b);
+            Boss boss = Engaged<Boss>();
+            float health = boss.HealthBoss.CurrentHealth;
+            Input.PressKey(KeyCode.Space);
+            Engine.Frame();
+            Assert.Equal(health, boss.HealthBoss.CurrentHealth);
+        }
     }
 
     [Fact]

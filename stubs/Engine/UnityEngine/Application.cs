@@ -39,6 +39,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static bool logEnabled = true;
+        // Unity's flag for development builds; this stand-in runs as a release build.
+        public static bool isDebugBuild;
 
         public static void Log(object message)
         {
