@@ -54,7 +54,7 @@ public class B3 : Boss
     }
     public override IEnumerator Attack()
     {
-        while (HealthBoss.CurrentHealth / HealthBoss.MaxHealth >= 0.9f)
+        while (HealthBoss.CurrentHealth / HealthBoss.MaxHealth >= 0.8f)
         {
             s2Complete = false;
             s3Complete = false;

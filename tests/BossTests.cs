@@ -128,6 +128,16 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void B3KeepsAttackingBetween80And90PercentHealth()
+    {
+        Fight(21);
+        Engaged<B3>().TakeDamage(225);
+        // Past its first round of attacks, the next comes.
+        Run(20f);
+        Assert.True(Engine.RunUntil(Attacking, 10));
+    }
+
+    [Fact]
     public void SpaceKeyDoesNotHurtTheBossInAReleaseBuild()
     {
         // B3Fixed and B7.
