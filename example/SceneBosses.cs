@@ -293,6 +293,11 @@ public static partial class Scene
             b.LineWarning = LineWarning("LineWarningB3Fixed", false);
             Set(b, "Maces", Maces(b.transform));
             Placeholder.Fill(b);
+            // Its maces fire from four points around it.
+            b.PosFireLU.localPosition = new Vector3(-1, 1);
+            b.PosFireLD.localPosition = new Vector3(-1, -1);
+            b.PosFireRU.localPosition = new Vector3(1, 1);
+            b.PosFireRD.localPosition = new Vector3(1, -1);
             return b.gameObject;
         }
 

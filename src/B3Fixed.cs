@@ -237,7 +237,7 @@ public class B3Fixed : Boss
 
             Maces[1].transform.DORotate(new Vector3(0, 0, angle), 0.5f).OnComplete(() =>
             {
-                Transform lineWar = PoolManagerController.Others.Spawn(LineWarning, PosFireLU.position, Quaternion.Euler(0, 0, angle));
+                Transform lineWar = PoolManagerController.Others.Spawn(LineWarning, PosFireLD.position, Quaternion.Euler(0, 0, angle));
                 lineWar.transform.SetParent(transform);
                 SpriteRenderer boom = lineWar.GetComponentInChildren<SpriteRenderer>();
                 boom.color = ColorManager.Instance.ColorDefault;

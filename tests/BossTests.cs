@@ -138,6 +138,16 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void B3FixedWarnsWhereTheLowerLeftMaceStrikes()
+    {
+        Fight(7, 3);
+        B3Fixed boss = Engaged<B3Fixed>();
+        boss.TakeDamage(375);
+        Assert.True(Engine.RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<Transform>(),
+            t => t.name == "LineWarningB3Fixed(Clone)" && Vector3.Distance(t.position, boss.PosFireLD.position) < 0.01f), 40));
+    }
+
+    [Fact]
     public void SpaceKeyDoesNotHurtTheBossInAReleaseBuild()
     {
         // B3Fixed and B7.
