@@ -55,10 +55,6 @@ public class LaserBeamB4 : MonoBehaviour
     private void OnEnable()
     {
         rayBeginPos = transform;
-    }
-
-    private void Start()
-    {
         StartCoroutine(ScaleLase());
     }
 

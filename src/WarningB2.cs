@@ -18,9 +18,6 @@ public class WarningB2 : MonoBehaviour
     private void OnEnable()
     {
         StartCoroutine(Despawn2(TimeDespawn));
-    }
-    private void Start()
-    {
         LoopColor();
     }
     private void OnBossDie(int param)

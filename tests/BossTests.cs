@@ -11,7 +11,7 @@ using Xunit;
 public class BossTests : GameTest
 {
     // A new game with levels 1..n open; Home, Map, level n, the drone chosen, Play; a touch starts it.
-    void Launch(int level, int drone = 0, bool touch = true)
+    void Launch(int level, int drone = 0, bool touch = true, int ship = 0)
     {
         PlayerPrefs.DeleteAll();
         OpenLevels(level);
@@ -20,6 +20,7 @@ public class BossTests : GameTest
         TapLevel(level);
         SelectShipNew select = Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>();
         select.idDrone = drone;
+        select.idCat = ship;
         select.BtnPlay.onClick.Invoke();
         Run(1.5f);
         if (touch)
@@ -42,10 +43,10 @@ public class BossTests : GameTest
     }
 
     // The ship's shield holds while LevelManager brings in the boss of the level's slot (or boss
-    // class b of Scene.Bosses placed there): its warning, then the boss.
-    void Fight(int level, int b = -1)
+    // class b of Scene.Bosses placed there): its warning, then the boss. The ship is number ship + 1.
+    void Fight(int level, int b = -1, int ship = 0)
     {
-        Launch(level, touch: false);
+        Launch(level, touch: false, ship: ship);
         GameObjectManager.Instance.Player.GetComponent<HealthController>().isProtected = true;
         if (b >= 0)
         {
@@ -145,6 +146,25 @@ public class BossTests : GameTest
         boss.TakeDamage(375);
         Assert.True(Engine.RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<Transform>(),
             t => t.name == "LineWarningB3Fixed(Clone)" && Vector3.Distance(t.position, boss.PosFireLD.position) < 0.01f), 40));
+    }
+
+    [Fact]
+    public void B4ShieldSkillFlashesItsWarningsEachTimeAndTakesBackItsLasers()
+    {
+        Fight(28, ship: 3);
+        B4 boss = Engaged<B4>();
+        // Twice, hurt in a round of shots, it shows six flashing warning lines, then six lasers (against ship 4) sweep.
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<B4Skill1>() != null, 20));
+            boss.TakeDamage(200);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<WarningB2>().Length == 6, 20));
+            WarningB2[] lines = Object.FindObjectsOfType<WarningB2>();
+            Color[] colors = lines.Select(w => w.GetComponent<SpriteRenderer>().color).ToArray();
+            Run(0.1f);
+            Assert.All(lines, (w, k) => Assert.NotEqual(colors[k], w.GetComponent<SpriteRenderer>().color));
+            Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<WarningB2>().Length + Object.FindObjectsOfType<LaserBeamB4>().Length == 0, 10));
+        }
     }
 
     [Fact]
