@@ -25,6 +25,7 @@ public class B3Skill2 : MonoBehaviour
         DoneMove = false;
         angle = 50;
         Radius = 0;
+        step = 0;
     }
     void Start ()
     {

@@ -139,6 +139,22 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void B3ThrowsItsHammerTheSameWayEachTime()
+    {
+        Fight(21);
+        // The hammer eases out onto its circle around the boss: 0.2 s into a throw it is as far out as in the first.
+        float[] reach = new float[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<B3Skill2>() != null, 30));
+            Run(0.2f);
+            reach[i] = Vector2.Distance(Object.FindObjectOfType<B3Skill2>().transform.position, Object.FindObjectOfType<B3>().transform.position);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<B3Skill2>() == null, 30));
+        }
+        Assert.Equal(reach[0], reach[1], 3);
+    }
+
+    [Fact]
     public void B3FixedWarnsWhereTheLowerLeftMaceStrikes()
     {
         Fight(7, 3);
