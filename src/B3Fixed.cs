@@ -200,9 +200,9 @@ public class B3Fixed : Boss
                 if (HammerScript.transform.position.y <= -5.7f)
                 {
                     HammerScript.GetComponent<B3Skill2>().DoneMove = true;
+                    MoveCompleteS2 = false;
                     HammerScript.transform.DOMoveX(5, 0.5f).SetEase(Ease.OutSine).OnComplete(() =>
                     {
-                        MoveCompleteS2 = false;
                         IsCompleteS2 = true;
                         HammerScript.Despawn();
                     });

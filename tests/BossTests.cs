@@ -155,6 +155,24 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void B3FixedHammerSlidesOutToTheRightEdge()
+    {
+        Fight(7, 3);
+        // Down at the lower right, the hammer slides out to x = 5 before it goes.
+        float x = 0;
+        Assert.True(Engine.RunUntil(() =>
+        {
+            B3Skill2 hammer = Object.FindObjectOfType<B3Skill2>();
+            if (hammer != null && hammer.DoneMove)
+            {
+                x = hammer.transform.position.x;
+            }
+            return x > 0 && hammer == null;
+        }, 40));
+        Assert.True(x > 4.9f, "last seen at x = " + x);
+    }
+
+    [Fact]
     public void B3FixedWarnsWhereTheLowerLeftMaceStrikes()
     {
         Fight(7, 3);
