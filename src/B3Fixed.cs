@@ -333,9 +333,9 @@ public class B3Fixed : Boss
 
     public override void OnGameOver()
     {
-        if (ThorHammer != null && ThorHammer.activeInHierarchy)
+        if (HammerScript != null && HammerScript.gameObject.activeInHierarchy)
         {
-            PoolManagerController.Bullet.Despawn(ThorHammer.transform);
+            PoolManagerController.Bullet.Despawn(HammerScript.transform);
         }
         base.OnGameOver();
     }
