@@ -26,6 +26,7 @@ public class B3Skill1 : MonoBehaviour
     }
     void OnRestart()
     {
+        transform.DOKill();
         if (gameObject.activeInHierarchy)
         {
             PoolManagerController.Bullet.Despawn(transform);

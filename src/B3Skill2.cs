@@ -49,6 +49,7 @@ public class B3Skill2 : MonoBehaviour
     }
     void OnRestart()
     {
+        transform.DOKill();
         PoolManagerController.Bullet.Despawn(transform);
     }
     void Update()
