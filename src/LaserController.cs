@@ -94,7 +94,6 @@ public class LaserController : MonoBehaviour {
 
     private void OnOffLaser() {
         if (isOn) {
-            StartCoroutine(CoroutineLaserOn());
             Laser1.sprite = SpriteLaser[0];
             Laser2.sprite = SpriteLaser[0];
             BoxCastCollider2();
@@ -106,9 +105,9 @@ public class LaserController : MonoBehaviour {
             if (timeOn >= limitOn) {
                 timeOn = 0;
                 isOn = false;
+                StartCoroutine(CoroutineLaserOff());
             }
         } else {
-            StartCoroutine(CoroutineLaserOff());
             Laser1.sprite = SpriteLaser[1];
             Laser2.sprite = SpriteLaser[1];
             for (int i = 0; i < TrangTri1.transform.childCount; i++) {
@@ -119,6 +118,7 @@ public class LaserController : MonoBehaviour {
             if (timeOn >= limitOff) {
                 timeOn = 0;
                 isOn = true;
+                StartCoroutine(CoroutineLaserOn());
             }
         }
     }
