@@ -841,6 +841,7 @@ public class B3 : Boss
                 PoolManagerController.Bullet.Despawn(ListObjSkill1[i].transform);
             }
         }
+        ListObjSkill1.Clear();
         s1Complete = true;
     }
 
