@@ -721,6 +721,11 @@ public class B5 : Boss
         base.OnPlayerDie();
         ListRD.Clear();
         StopAllCoroutines();
+        // Both protectors down and their revival under way: it starts again.
+        if (NumProtectDie == 0 && !HealthBoss.isProtected)
+        {
+            StartCoroutine(RevivalProtected(TimeRevialProtect));
+        }
         StartCoroutine(SetStateBoss(1f));
 
     }
