@@ -140,11 +140,12 @@ public class B1 : Boss
                     Ice.SetActive(true);
                     StartCoroutine(DeActiveIce(0.2f));
                     // The target is current health plus 10% of maximum, read when the halves meet:
-                    // 600 of 1000 tweens linearly to 700 over 5 s, and completion clears
-                    // isProtected.
+                    // 600 of 1000 tweens linearly to 700 over 5 s, each step added to health so that
+                    // damage taken meanwhile still counts, and completion clears isProtected.
                     float Hp = HealthBoss.CurrentHealth;
                     Hp += HealthBoss.MaxHealth * 0.1f;
-                    DOTween.To(value => { HealthBoss.CurrentHealth = value; }, HealthBoss.CurrentHealth, Hp, 5f).SetEase(Ease.Linear).OnComplete(() =>
+                    float lastHp = HealthBoss.CurrentHealth;
+                    DOTween.To(value => { HealthBoss.CurrentHealth += value - lastHp; lastHp = value; }, HealthBoss.CurrentHealth, Hp, 5f).SetEase(Ease.Linear).OnComplete(() =>
 
                     {
                         HealthBoss.isProtected = false;
@@ -171,7 +172,8 @@ public class B1 : Boss
                     }
                     float Hp = HealthBoss.CurrentHealth;
                     Hp += HealthBoss.MaxHealth * 0.1f;
-                    DOTween.To(value => { HealthBoss.CurrentHealth = value; }, HealthBoss.CurrentHealth, Hp, 5f).SetEase(Ease.Linear).OnComplete(() =>
+                    float lastHp = HealthBoss.CurrentHealth;
+                    DOTween.To(value => { HealthBoss.CurrentHealth += value - lastHp; lastHp = value; }, HealthBoss.CurrentHealth, Hp, 5f).SetEase(Ease.Linear).OnComplete(() =>
 
                     {
                         HealthBoss.isProtected = false;
