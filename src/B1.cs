@@ -35,7 +35,8 @@ public class B1 : Boss
     public override void OnEnable()
     {
         base.OnEnable();
-        DeactiveIce();
+        Ice1.SetActive(false);
+        Ice2.SetActive(false);
         Ice.SetActive(false);
     }
     public override void Start()
