@@ -1,6 +1,7 @@
 /*
  * Wraps Google Mobile Ads for the game. InitAds stores the app and ad unit ids. LoadAds then
- * initializes the SDK, wires the rewarded video events and starts the first interstitial request.
+ * initializes the SDK, wires the rewarded video events (loading the first video when asked to
+ * preload it) and starts the first interstitial request.
  * ShowFull and ShowVideo show an ad only when it has loaded, keeping the caller's callback in a
  * field that the close or reward handler runs later; otherwise a new load is started. Each
  * full-screen ad is requested again after it closes, and two flags stop a second load from
@@ -71,7 +72,7 @@ public class AdmobManager
         //激励视频注册回调函数
         _video = RewardBasedVideoAd.Instance;
         // Video handlers are attached only when a video id is set; the first video load is started
-        // by ShowVideo's retry branch or after a close.
+        // here when preloadVideoAds is true, else by ShowVideo's retry branch or after a close.
         if (!string.IsNullOrEmpty(_videoId))
         {
             _video.OnAdLoaded += (sender, args) =>
@@ -112,6 +113,10 @@ public class AdmobManager
                 //展示Video后关闭、开始下次视频请求
                 RequestVideo();
             };
+            if (preloadVideoAds)
+            {
+                RequestVideo();
+            }
         }
 
         //插屏广告

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 
 // The rules the game's own helpers hold for the jobs: events, camera region and angle, the carousel,
-// the spin countdown and the interstitial callback.
+// the spin countdown, the interstitial callback and the preloaded rewarded video.
 public class OwnTypesTests : GameTest
 {
     static T Live<T>(string name) where T : Component
@@ -100,5 +100,24 @@ public class OwnTypesTests : GameTest
         api.ShowFull(() => calls++);
         Run(0.1f);
         Assert.Equal(2, calls);
+    }
+
+    [Fact]
+    public void RewardedVideoIsPreloadedSoTheFirstOneShownIsAdmobs()
+    {
+        API api = Live<API>("API");
+        Run(0.1f);
+        int calls = 0;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        Debug.logEnabled = true;
+        api.ShowVideo(() => calls++);
+        Run(0.1f);
+        Debug.logEnabled = false;
+        System.Console.SetOut(console);
+
+        Assert.Equal(1, calls);
+        Assert.Contains("Admob: showing rewarded video", log.ToString());
     }
 }
