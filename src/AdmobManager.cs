@@ -84,7 +84,7 @@ public class AdmobManager
             _video.OnAdFailedToLoad += (sender, args) =>
             {
                 _isVideoRequesting = false;
-                Firebase.Analytics.FirebaseAnalytics.LogEvent("admob_ads", "banner", "failed");
+                Firebase.Analytics.FirebaseAnalytics.LogEvent("admob_ads", "video", "failed");
             };
             // Runs the callback stored by ShowVideo once the reward is earned; the field is not
             // cleared, so it stays until the next successful ShowVideo replaces it.
@@ -95,14 +95,14 @@ public class AdmobManager
                 {
                     _videoCompleteCallback();
                 }
-                Firebase.Analytics.FirebaseAnalytics.LogEvent("admob_ads", "banner", "reward");
+                Firebase.Analytics.FirebaseAnalytics.LogEvent("admob_ads", "video", "reward");
                 UnityEngine.Debug.Log("admob video rewarded");
 
             };
             _video.OnAdLeavingApplication += (sender, args) =>
             {
                 //用户点击了广告条并离开应用程序
-                Firebase.Analytics.FirebaseAnalytics.LogEvent("admob_ads", "banner", "leaving");
+                Firebase.Analytics.FirebaseAnalytics.LogEvent("admob_ads", "video", "leaving");
                 UnityEngine.Debug.Log("admob video leaving");
 
             };
