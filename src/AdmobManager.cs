@@ -129,6 +129,11 @@ public class AdmobManager
     /// </summary>
     public void ShowBanner()
     {
+        // The banner is requested on the first show; nothing else requests it.
+        if (_banner == null)
+        {
+            RequestBanner();
+        }
         _banner.Show();
     }
 
@@ -137,7 +142,10 @@ public class AdmobManager
     /// </summary>
     public void HideBanner()
     {
-        _banner.Hide();
+        if (_banner != null)
+        {
+            _banner.Hide();
+        }
     }
 
 
