@@ -161,7 +161,8 @@ public class LevelItemUI : MonoBehaviour, IPointerDownHandler, IPointerClickHand
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        if (GameManager.Instance.CanOpenLevel(Level))
+        // A press that became a scroll of the list is no tap.
+        if (!eventData.dragging && GameManager.Instance.CanOpenLevel(Level))
         {
             GameManager.Instance.LevelCurrent = Level;
             GameManager.Instance.StateUIs = StateUI.SelectShip;

@@ -2,6 +2,7 @@
  * The level map and ship select: picking a level, choosing ship and drone, and the launch.
  */
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -17,7 +18,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void OpenLevelLeadsToShipSelectLockedOneDoesNot()
+    public void OpenLevelLeadsToShipSelectLockedOneAndAScrollDoNot()
     {
         PlayerPrefs.SetInt("MaxLV", 3);
         PlayerPrefs.SetString("AllLevel", "{\"Items\":[{\"Level\":\"1\",\"IsOpen\":true},{\"Level\":\"2\",\"IsOpen\":true},{\"Level\":\"3\",\"IsOpen\":true}]}");
@@ -28,6 +29,12 @@ public class MapTests : GameTest
         Assert.True(Map.ScrollRect.verticalNormalizedPosition > 0);
 
         TapLevel(4);
+        Assert.Equal("PanelMap", Scene.Shown());
+
+        // A press on level 2 that scrolls the list: the pointer-up comes as the drag starts, no click.
+        Map.Items[1].OnPointerDown(new PointerEventData(null));
+        Map.Items[1].OnPointerUp(new PointerEventData(null) { dragging = true });
+        Run(0.5f);
         Assert.Equal("PanelMap", Scene.Shown());
 
         TapLevel(2);

@@ -4,6 +4,8 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position;
+        // Set once a press turns into a drag (of a scroll view); the pressed object then gets its pointer-up and no click.
+        public bool dragging;
 
         public PointerEventData(EventSystem eventSystem)
         {
