@@ -232,7 +232,7 @@ public class ShopControllerNew : MonoBehaviour
             }
         }
 
-        if (GameData.Instance.PiDatas.ShipInfos[idSelect].Level < 9)
+        if (GameData.Instance.PiDatas.ShipInfos[idSelect].Level < 10)
         {
             ImgMaxlv.SetActive(false);
             BtnUpgrade.gameObject.SetActive(true);

@@ -34,6 +34,26 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void AShipUpgradesToLevelTenEvenAfterItIsFocusedAgainAtLevelNine()
+    {
+        ShopControllerNew shop = OpenShop(100000);
+        for (int i = 0; i < 8; i++)
+        {
+            shop.BtnUpgrade.onClick.Invoke();
+        }
+        Swipe(shop.ScrollLoopC, -500);
+        Swipe(shop.ScrollLoopC, 500);
+
+        Assert.Equal(9, GameData.Instance.PiDatas.ShipInfos[0].Level);
+        Assert.True(shop.BtnUpgrade.gameObject.activeInHierarchy);
+        Assert.False(shop.ImgMaxlv.activeSelf);
+        shop.BtnUpgrade.onClick.Invoke();
+        Assert.Equal(10, GameData.Instance.PiDatas.ShipInfos[0].Level);
+        Assert.False(shop.BtnUpgrade.gameObject.activeSelf);
+        Assert.True(shop.ImgMaxlv.activeSelf);
+    }
+
+    [Fact]
     public void AnOwnedShipShowsOnlyItsUpgradeAShipForSaleOnlyItsBuyButtons()
     {
         ShopControllerNew shop = OpenShop(0);
