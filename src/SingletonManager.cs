@@ -1,7 +1,7 @@
 /*
  * Keeps one GameObject that survives scene loads and hosts helper components as its children. The
  * Instance getter builds the host on first use, and AddComponent either finds a helper already
- * under it or creates one.
+ * under it or creates one. An object already in the scene under the host's name becomes the host.
  */
 using PathologicalGames;
 using System;
@@ -31,6 +31,14 @@ public  class SingletonManager :MonoBehaviour
                 obj = new GameObject("SingletonManager");
                 instance= obj.AddComponent<SingletonManager>();
                 DontDestroyOnLoad(instance.gameObject);
+            }
+            else
+            {
+                instance = obj.GetComponent<SingletonManager>();
+                if (instance == null)
+                {
+                    instance = obj.AddComponent<SingletonManager>();
+                }
             }
         }
     }
