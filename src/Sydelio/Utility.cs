@@ -34,7 +34,7 @@ namespace Sydelio
             // Lay data da luu tru neu co
             string json = PlayerPrefs.GetString(const_key, null);
             // truong hop da tung luu data
-            if (json != string.Empty)
+            if (!string.IsNullOrEmpty(json))
             {
                 // A fresh instance is filled from the stored JSON. FromJsonOverwrite sets only the
                 // fields the JSON contains, so every other field keeps its default.
