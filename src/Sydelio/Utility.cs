@@ -38,7 +38,7 @@ namespace Sydelio
             {
                 // A fresh instance is filled from the stored JSON. FromJsonOverwrite sets only the
                 // fields the JSON contains, so every other field keeps its default.
-                T so = new T();
+                T so = ScriptableObject.CreateInstance<T>();
 
                 // override data from json
                 JsonUtility.FromJsonOverwrite(json, so);
