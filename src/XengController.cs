@@ -241,6 +241,8 @@ public class XengController : MonoBehaviour
 
                 RunSpin2();
                 BtnClose.interactable = false;
+                BtnDolar.interactable = false;
+                BtnVideo.interactable = false;
             });
         }
     }
@@ -260,6 +262,8 @@ public class XengController : MonoBehaviour
             TxtCoin.text = num.ToString();
             RunSpin2();
             BtnClose.interactable = false;
+            BtnDolar.interactable = false;
+            BtnVideo.interactable = false;
         }
         else
         {

@@ -93,6 +93,37 @@ public class SpinTests : GameTest
         Assert.Equal("PopupBuyCoin", Scene.Shown());
     }
 
+    // A player's press: a button that is not interactable takes none.
+    static void Press(UnityEngine.UI.Button button)
+    {
+        if (button.interactable)
+        {
+            button.onClick.Invoke();
+        }
+    }
+
+    [Fact]
+    public void CoinAndVideoButtonsTakeNoPressWhileTheReelsSpin()
+    {
+        OpenSpin(1000);
+
+        Press(spin.BtnDolar);
+        Run(1f);
+        Press(spin.BtnDolar);
+        Press(spin.BtnVideo);
+        Run(1f);
+        Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(0, PlayerPrefs.GetInt("NumVideo"));
+        Run(2.5f);
+        Assert.False(Spinning());
+
+        Press(spin.BtnVideo);
+        Run(1f);
+        Assert.True(Spinning());
+        Press(spin.BtnDolar);
+        Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
+    }
+
     [Fact]
     public void VideoSpinRunsAfterTheRewardedVideoAndAThirdIsRefused()
     {
