@@ -1,6 +1,6 @@
 /*
  * Quest panel that switches between an achievement list and a daily list, and rebuilds the daily
- * rows. On start it compares the saved day of the month with today's. On the same day it rebuilds
+ * rows. On start it compares the saved date with today's. On the same day it rebuilds
  * the rows from the mission ids kept in GameManager. On a new day it clears those ids, deletes the
  * per-mission claim keys, resets progress and draws five fresh ids. Each row is an ItemDailyNew
  * given its id and reward asset, and TxtCoinTotal is public so those rows can animate the coin
@@ -111,8 +111,8 @@ public class QuestManager : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("Day"))
         {
-            // Only the day of the month (1–31) is stored and compared.
-            var today = DateTime.Now.Day;
+            // The date is stored and compared as year * 1000 + day of the year, e.g. 2026352.
+            var today = DateTime.Now.Year * 1000 + DateTime.Now.DayOfYear;
             var savedDay = PlayerPrefs.GetInt("Day");
             if (today == savedDay)
             {
@@ -126,13 +126,13 @@ public class QuestManager : MonoBehaviour
                 // unclaimed.
                 for (var i = 1; i < 20; i++) PlayerPrefs.DeleteKey("Daily" + i);
                 GameData.ResetDataDailyQuest();
-                PlayerPrefs.SetInt("Day", DateTime.Now.Day);
+                PlayerPrefs.SetInt("Day", today);
                 CreateItemDailyFromData();
             }
         }
         else
         {
-            PlayerPrefs.SetInt("Day", DateTime.Now.Day);
+            PlayerPrefs.SetInt("Day", DateTime.Now.Year * 1000 + DateTime.Now.DayOfYear);
             GameManager.Instance.ListIdDaily[0].ListDailys.Clear();
             CreateItemDailyFromData();
         }
