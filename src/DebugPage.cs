@@ -19,8 +19,12 @@ public class DebugPage : MonoBehaviour
     }
     public void AddCoin()
     {
-        GameManager.Instance.TotalCoin += int.Parse(TxtNumCoin.text);
-        GameManager.Instance.SaveCoinData();
+        // An empty or non-numeric field adds nothing.
+        if (int.TryParse(TxtNumCoin.text, out int num))
+        {
+            GameManager.Instance.TotalCoin += num;
+            GameManager.Instance.SaveCoinData();
+        }
     }
 
     public void HideDebug()
