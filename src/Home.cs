@@ -33,8 +33,8 @@ public class Home : MonoBehaviour
     {
         IsInc = true;
         StartCoroutine(AnimUI());
-        countRewardAchi = 0;
         ShowNitifi();
+        countRewardAchi = 0;
     }
 
     void Start()
