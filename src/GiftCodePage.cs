@@ -55,5 +55,6 @@ public class GiftCodePage : MonoBehaviour
         {
             this.gameObject.SetActive(false);
         }
+        client.Dispose();
     }
 }

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : System.IDisposable
     {
         static readonly HttpClient Client = new HttpClient();
 
@@ -31,5 +31,9 @@ namespace UnityEngine
         public bool isDone => done;
         public string error { get; private set; }
         public string text { get; private set; } = "";
+
+        public void Dispose()
+        {
+        }
     }
 }
