@@ -128,6 +128,8 @@ public static partial class Scene
             {
                 bullets.ListBulletD1[i] = Bullet<Bullet1>("BulletD1_" + (i + 1), 20, 0.4f).gameObject;
             }
+            // Beside ship 6 it fires twice as fast.
+            bullets.ListBulletD1[5].GetComponent<Bullet1>().BulletConfig.FireRate[0] = 0.2f;
             // Beside ship 4 the first drone fires a beam too.
             bullets.ListBulletD1[3] = ShipLaser("LaserD1", 0.3f).gameObject;
             bullets.ArrBulletEnemy = new[]

@@ -58,7 +58,7 @@ public class D1 : Drone
                     crtAttack = StartCoroutine(Fire(BulletManager.Instance.ListBulletD1[4]));
                 break;
             case TypePlayer.S6:
-                FireRate = BulletManager.Instance.ListBulletD1[4].GetComponent<Bullet1>().BulletConfig.FireRate[0];
+                FireRate = BulletManager.Instance.ListBulletD1[5].GetComponent<Bullet1>().BulletConfig.FireRate[0];
                 wfsFire = new WaitForSeconds(FireRate);
                 if (gameObject.activeInHierarchy)
                     crtAttack = StartCoroutine(Fire(BulletManager.Instance.ListBulletD1[5]));

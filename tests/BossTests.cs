@@ -10,7 +10,7 @@ using Xunit;
 
 public class BossTests : GameTest
 {
-    // A new game with levels 1..n open; Home, Map, level n, the drone chosen, Play; a touch starts it.
+    // A new game with levels 1..n open; Home, Map, level n, the ship and drone chosen, Play; a touch starts it.
     void Launch(int level, int drone = 0, bool touch = true, int ship = 0)
     {
         PlayerPrefs.DeleteAll();
@@ -19,8 +19,8 @@ public class BossTests : GameTest
         OpenMap();
         TapLevel(level);
         SelectShipNew select = Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>();
-        select.idDrone = drone;
         select.idCat = ship;
+        select.idDrone = drone;
         select.BtnPlay.onClick.Invoke();
         Run(1.5f);
         if (touch)
@@ -231,6 +231,30 @@ public class BossTests : GameTest
             Vector3 beside = Object.FindObjectOfType<Drone>().transform.position - GameObjectManager.Instance.Player.transform.position;
             Assert.True(beside.magnitude < 1.2f, shot + " beside the ship");
         }
+    }
+
+    // D1 fires the bullet of the ship beside it at that bullet's rate: ship 6's, 0.2 s, ten in two seconds.
+    [Fact]
+    public void DroneOneFiresAtTheRateOfShipSixsBullet()
+    {
+        Launch(1, 0, ship: 5);
+        // Those already out are seen first; only those fired from here count.
+        int shots = -Object.FindObjectsOfType<Transform>().Count(t => t.name == "BulletD1_6(Clone)");
+        System.Collections.Generic.Dictionary<Transform, float> seen = new System.Collections.Generic.Dictionary<Transform, float>();
+        Engine.RunUntil(() =>
+        {
+            // A pooled bullet fired again is back below where it was.
+            foreach (Transform t in Object.FindObjectsOfType<Transform>().Where(t => t.name == "BulletD1_6(Clone)"))
+            {
+                if (!seen.TryGetValue(t, out float y) || t.position.y < y)
+                {
+                    shots++;
+                }
+                seen[t] = t.position.y;
+            }
+            return false;
+        }, 2f);
+        Assert.InRange(shots, 9, 11);
     }
 
     [Fact]
