@@ -43,6 +43,7 @@ public class E6 : Enemy
         if (HealthPlayer.CurrentHealth > 0)
         {
             isRunning = true;
+            SetPosDelta();
             if (transform.position.x> 0)
             {
                 PosAttack.x = transform.position.x - 0.5f;

@@ -148,6 +148,22 @@ public class LevelTests : GameTest
         Assert.Equal(3, most); // the first wave of the first endless config
     }
 
+    // Level 16's E6s dive at a point beside the ship from their first attack on, not onto it: the ship
+    // sits at the left edge, out of the formation's fire, until one dives and bursts.
+    [Fact]
+    public void EnemySixDivesBesideTheShip()
+    {
+        Launch(16);
+        Input.SetTouches(Finger(TouchPhase.Began, 540f));
+        Run(0.2f);
+        Input.SetTouches(Finger(TouchPhase.Moved, 60f));
+        Transform burst = null;
+        Assert.True(Engine.RunUntil(() => (burst = Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == "EnemyDie2(Clone)")) != null, 20f));
+
+        Assert.True(burst.position.y - Scene.Player.transform.position.y >= 1f);
+        Assert.True(Scene.Player.GetComponent<HealthController>().CurrentHealth > 0);
+    }
+
     // Drops item k of ItemManager on the ship, as a dying enemy does, and lets it be picked up.
     static void Eat(int k)
     {
