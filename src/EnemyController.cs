@@ -193,7 +193,10 @@ public class EnemyController
                 }
             }
         }
-        yield return null;
+        RandomItemPower(_wave, _list);
+        RandomItemSuper(_wave, _list);
+        yield return WaiForSecondManager.Instance.WFSENEMYATTACK3;
+        if (StartAttack != null) StartAttack(_wave, this);
     }
 
     public IEnumerator ShapeMove2(WaveEnemyInfos _wave, List<GameObject> _list)

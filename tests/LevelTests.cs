@@ -164,6 +164,22 @@ public class LevelTests : GameTest
         Assert.True(Scene.Player.GetComponent<HealthController>().CurrentHealth > 0);
     }
 
+    // Level 19 opens with a ShapeMove1 formation that carries the level's only power item: shot down, it drops it.
+    [Fact]
+    public void ShapeMoveOneFormationDropsItsPowerItem()
+    {
+        Launch(19);
+        Input.SetTouches(Finger(TouchPhase.Began, 540f));
+        Engine.Frame();
+
+        Assert.True(Engine.RunUntil(() =>
+        {
+            Input.SetTouches(Finger(TouchPhase.Moved, 540f + 220f * Mathf.Sin(Time.unscaledTime * 2f)));
+            return Object.FindObjectsOfType<ItemConfig>().Any(item => item.typeItem == TypeItem.Power);
+        }, 30f));
+        Assert.Equal("WAVE 1/2", GamePlay.Instance.TextWaveInfo.text);
+    }
+
     // Drops item k of ItemManager on the ship, as a dying enemy does, and lets it be picked up.
     static void Eat(int k)
     {
