@@ -1108,7 +1108,12 @@ public class EnemyController
             }
         }
         
-        yield return null;
+        yield return new WaitForSeconds(0.5f);
+        RandomItemPower(_wave, _list);
+        RandomItemSuper(_wave, _list);
+        yield return WaiForSecondManager.Instance.WFSENEMYATTACK4;
+        
+        if (StartAttack != null) StartAttack(_wave, this);
     }
 
     #endregion
