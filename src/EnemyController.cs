@@ -1016,9 +1016,21 @@ public class EnemyController
                     enemy.idPosidtion = id;
                     enemy.transform.SetParent(EnemyParent.transform);
                     enemy.Score = _wave.Health.Scores[_rowInfo.Coll[j]-1];
+                    enemy.healthEnemy.isProtected = _wave.Protected;
+                    enemy.isRunning = true;
                     HealthController _healthScript = a.GetComponent<HealthController>();
                     _healthScript.MaxHealth = _wave.Health.Healths[_rowInfo.Coll[j]-1];
                     _healthScript.ResetHealth();
+                    enemy.coinDrop = TypeCoin.None;
+                    _total--;
+                    for (int s = 0; s < listIdCoin.Count; s++)
+                    {
+                        if (listIdCoin[s] == _total)
+                        {
+                            enemy.coinDrop = TypeCoin.Coin5;
+                        }
+                    }
+                    
                     AddListEnemySpecific(a.gameObject, _rowInfo.Coll[j]);
                     Position.x = j * _wave.EnemyHorDistance - 3;
                     Position.y = -i * _wave.EnemyVerDistance + _wave.TopDistance;
@@ -1096,9 +1108,21 @@ public class EnemyController
                     enemy.idPosidtion = id;
                     enemy.transform.SetParent(EnemyParent.transform);
                     enemy.Score = _wave.Health.Scores[_rowInfo.Coll[j]-1];
+                    enemy.healthEnemy.isProtected = _wave.Protected;
+                    enemy.isRunning = true;
                     HealthController _healthScript = b.GetComponent<HealthController>();
                     _healthScript.MaxHealth = _wave.Health.Healths[_rowInfo.Coll[j]-1];
                     _healthScript.ResetHealth();
+                    enemy.coinDrop = TypeCoin.None;
+                    _total--;
+                    for (int s = 0; s < listIdCoin.Count; s++)
+                    {
+                        if (listIdCoin[s] == _total)
+                        {
+                            enemy.coinDrop = TypeCoin.Coin5;
+                        }
+                    }
+                    
                     AddListEnemySpecific(b.gameObject, _rowInfo.Coll[j]);
                     Position.x = j * _wave.EnemyHorDistance - 3;
                     Position.y = -a * _wave.EnemyVerDistance + _wave.TopDistance;
