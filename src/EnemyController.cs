@@ -43,7 +43,7 @@ public class EnemyController
 
     public List<GameObject> ListCurrentCount(string objName, List<GameObject> _list)
     {
-        for (int i = 0; i < _list.Count; i++)
+        for (int i = _list.Count - 1; i >= 0; i--)
         {
             if (_list[i].gameObject.name == objName)
             {
