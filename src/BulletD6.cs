@@ -28,6 +28,7 @@ public class BulletD6 : MonoBehaviour
             MoveDirection.x = Random.Range(-0.5f, -0.7f);
             MoveDirection.y = Random.Range(0.4f, 0.6f);
         }
+        MoveDirection.Normalize();
 
     }
     // Start is called before the first frame update
