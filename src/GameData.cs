@@ -217,7 +217,7 @@ public class AchievementManagers
     public int[] ArrayAchievements;
 }
 
-[SerializeField]
+[System.Serializable]
 public class DailyQuestManagers
 {
     public List<int> ListDailyQuests;
