@@ -55,7 +55,7 @@ public class E9 : Enemy,IExplositive, IAttack
     }
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Space))
         {
             TakeDamage(10);
             Debug.Log(healthEnemy.CurrentHealth);
