@@ -1021,16 +1021,6 @@ public class EnemyController
                     HealthController _healthScript = a.GetComponent<HealthController>();
                     _healthScript.MaxHealth = _wave.Health.Healths[_rowInfo.Coll[j]-1];
                     _healthScript.ResetHealth();
-                    enemy.coinDrop = TypeCoin.None;
-                    _total--;
-                    for (int s = 0; s < listIdCoin.Count; s++)
-                    {
-                        if (listIdCoin[s] == _total)
-                        {
-                            enemy.coinDrop = TypeCoin.Coin5;
-                        }
-                    }
-                    
                     AddListEnemySpecific(a.gameObject, _rowInfo.Coll[j]);
                     Position.x = j * _wave.EnemyHorDistance - 3;
                     Position.y = -i * _wave.EnemyVerDistance + _wave.TopDistance;
@@ -1113,16 +1103,6 @@ public class EnemyController
                     HealthController _healthScript = b.GetComponent<HealthController>();
                     _healthScript.MaxHealth = _wave.Health.Healths[_rowInfo.Coll[j]-1];
                     _healthScript.ResetHealth();
-                    enemy.coinDrop = TypeCoin.None;
-                    _total--;
-                    for (int s = 0; s < listIdCoin.Count; s++)
-                    {
-                        if (listIdCoin[s] == _total)
-                        {
-                            enemy.coinDrop = TypeCoin.Coin5;
-                        }
-                    }
-                    
                     AddListEnemySpecific(b.gameObject, _rowInfo.Coll[j]);
                     Position.x = j * _wave.EnemyHorDistance - 3;
                     Position.y = -a * _wave.EnemyVerDistance + _wave.TopDistance;
