@@ -19,8 +19,8 @@ public class BossTests : GameTest
         OpenMap();
         TapLevel(level);
         SelectShipNew select = Scene.PageOf(Page.SelectShip).GetComponent<SelectShipNew>();
-        select.idCat = ship;
         select.idDrone = drone;
+        select.idCat = ship;
         select.BtnPlay.onClick.Invoke();
         Run(1.5f);
         if (touch)
@@ -179,7 +179,7 @@ public class BossTests : GameTest
         B3Fixed boss = Engaged<B3Fixed>();
         boss.TakeDamage(375);
         Assert.True(Engine.RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<Transform>(),
-            t => t.name == "LineWarningB3Fixed(Clone)" && Vector3.Distance(t.position, boss.PosFireLD.position) < 0.01f), 40));
+            t => t.name.StartsWith("LineWarningB3Fixed(Clone)") && Vector3.Distance(t.position, boss.PosFireLD.position) < 0.01f), 40));
     }
 
     [Fact]
@@ -226,7 +226,7 @@ public class BossTests : GameTest
             // Drones D1, D2, D3, D4, D6, D8, D9 and D10, by their slots.
             string[] shots = { bm.ListBulletD1[0].name, bm.BulletDrone2.name, bm.BulletDrone3.name, bm.Bullet_Laser[0].name, bm.BullletDrone6.name, bm.BulletDrone8.name, "ShieldD9", bm.BulletDrone10.name };
             string shot = shots[d] + "(Clone)";
-            Assert.True(Engine.RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<Transform>(), t => t.name == shot), 5), shot);
+            Assert.True(Engine.RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith(shot)), 5), shot);
             // It flies beside the ship (D9 on it).
             Vector3 beside = Object.FindObjectOfType<Drone>().transform.position - GameObjectManager.Instance.Player.transform.position;
             Assert.True(beside.magnitude < 1.2f, shot + " beside the ship");
@@ -239,12 +239,12 @@ public class BossTests : GameTest
     {
         Launch(1, 0, ship: 5);
         // Those already out are seen first; only those fired from here count.
-        int shots = -Object.FindObjectsOfType<Transform>().Count(t => t.name == "BulletD1_6(Clone)");
+        int shots = -Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("BulletD1_6(Clone)"));
         System.Collections.Generic.Dictionary<Transform, float> seen = new System.Collections.Generic.Dictionary<Transform, float>();
         Engine.RunUntil(() =>
         {
             // A pooled bullet fired again is back below where it was.
-            foreach (Transform t in Object.FindObjectsOfType<Transform>().Where(t => t.name == "BulletD1_6(Clone)"))
+            foreach (Transform t in Object.FindObjectsOfType<Transform>().Where(t => t.name.StartsWith("BulletD1_6(Clone)")))
             {
                 if (!seen.TryGetValue(t, out float y) || t.position.y < y)
                 {
@@ -266,6 +266,6 @@ public class BossTests : GameTest
         GameObjectManager.Instance.Player.GetComponent<PlayerController>().TakeDamage(10);
         Run(3f);
         Assert.False(drone.isFire);
-        Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name == "BulletDrone2(Clone)");
+        Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("BulletDrone2(Clone)"));
     }
 }

@@ -158,7 +158,7 @@ public class LevelTests : GameTest
         Run(0.2f);
         Input.SetTouches(Finger(TouchPhase.Moved, 60f));
         Transform burst = null;
-        Assert.True(Engine.RunUntil(() => (burst = Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == "EnemyDie2(Clone)")) != null, 20f));
+        Assert.True(Engine.RunUntil(() => (burst = Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name.StartsWith("EnemyDie2(Clone)"))) != null, 20f));
 
         Assert.True(burst.position.y - Scene.Player.transform.position.y >= 1f);
         Assert.True(Scene.Player.GetComponent<HealthController>().CurrentHealth > 0);
@@ -189,7 +189,7 @@ public class LevelTests : GameTest
 
     static int ShipBullets()
     {
-        return Object.FindObjectsOfType<Bullet1>().Count(b => b.name == "Bullet1(Clone)");
+        return Object.FindObjectsOfType<Bullet1>().Count(b => b.name.StartsWith("Bullet1(Clone)"));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for PoolManager's SpawnPool: reuses despawned instances of a prefab, else instantiates one.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace PathologicalGames
@@ -27,6 +28,8 @@ namespace PathologicalGames
             if (instance == null)
             {
                 instance = Instantiate(prefab, pos, rot).transform;
+                // Each instance gets its own name: the clone's name and a serial, e.g. "E4(Clone)002".
+                instance.name += (_prefabOf.Values.Count(p => p == prefab) + 1).ToString("000");
                 _prefabOf[instance] = prefab;
             }
             instance.position = pos;
