@@ -71,7 +71,7 @@ public class Revive :MonoBehaviour {
     void ReviveCoin() {
         SoundController.Instance.SoundButtonClick();
         int coin = PlayerPrefs.GetInt("Coin");
-        if ( coin> 1000) {
+        if ( coin>= 1000) {
             this.PostEvent(EventID.OnPlayerRevival);
             coin -= 1000;
             PlayerPrefs.SetInt("Coin",coin);

@@ -146,7 +146,7 @@ public class PlayStateTests : GameTest
     }
 
     [Fact]
-    public void ReviveWithCoinsTakesThousandAndNeedsMoreThanThat()
+    public void ReviveWithCoinsTakesThousandAndIsRefusedBelowIt()
     {
         PlayerPrefs.SetInt("Coin", 1500);
         Launch();
@@ -157,13 +157,13 @@ public class PlayStateTests : GameTest
         Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
         Assert.Equal(Ship.healthPlayer.MaxHealth, Ship.healthPlayer.CurrentHealth);
 
-        PlayerPrefs.SetInt("Coin", 1000);
+        PlayerPrefs.SetInt("Coin", 999);
         Run(2f);
         Die();
         ReviveScript.BtnCoinRevive.onClick.Invoke();
         Run(0.2f);
         Assert.True(RevivePage.activeSelf);
-        Assert.Equal(1000, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal(999, PlayerPrefs.GetInt("Coin"));
         Assert.Equal(0f, Ship.healthPlayer.CurrentHealth);
     }
 
