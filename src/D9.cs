@@ -52,8 +52,9 @@ public class D9 : Drone
         }
     }
 
-    private void OnDestroy()
+    public override void OnDestroy()
     {
+        base.OnDestroy();
         ShieldMask.OnDespawn -= OnDespawn;
     }
 }

@@ -151,7 +151,7 @@ public class Drone : MonoBehaviour
         }
     }
 
-    void OnDestroy()
+    public virtual void OnDestroy()
     {
         if (attackHandler == null)
             return;

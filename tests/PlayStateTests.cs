@@ -293,6 +293,7 @@ public class PlayStateTests : GameTest
         {
             GamePlay.Instance, Object.FindObjectOfType<LevelManager>(), GameObjectManager.Instance,
             Object.FindObjectOfType<SpawnDrone>(), Object.FindObjectOfType<Drone>(), boss,
+            Spawn<D9>(PoolManagerController.Drone, DataManager.Instance.ArrDrones[6]),
             Spawn<B1_Skill1>(PoolManagerController.Bullet, BulletManager.Instance.B1Skill1.gameObject),
             Spawn<BulletMove>(PoolManagerController.Bullet, BulletManager.Instance.BlB2),
             Spawn<EnemyBullet>(PoolManagerController.Bullet, BulletManager.Instance.ArrBulletEnemy[0]),
