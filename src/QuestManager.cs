@@ -109,10 +109,10 @@ public class QuestManager : MonoBehaviour
 
     private void RandomDailyMission()
     {
+        // The date is stored and compared as year * 1000 + day of the year, e.g. 2026352.
+        var today = DateTime.Now.Year * 1000 + DateTime.Now.DayOfYear;
         if (PlayerPrefs.HasKey("Day"))
         {
-            // The date is stored and compared as year * 1000 + day of the year, e.g. 2026352.
-            var today = DateTime.Now.Year * 1000 + DateTime.Now.DayOfYear;
             var savedDay = PlayerPrefs.GetInt("Day");
             if (today == savedDay)
             {
@@ -132,7 +132,7 @@ public class QuestManager : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetInt("Day", DateTime.Now.Year * 1000 + DateTime.Now.DayOfYear);
+            PlayerPrefs.SetInt("Day", today);
             GameManager.Instance.ListIdDaily[0].ListDailys.Clear();
             CreateItemDailyFromData();
         }
