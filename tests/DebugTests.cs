@@ -1,5 +1,5 @@
 /*
- * Issue 13: the gift code (built-in codes and the gift-code stand-in server), the debug page's jobs,
+ * The gift code (built-in codes and the gift-code stand-in server), the debug page's jobs,
  * the leaderboard and the back key.
  */
 using System;

@@ -1,5 +1,5 @@
 /*
- * Issue 5: the start shows Home, Home's buttons open their pages and back returns, and the
+ * The start shows Home, Home's buttons open their pages and back returns, and the
  * settings page: toggles, credits, remove ads, and the hold that opens the gift-code page.
  */
 using System;
