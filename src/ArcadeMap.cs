@@ -65,7 +65,7 @@ public class ArcadeMapPage : PageBase
     {
         SoundController.Instance.SoundButtonClick();
         UIManager.Instance.ActiveUI(Page.CoinPackage, 0, this.gameObject);
-        UIManager.Instance.ListUI[8].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.Map].SetActive(false);
     }
     public void Endless()
     {
