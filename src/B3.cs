@@ -767,7 +767,7 @@ public class B3 : Boss
         PlayerPrefs.SetInt("Boss3Die", _numBossDie);
         if (_numBossDie == 1)
         {
-            GameData.Instance.SaveDroneState(2, 8, 7);
+            GameData.Instance.SaveDroneState((int)TypeState.BuyCoin, 8, 7);
             Instantiate(DataManager.Instance.IconBoss, transform.position, Quaternion.identity);
             PoolManagerController.Effect.Spawn(EffectManager.Instance.Fx_Boss_Die, transform.position, Quaternion.identity);
             EventDispatcherExtension.PostEvent(this, EventID.OnBossDie, 3);
