@@ -2,7 +2,7 @@
  * Drives an ice boss through five health bands, from 100–80% down to 0–20% of maximum. In each
  * band it loops a two-shot skill, where each bouncing shield shot must return before the next is
  * fired, and then checks a health threshold. At or under the threshold, two ice halves slide
- * together, encase the boss and heal it by 10% of maximum over 5 seconds. The field bl1 holds the
+ * together, encase the boss and heal it by 10% of maximum over 5 seconds. The field shieldShot holds the
  * current shot for the skill, its wait test and OnDead.
  */
 using System.Collections;
@@ -28,7 +28,7 @@ public class B1 : Boss
     /// </summary>
     private int numMove;
 
-    B1_Skill1 bl1;
+    B1_Skill1 shieldShot;
 
     public Material Default;
 
@@ -90,15 +90,15 @@ public class B1 : Boss
             HealthBoss.isProtected = false;
             BS = BossStates.None;
             AnimSpine.state.SetAnimation(0, "Skill2_Loop", true);
-            bl1 = PoolManagerController.Bullet.Spawn(BulletManager.Instance.B1Skill1.gameObject, PosFire.position, Quaternion.identity).GetComponent<B1_Skill1>();
+            shieldShot = PoolManagerController.Bullet.Spawn(BulletManager.Instance.B1Skill1.gameObject, PosFire.position, Quaternion.identity).GetComponent<B1_Skill1>();
             // Aims at the player's position at spawn time; the Direction setter normalizes it.
-            bl1.Direction = Player.transform.position - PosFire.position;
-            bl1.NumCollider = 0;
+            shieldShot.Direction = Player.transform.position - PosFire.position;
+            shieldShot.NumCollider = 0;
             // Waits until the shot has hit the screen edges four times and finished its flight
             // back.
-            yield return new WaitUntil(() => EventBullet(bl1));
+            yield return new WaitUntil(() => EventBullet(shieldShot));
             AnimSpine.state.SetAnimation(0, "Skill2_End", false);
-            PoolManagerController.Bullet.Despawn(bl1.transform);
+            PoolManagerController.Bullet.Despawn(shieldShot.transform);
             yield return new WaitForSeconds(0.333f);
         }
     }
@@ -200,9 +200,9 @@ public class B1 : Boss
     {
         base.OnDead();
         GameData.DataAchievements.ArrayAchievements[2]++;
-        if (bl1.gameObject.activeInHierarchy)
+        if (shieldShot.gameObject.activeInHierarchy)
         {
-            PoolManagerController.Bullet.Despawn(bl1.transform);
+            PoolManagerController.Bullet.Despawn(shieldShot.transform);
         }
         PoolManagerController.Effect.Spawn(EffectManager.Instance.Fx_Boss_Die, transform.position, Quaternion.identity);
         // Posts level complete only while the player's health component is enabled.
@@ -217,9 +217,9 @@ public class B1 : Boss
     /// <summary>
     /// Polled every frame by the WaitUntil in StartSkill1.
     /// </summary>
-    bool EventBullet(B1_Skill1 _bl1)
+    bool EventBullet(B1_Skill1 shot)
     {
-        if (_bl1.NumCollider >=4 && _bl1.isCom)
+        if (shot.NumCollider >=4 && shot.isCom)
         {
             return true;
         }
