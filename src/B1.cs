@@ -117,9 +117,9 @@ public class B1 : Boss
     /// With the ratio at or under the threshold, for example 0.78 against 0.8, the boss is encased
     /// for 5 seconds; Hoi1 stops a second check in the same pass from starting another heal.
     /// </summary>
-    IEnumerator CheckHp(float _second)
+    IEnumerator CheckHp(float threshold)
     {
-        if (HealthBoss.CurrentHealth / HealthBoss.MaxHealth <= _second && !Hoi1)
+        if (HealthBoss.CurrentHealth / HealthBoss.MaxHealth <= threshold && !Hoi1)
         {
             Hoi1 = true;
             transform.DOPause();
