@@ -32,18 +32,18 @@ public class B3Skill1 : MonoBehaviour
             PoolManagerController.Bullet.Despawn(transform);
         }
     }
-    public void MoveTarget(Vector3 _target, float _speed, Action callback = null)
+    public void MoveTarget(Vector3 _target, float _duration, Action callback = null)
     {
-        transform.DOMove(_target, _speed).SetEase(Ease.OutSine).OnComplete(() => {
+        transform.DOMove(_target, _duration).SetEase(Ease.OutSine).OnComplete(() => {
             if (callback != null)
             {
                 callback();
             }
         });
     }
-    public void MoveTarget2(Vector3 _target, float _speed)
+    public void MoveTarget2(Vector3 _target, float _duration)
     {
-        transform.DOMove(_target, _speed).SetEase(Ease.OutSine).OnComplete(() => {
+        transform.DOMove(_target, _duration).SetEase(Ease.OutSine).OnComplete(() => {
             PoolManagerController.Bullet.Despawn(transform);
         });
     }
