@@ -58,7 +58,7 @@ public class B3Skill2 : MonoBehaviour
         Radius = Mathf.Clamp(Radius, 0 , 3.1f);
         MoveCircle();
         Vector3 posCurrent = transform.position;
-        angleRotate = AngleInRad(OldPos, posCurrent);
+        angleRotate = AngleInDeg(OldPos, posCurrent);
         VtAngle.z = angleRotate;
         transform.eulerAngles = VtAngle;
         OldPos = transform.position;
@@ -80,7 +80,7 @@ public class B3Skill2 : MonoBehaviour
         transform.DOKill();
         PoolManagerController.Bullet.Despawn(transform);
     }
-    float AngleInRad(Vector3 vec1, Vector3 vec2)
+    float AngleInDeg(Vector3 vec1, Vector3 vec2)
     {
         return Mathf.Atan2(vec2.y - vec1.y, vec2.x - vec1.x) * 180 / Mathf.PI - 90;
     }
