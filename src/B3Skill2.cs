@@ -57,8 +57,7 @@ public class B3Skill2 : MonoBehaviour
         Radius += Time.deltaTime / 2;
         Radius = Mathf.Clamp(Radius, 0 , 3.1f);
         MoveCircle();
-        Vector3 posCurrent = transform.position;
-        angleRotate = AngleInDeg(OldPos, posCurrent);
+        angleRotate = AngleInDeg(OldPos, transform.position);
         VtAngle.z = angleRotate;
         transform.eulerAngles = VtAngle;
         OldPos = transform.position;
@@ -71,8 +70,7 @@ public class B3Skill2 : MonoBehaviour
             step += Time.deltaTime;
             VtCircle.x = Mathf.Sin(angle);
             VtCircle.y = Mathf.Cos(angle);
-            Vector2 VtSpeed = VtCircle * Radius;
-            transform.position = Vector3.Lerp(transform.position,(Vector2)BossScript.transform.position + VtSpeed, step);
+            transform.position = Vector3.Lerp(transform.position,(Vector2)BossScript.transform.position + VtCircle * Radius, step);
         }
     }
     public void Despawn()
