@@ -128,8 +128,7 @@ public class B3Fixed : Boss
             PoolManagerController.Effect.Spawn(Lighting, new Vector3(3, 8), Quaternion.identity);
         });
         yield return new WaitForSeconds(0.7f);
-        Transform hammer = PoolManagerController.Bullet.Spawn(ThorHammer, transform.position, Quaternion.identity);
-        HammerScript = hammer.GetComponent<B3Skill2>();
+        HammerScript = PoolManagerController.Bullet.Spawn(ThorHammer, transform.position, Quaternion.identity).GetComponent<B3Skill2>();
         SoundController.PlaySoundEffect(SoundController.Instance.HamerSpin);
         yield return new WaitForSeconds(1);
         AnimSpine.state.SetAnimation(0, Isdle, true);
