@@ -224,9 +224,9 @@ public class B3Fixed : Boss
             {
                 Transform lineWar = PoolManagerController.Others.Spawn(LineWarning, PosFireLU.position, Quaternion.Euler(0, 0, angle));
                 lineWar.transform.SetParent(transform);
-                SpriteRenderer boom = lineWar.GetComponentInChildren<SpriteRenderer>();
-                boom.color = ColorManager.Instance.ColorDefault;
-                boom.DOColor(ColorManager.Instance.ColorDefaultOpacity, 0.15f).SetLoops(3, LoopType.Yoyo).OnComplete(() =>
+                SpriteRenderer lineSprite = lineWar.GetComponentInChildren<SpriteRenderer>();
+                lineSprite.color = ColorManager.Instance.ColorDefault;
+                lineSprite.DOColor(ColorManager.Instance.ColorDefaultOpacity, 0.15f).SetLoops(3, LoopType.Yoyo).OnComplete(() =>
                 {
                     PoolManagerController.Others.Despawn(lineWar);
                     PoolManagerController.Effect.Spawn(Lighting, PosFireLU.position, Quaternion.Euler(0, 0, angle)).transform.SetParent(transform);
@@ -238,9 +238,9 @@ public class B3Fixed : Boss
             {
                 Transform lineWar = PoolManagerController.Others.Spawn(LineWarning, PosFireLD.position, Quaternion.Euler(0, 0, angle));
                 lineWar.transform.SetParent(transform);
-                SpriteRenderer boom = lineWar.GetComponentInChildren<SpriteRenderer>();
-                boom.color = ColorManager.Instance.ColorDefault;
-                boom.DOColor(ColorManager.Instance.ColorDefaultOpacity, 0.15f).SetLoops(3, LoopType.Yoyo).OnComplete(() =>
+                SpriteRenderer lineSprite = lineWar.GetComponentInChildren<SpriteRenderer>();
+                lineSprite.color = ColorManager.Instance.ColorDefault;
+                lineSprite.DOColor(ColorManager.Instance.ColorDefaultOpacity, 0.15f).SetLoops(3, LoopType.Yoyo).OnComplete(() =>
                 {
                     PoolManagerController.Others.Despawn(lineWar);
                     PoolManagerController.Effect.Spawn(Lighting, PosFireLD.position, Quaternion.Euler(0, 0, angle)).transform.SetParent(transform);
@@ -253,9 +253,9 @@ public class B3Fixed : Boss
             {
                 Transform lineWar = PoolManagerController.Others.Spawn(LineWarning, PosFireRU.position, Quaternion.Euler(0, 0, _angle));
                 lineWar.transform.SetParent(transform);
-                SpriteRenderer boom = lineWar.GetComponentInChildren<SpriteRenderer>();
-                boom.color = ColorManager.Instance.ColorDefault;
-                boom.DOColor(ColorManager.Instance.ColorDefaultOpacity, 0.15f).SetLoops(3, LoopType.Yoyo).OnComplete(() =>
+                SpriteRenderer lineSprite = lineWar.GetComponentInChildren<SpriteRenderer>();
+                lineSprite.color = ColorManager.Instance.ColorDefault;
+                lineSprite.DOColor(ColorManager.Instance.ColorDefaultOpacity, 0.15f).SetLoops(3, LoopType.Yoyo).OnComplete(() =>
                 {
                     PoolManagerController.Others.Despawn(lineWar);
                     PoolManagerController.Effect.Spawn(Lighting, PosFireRU.position, Quaternion.Euler(0, 0, _angle)).transform.SetParent(transform);
@@ -267,9 +267,9 @@ public class B3Fixed : Boss
             {
                 Transform lineWar = PoolManagerController.Others.Spawn(LineWarning, PosFireRD.position, Quaternion.Euler(0, 0, _angle));
                 lineWar.transform.SetParent(transform);
-                SpriteRenderer boom = lineWar.GetComponentInChildren<SpriteRenderer>();
-                boom.color = ColorManager.Instance.ColorDefault;
-                boom.DOColor(ColorManager.Instance.ColorDefaultOpacity, 0.15f).SetLoops(3, LoopType.Yoyo).OnComplete(() =>
+                SpriteRenderer lineSprite = lineWar.GetComponentInChildren<SpriteRenderer>();
+                lineSprite.color = ColorManager.Instance.ColorDefault;
+                lineSprite.DOColor(ColorManager.Instance.ColorDefaultOpacity, 0.15f).SetLoops(3, LoopType.Yoyo).OnComplete(() =>
                 {
                     PoolManagerController.Others.Despawn(lineWar);
                     PoolManagerController.Effect.Spawn(Lighting, PosFireRD.position, Quaternion.Euler(0, 0, _angle)).transform.SetParent(transform);
