@@ -350,14 +350,14 @@ public class B3Fixed : Boss
         PoolManagerController.Effect.Spawn(EffectManager.Instance.Fx_Boss_Die, transform.position, Quaternion.identity);
         GameData.DataAchievements.ArrayAchievements[3]++;
         EventDispatcherExtension.PostEvent(this, EventID.OnLevelComplete);
-        B3Skill1[] _findArrow = FindObjectsOfType<B3Skill1>();
-        if (_findArrow != null)
+        B3Skill1[] _swords = FindObjectsOfType<B3Skill1>();
+        if (_swords != null)
         {
-            foreach (B3Skill1 findArr in _findArrow)
+            foreach (B3Skill1 sword in _swords)
             {
-                if (findArr.gameObject.activeInHierarchy)
+                if (sword.gameObject.activeInHierarchy)
                 {
-                    PoolManagerController.Bullet.Despawn(findArr.transform);
+                    PoolManagerController.Bullet.Despawn(sword.transform);
                 }
             }
         }
