@@ -302,7 +302,6 @@ public class AdmobManager
     AdRequest GetRequest()
     {
         // Every ad request is a default one with no extra options set.
-        AdRequest request = new AdRequest.Builder().Build();
-        return request;
+        return new AdRequest.Builder().Build();
     }
 }
