@@ -84,8 +84,7 @@ public class ArcadeMapPage : PageBase
     {
         float posY = Items[level].GetComponent<RectTransform>().anchoredPosition.y;
         float contentSizey = ScrollRect.content.rect.height - 1280f;
-        float posScroll = (posY - 640f) / contentSizey ;
-        ScrollRect.verticalNormalizedPosition = posScroll;
+        ScrollRect.verticalNormalizedPosition = (posY - 640f) / contentSizey ;
     }
     public int LevelCurrent()
     {
