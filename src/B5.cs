@@ -32,10 +32,10 @@ public class B5 : Boss
     int NumSkill1;
     bool isCompleteSkill1;
     bool isCompleteSkill2;
-    Transform obj7;
-    Transform obj8;
-    Transform obj9;
-    Transform obj10;
+    Transform SweepLaserL0;
+    Transform SweepLaserL90;
+    Transform SweepLaserR0;
+    Transform SweepLaserR90;
 
 
     public override void OnEnable()
@@ -670,30 +670,30 @@ public class B5 : Boss
             BS = BossStates.Attack;
             PoolManagerController.Effect.Spawn(Emetter, EyeL.position, Quaternion.identity).transform.SetParent(transform);
             PoolManagerController.Effect.Spawn(Emetter, EyeR.position, Quaternion.identity).transform.SetParent(transform);
-            obj7 = PoolManagerController.Bullet.Spawn(Laser2, EyeL.position, Quaternion.identity);
-            obj7.transform.SetParent(transform);
-            obj8 = PoolManagerController.Bullet.Spawn(Laser2, EyeL.position, Quaternion.Euler(0, 0, 90));
-            obj8.transform.SetParent(transform);
-            obj9 = PoolManagerController.Bullet.Spawn(Laser2, EyeR.position, Quaternion.identity);
-            obj9.transform.SetParent(transform);
-            obj10 = PoolManagerController.Bullet.Spawn(Laser2, EyeR.position, Quaternion.Euler(0, 0, 90));
-            obj10.transform.SetParent(transform);
+            SweepLaserL0 = PoolManagerController.Bullet.Spawn(Laser2, EyeL.position, Quaternion.identity);
+            SweepLaserL0.transform.SetParent(transform);
+            SweepLaserL90 = PoolManagerController.Bullet.Spawn(Laser2, EyeL.position, Quaternion.Euler(0, 0, 90));
+            SweepLaserL90.transform.SetParent(transform);
+            SweepLaserR0 = PoolManagerController.Bullet.Spawn(Laser2, EyeR.position, Quaternion.identity);
+            SweepLaserR0.transform.SetParent(transform);
+            SweepLaserR90 = PoolManagerController.Bullet.Spawn(Laser2, EyeR.position, Quaternion.Euler(0, 0, 90));
+            SweepLaserR90.transform.SetParent(transform);
             yield return new WaitForSeconds(0.7f);            
             int _direct = UnityEngine.Random.Range(1, 3);
             switch (_direct)
             {
                 case 1:
-                    obj7.transform.DORotate(new Vector3(0, 0, 180), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
-                    obj8.transform.DORotate(new Vector3(0, 0, 270), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
-                    obj9.transform.DORotate(new Vector3(0, 0, 180), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
-                    obj10.transform.DORotate(new Vector3(0, 0, 270), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
+                    SweepLaserL0.transform.DORotate(new Vector3(0, 0, 180), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
+                    SweepLaserL90.transform.DORotate(new Vector3(0, 0, 270), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
+                    SweepLaserR0.transform.DORotate(new Vector3(0, 0, 180), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
+                    SweepLaserR90.transform.DORotate(new Vector3(0, 0, 270), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
                     break;
 
                 case 2:
-                    obj7.transform.DORotate(new Vector3(0, 0, -180), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
-                    obj8.transform.DORotate(new Vector3(0, 0, -90), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
-                    obj9.transform.DORotate(new Vector3(0, 0, -180), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
-                    obj10.transform.DORotate(new Vector3(0, 0, -90), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
+                    SweepLaserL0.transform.DORotate(new Vector3(0, 0, -180), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
+                    SweepLaserL90.transform.DORotate(new Vector3(0, 0, -90), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
+                    SweepLaserR0.transform.DORotate(new Vector3(0, 0, -180), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
+                    SweepLaserR90.transform.DORotate(new Vector3(0, 0, -90), 2 * 3f, RotateMode.Fast).SetLoops(3).SetEase(Ease.Linear);
                     break;
             }
             yield return new WaitForSeconds(3);
@@ -781,10 +781,10 @@ public class B5 : Boss
         {
             KryptonScript.gameObject.SetActive(false);
         }
-        DeActiveObj(obj7);
-        DeActiveObj(obj8);
-        DeActiveObj(obj9);
-        DeActiveObj(obj10);
+        DeActiveObj(SweepLaserL0);
+        DeActiveObj(SweepLaserL90);
+        DeActiveObj(SweepLaserR0);
+        DeActiveObj(SweepLaserR90);
         DeActiveObj(LaserL);
         DeActiveObj(LaserR);
         DeActiveObj(EmeterL);
