@@ -54,19 +54,19 @@ public class B5 : Boss
         KryptonScript = obj.GetComponent<KryptonB5>();
     }
 
-    void FireLaser(float a, float b, float c, float d)
+    void FireLaser(float startAngleL, float startAngleR, float endAngleL, float endAngleR)
     {
         SoundController.PlaySoundEffect(SoundController.Instance.LaserShoot);
         EmeterL = PoolManagerController.Effect.Spawn(Emetter, EyeL.position, Quaternion.identity);
         EmeterL.transform.SetParent(transform);
         EmeterR = PoolManagerController.Effect.Spawn(Emetter, EyeR.position, Quaternion.identity);
         EmeterR.transform.SetParent(transform);
-        LaserL = PoolManagerController.Bullet.Spawn(Laser, EyeL.position, Quaternion.Euler(0, 0, a));
-        LaserR = PoolManagerController.Bullet.Spawn(Laser, EyeR.position, Quaternion.Euler(0, 0, b));
+        LaserL = PoolManagerController.Bullet.Spawn(Laser, EyeL.position, Quaternion.Euler(0, 0, startAngleL));
+        LaserR = PoolManagerController.Bullet.Spawn(Laser, EyeR.position, Quaternion.Euler(0, 0, startAngleR));
         LaserL.transform.SetParent(transform);
         LaserR.transform.SetParent(transform);
-        LaserL.transform.DORotate(new Vector3(0, 0, c), 3f).SetEase(Ease.Linear);
-        LaserR.transform.DORotate(new Vector3(0, 0, d), 3f).SetEase(Ease.Linear);
+        LaserL.transform.DORotate(new Vector3(0, 0, endAngleL), 3f).SetEase(Ease.Linear);
+        LaserR.transform.DORotate(new Vector3(0, 0, endAngleR), 3f).SetEase(Ease.Linear);
     }
 
     public override IEnumerator Attack()
