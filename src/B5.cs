@@ -50,8 +50,7 @@ public class B5 : Boss
         InvokeRepeating(MoveFunction, 3f, 2.5f);
         PL = PoolManagerController.Enemy.Spawn(ProtectedL, new Vector3(-2.5f, 8, 0), Quaternion.identity).GetComponent<ProtectedB5>();
         PR = PoolManagerController.Enemy.Spawn(ProtectedR, new Vector3(2.5f, 8, 0), Quaternion.identity).GetComponent<ProtectedB5>();
-        Transform obj = PoolManagerController.Enemy.Spawn(Krypton, Vector3.down*8, Quaternion.identity);
-        KryptonScript = obj.GetComponent<KryptonB5>();
+        KryptonScript = PoolManagerController.Enemy.Spawn(Krypton, Vector3.down*8, Quaternion.identity).GetComponent<KryptonB5>();
     }
 
     void FireLaser(float startAngleL, float startAngleR, float endAngleL, float endAngleR)
