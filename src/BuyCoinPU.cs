@@ -16,10 +16,10 @@ public class BuyCoinPU : MonoBehaviour
     {
         SoundController.Instance.SoundButtonClick();
         UIManager.Instance.ActiveUI(Page.CoinPackage, 0f, gameObject);
-        UIManager.Instance.ListUI[9].SetActive(true);
-        UIManager.Instance.ListUI[7].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.CoinPackage].SetActive(true);
+        UIManager.Instance.ListUI[(int)Page.Shop].SetActive(false);
         
-        UIManager.Instance.ListUI[12].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.DailyJackpot].SetActive(false);
         gameObject.SetActive(false);
     }
 
