@@ -76,15 +76,15 @@ public class B7 : Boss
         RandomList(ListEnemy);
     }
 
-    void RandomList(List<GameObject> a)
+    void RandomList(List<GameObject> list)
     {
-        int x = Random.Range(0, a.Count);
-        for (int i = 0; i < a.Count; i++)
+        int x = Random.Range(0, list.Count);
+        for (int i = 0; i < list.Count; i++)
         {
-            GameObject temp = a[i];
-            a[i] = a[x];
-            a[x] = temp;
-            x = Random.Range(0, a.Count);
+            GameObject temp = list[i];
+            list[i] = list[x];
+            list[x] = temp;
+            x = Random.Range(0, list.Count);
         }
     }
 
