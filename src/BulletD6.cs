@@ -17,8 +17,7 @@ public class BulletD6 : MonoBehaviour
     }
     void OnEnable()
     {
-        int num = Random.Range(0, 2);
-        if (num == 1)
+        if (Random.Range(0, 2) == 1)
         {
             MoveDirection.x = Random.Range(0.5f, 0.7f);
             MoveDirection.y = Random.Range(0.4f, 0.6f);
