@@ -32,7 +32,7 @@ public class GameOver : MonoBehaviour
             {
                 EventDispatcherExtension.PostEvent(this, EventID.OnUI,1);
                 UIManager.Instance.BG.SetActive(true);
-                UIManager.Instance.ListUI[3].SetActive(false);
+                UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
                 UIManager.Instance.ActiveUI(Page.Home,0,gameObject);
             }
         }
@@ -86,7 +86,7 @@ public class GameOver : MonoBehaviour
                 EventDispatcherExtension.PostEvent(this, EventID.OnUI,1);
                 GameManager.Instance.TypeMode=GameManager.TypeModeGame.Classic;
                 UIManager.Instance.BG.SetActive(true);
-                UIManager.Instance.ListUI[3].SetActive(false);
+                UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
                 UIManager.Instance.ActiveUI(Page.Map,0,gameObject);
             });
         }
@@ -95,7 +95,7 @@ public class GameOver : MonoBehaviour
             EventDispatcherExtension.PostEvent(this, EventID.OnUI,1);
             GameManager.Instance.TypeMode=GameManager.TypeModeGame.Classic;
             UIManager.Instance.BG.SetActive(true);
-            UIManager.Instance.ListUI[3].SetActive(false);
+            UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
             UIManager.Instance.ActiveUI(Page.Map,0,gameObject);
         }
     }
@@ -105,7 +105,7 @@ public class GameOver : MonoBehaviour
         EventDispatcherExtension.PostEvent(this, EventID.OnUI,1);
         UIManager.Instance.LoadingUI();
         UIManager.Instance.BG.SetActive(true);
-        UIManager.Instance.ListUI[3].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
         UIManager.Instance.ActiveUI(Page.Shop,0.5f,gameObject);
         SoundController.Instance.SoundButtonClick();
     }

@@ -156,7 +156,7 @@ public class GamePlay : MonoBehaviour
 
     private void OnPlayerDie()
     {
-        UIManager.Instance.ListUI[2].SetActive(true);
+        UIManager.Instance.ListUI[(int)Page.Revive].SetActive(true);
     }
 
     private void OnPlayerRevival()
@@ -303,7 +303,7 @@ public class GamePlay : MonoBehaviour
         GameManager.Instance.GameStates = GameState.Pause;
         GameHelper.TimeGamePause();
         SoundController.StopAll();
-        UIManager.Instance.ListUI[6].SetActive(true);
+        UIManager.Instance.ListUI[(int)Page.Pause].SetActive(true);
         gameObject.SetActive(false);
         if (!PlayerPrefs.HasKey("cat2.removeads"))
             API.Instance.ShowFull(() => { });

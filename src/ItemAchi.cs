@@ -85,7 +85,7 @@ public class ItemAchi : MonoBehaviour
         if (Id == 15)
         {
             UIManager.Instance.ActiveUI(Page.CoinPackage);
-            UIManager.Instance.ListUI[11].SetActive(false);
+            UIManager.Instance.ListUI[(int)Page.Quest].SetActive(false);
             return;
         }
 
@@ -114,7 +114,7 @@ public class ItemAchi : MonoBehaviour
 
     void ActiveUI()
     {
-        UIManager.Instance.ListUI[11].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.Quest].SetActive(false);
     }
 
     private void BtnRewardClick()

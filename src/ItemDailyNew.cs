@@ -71,7 +71,7 @@ public class ItemDailyNew : MonoBehaviour
 
     private void ActiveUI()
     {
-        UIManager.Instance.ListUI[11].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.Quest].SetActive(false);
     }
 
     private void BtnRewardClick()

@@ -144,9 +144,9 @@ public class LevelItemUI : MonoBehaviour, IPointerDownHandler, IPointerClickHand
             GameManager.Instance.LevelCurrent = Level;
             GameManager.Instance.StateUIs = StateUI.SelectShip;
             GameManager.Instance.TypeMode = GameManager.TypeModeGame.Classic;
-            UIManager.Instance.ListUI[10].SetActive(true);
-            UIManager.Instance.ListUI[8].SetActive(false);
-            UIManager.Instance.CurPage = UIManager.Instance.ListUI[10];
+            UIManager.Instance.ListUI[(int)Page.SelectShip].SetActive(true);
+            UIManager.Instance.ListUI[(int)Page.Map].SetActive(false);
+            UIManager.Instance.CurPage = UIManager.Instance.ListUI[(int)Page.SelectShip];
         }
         else
         {
@@ -167,9 +167,9 @@ public class LevelItemUI : MonoBehaviour, IPointerDownHandler, IPointerClickHand
             GameManager.Instance.LevelCurrent = Level;
             GameManager.Instance.StateUIs = StateUI.SelectShip;
             GameManager.Instance.TypeMode = GameManager.TypeModeGame.Classic;
-            UIManager.Instance.ListUI[10].SetActive(true);
-            UIManager.Instance.ListUI[8].SetActive(false);
-            UIManager.Instance.CurPage = UIManager.Instance.ListUI[10];
+            UIManager.Instance.ListUI[(int)Page.SelectShip].SetActive(true);
+            UIManager.Instance.ListUI[(int)Page.Map].SetActive(false);
+            UIManager.Instance.CurPage = UIManager.Instance.ListUI[(int)Page.SelectShip];
         }
     }
 
