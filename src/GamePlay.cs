@@ -244,14 +244,14 @@ public class GamePlay : MonoBehaviour
     {
         LevelInfos TempInfo = new LevelInfos();
         int level = GameManager.Instance.LevelCurrent;
-        if (level == 3 && GameData.Instance.ArrayShipState[1] != 3)
+        if (level == 3 && GameData.Instance.ArrayShipState[1] != (int)TypeState.UnLocked)
         {
-            GameData.Instance.SaveShipState(3, 2, 1);
+            GameData.Instance.SaveShipState((int)TypeState.UnLocked, 2, 1);
         }
 
-        if (level == 5 && GameData.Instance.ArrayShipState[2] != 3)
+        if (level == 5 && GameData.Instance.ArrayShipState[2] != (int)TypeState.UnLocked)
         {
-            GameData.Instance.SaveShipState(3, 3, 2);
+            GameData.Instance.SaveShipState((int)TypeState.UnLocked, 3, 2);
         }
 
         if (level == 10)
