@@ -165,8 +165,7 @@ public class GamePlay : MonoBehaviour
 
     private void OnHealthChange(float _currentHealth)
     {
-        float temp = _currentHealth / BossScript.HealthBoss.MaxHealth;
-        ImgHealthBoss.DOFillAmount(temp, 0.2f);
+        ImgHealthBoss.DOFillAmount(_currentHealth / BossScript.HealthBoss.MaxHealth, 0.2f);
     }
 
     private void OnStartWave(Wave _w)

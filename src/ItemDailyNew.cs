@@ -103,8 +103,7 @@ public class ItemDailyNew : MonoBehaviour
         // example 100 to 150. Coin is written only when the tween completes.
         DOTween.To(delegate(float value)
         {
-            var temp = (int) value;
-            QuestManager.Instance.TxtCoinTotal.text = temp.ToString();
+            QuestManager.Instance.TxtCoinTotal.text = ((int) value).ToString();
         }, coinCurr, coinCurr + CoinReward.CoinRewards[ReceiveAchi], 0.5f).SetEase(Ease.Linear).OnComplete(() =>
         {
             PlayerPrefs.SetInt("Coin", coinNew);
