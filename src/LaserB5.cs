@@ -40,8 +40,7 @@ public class LaserB5 : MonoBehaviour
 
     void Update()
     {
-        float perfect = _lerpLaser();
-        Vector2 linePosition = Vector2.Lerp(Vector3.zero, EndPos, perfect * 15f);
+        Vector2 linePosition = Vector2.Lerp(Vector3.zero, EndPos, _lerpLaser() * 15f);
         lineRenderer.SetPosition(0, Vector3.zero);
         lineRenderer.SetPosition(1, linePosition);
     }
@@ -76,7 +75,6 @@ public class LaserB5 : MonoBehaviour
         {
             currentLerpTime = lerpTime;
         }
-        float perfect = currentLerpTime / lerpTime;
-        return perfect;
+        return currentLerpTime / lerpTime;
     }
 }

@@ -86,8 +86,7 @@ public class LaserBeam : MonoBehaviour
         }
 
 
-        float lerpTime = _lerpLaser();
-        Vector2 lerpSize = Vector2.Lerp(rayBeginPos.position, EndPos, lerpTime * 30f);
+        Vector2 lerpSize = Vector2.Lerp(rayBeginPos.position, EndPos, _lerpLaser() * 30f);
 
         lineRenderer.SetPosition(0, rayBeginPos.position);
         lineRenderer.SetPosition(1, lerpSize);
@@ -135,8 +134,7 @@ public class LaserBeam : MonoBehaviour
             currentLerpTime = lerpTime;
         }
 
-        var lerpTime1 = currentLerpTime / lerpTime;
-        return lerpTime1;
+        return currentLerpTime / lerpTime;
     }
     private void OnDisable()
     {

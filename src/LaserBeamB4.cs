@@ -78,8 +78,7 @@ public class LaserBeamB4 : MonoBehaviour
 
     void Update()
     {
-        float perfect = _lerpLaser();
-        Vector2 linePosition = Vector2.Lerp(rayBeginPos.position, EndPos, perfect * 30f);
+        Vector2 linePosition = Vector2.Lerp(rayBeginPos.position, EndPos, _lerpLaser() * 30f);
         lineRenderer.SetPosition(0, Vector3.zero);
         lineRenderer.SetPosition(1, linePosition);
 
@@ -114,8 +113,7 @@ public class LaserBeamB4 : MonoBehaviour
         {
             currentLerpTime = lerpTime;
         }
-        float perfect = currentLerpTime / lerpTime;
-        return perfect;
+        return currentLerpTime / lerpTime;
     }
 
     private void OnDisable()
