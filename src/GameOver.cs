@@ -43,8 +43,8 @@ public class GameOver : MonoBehaviour
     {
         if (GameManager.Instance.TypeMode == GameManager.TypeModeGame.Classic)
         {
-            string jsonRole = PlayerPrefs.GetString("AllLevel");
-            GameManager.Instance.ListLevelInfos = Sydelio.Utility.FromJson<LevelInfos>(jsonRole);
+            string levelsJson = PlayerPrefs.GetString("AllLevel");
+            GameManager.Instance.ListLevelInfos = Sydelio.Utility.FromJson<LevelInfos>(levelsJson);
             int score = 0;
             foreach (LevelInfos i in GameManager.Instance.ListLevelInfos)
             {

@@ -266,8 +266,8 @@ public class GamePlay : MonoBehaviour
             GameData.DataAchievements.ArrayAchievements[9] += 1;
         }
 
-        string jsonRole = PlayerPrefs.GetString("AllLevel");
-        GameManager.Instance.ListLevelInfos = Sydelio.Utility.FromJson<LevelInfos>(jsonRole);
+        string levelsJson = PlayerPrefs.GetString("AllLevel");
+        GameManager.Instance.ListLevelInfos = Sydelio.Utility.FromJson<LevelInfos>(levelsJson);
         GameManager.Instance.TimeGameInLevel = (int) (Time.time - PlayerController.startTime);
         int tempCoin = PlayerPrefs.GetInt("Coin");
         PlayerPrefs.SetInt("Coin", tempCoin + Coin);
@@ -293,8 +293,8 @@ public class GamePlay : MonoBehaviour
             }
         }
 
-        jsonRole = Sydelio.Utility.ToJson(GameManager.Instance.ListLevelInfos);
-        PlayerPrefs.SetString("AllLevel", jsonRole);
+        levelsJson = Sydelio.Utility.ToJson(GameManager.Instance.ListLevelInfos);
+        PlayerPrefs.SetString("AllLevel", levelsJson);
     }
 
     private void Pause()
