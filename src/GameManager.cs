@@ -93,8 +93,8 @@ public class GameManager : MonoBehaviour
                 ListIdDaily[0].ListDailys.Add(-1);
             }
 
-            string _levelInfo = Utility.ToJson(ListIdDaily);
-            PlayerPrefs.SetString("IDDAILY", _levelInfo);
+            string _idDaily = Utility.ToJson(ListIdDaily);
+            PlayerPrefs.SetString("IDDAILY", _idDaily);
         }
         
     }
@@ -126,13 +126,13 @@ public class GameManager : MonoBehaviour
     }
     public void GetListIdDaily()
     {
-        string _levelInfo = PlayerPrefs.GetString("IDDAILY");
-        ListIdDaily =  Utility.FromJson<ListIdDailys>(_levelInfo);
+        string _idDaily = PlayerPrefs.GetString("IDDAILY");
+        ListIdDaily =  Utility.FromJson<ListIdDailys>(_idDaily);
     }
     public void SaveListIdDaily()
     {
-        string _levelInfo = Utility.ToJson(ListIdDaily);
-        PlayerPrefs.SetString("IDDAILY", _levelInfo);
+        string _idDaily = Utility.ToJson(ListIdDaily);
+        PlayerPrefs.SetString("IDDAILY", _idDaily);
     }
     void GetMaxLevel()
     {
