@@ -125,10 +125,10 @@ public class ItemAchi : MonoBehaviour
         GameData.DataAchievements.ArrayAchievements[Id - 1] = valueCurr;
         GameData.SaveDataAchievements();
 
-        var data = PlayerPrefs.GetInt("Coin");
-        data += CoinReward.CoinRewards[ReceiveAchi];
-        PlayerPrefs.SetInt("Coin", data);
-        QuestManager.Instance.TxtCoinTotal.text = data.ToString();
+        var coin = PlayerPrefs.GetInt("Coin");
+        coin += CoinReward.CoinRewards[ReceiveAchi];
+        PlayerPrefs.SetInt("Coin", coin);
+        QuestManager.Instance.TxtCoinTotal.text = coin.ToString();
         ReceiveAchi++;
         PlayerPrefs.SetInt("AChi" + Id, ReceiveAchi);
         CheckStar();
