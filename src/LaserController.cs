@@ -142,10 +142,10 @@ public class LaserController : MonoBehaviour {
     }
 
     void BoxCastCollider2() {
-        Vector3 form = Laser2.transform.position - Laser1.transform.position;
-        RaycastHit2D hit = Physics2D.CircleCast(Laser1.transform.position, _radius, form, Mathf.Abs(Vector2.Distance(Laser1.transform.position, Laser2.transform.position)), layerMask);
+        Vector3 direction = Laser2.transform.position - Laser1.transform.position;
+        RaycastHit2D hit = Physics2D.CircleCast(Laser1.transform.position, _radius, direction, Mathf.Abs(Vector2.Distance(Laser1.transform.position, Laser2.transform.position)), layerMask);
 
-        Debug.DrawRay(Laser1.transform.position, form, Color.green);
+        Debug.DrawRay(Laser1.transform.position, direction, Color.green);
         if (hit.collider != null) {
             var health = hit.collider.GetComponent<IHealth>();
             if (health != null) {
