@@ -5,7 +5,7 @@ using UnityEngine;
 public class LaserB5 : MonoBehaviour
 {
     LineRenderer lineRenderer;
-    WaitForSeconds wfs1;
+    WaitForSeconds wfsScale;
     [SerializeField]
     float TimeScaleLaser;
     [SerializeField]
@@ -25,7 +25,7 @@ public class LaserB5 : MonoBehaviour
     {
         lineRenderer = GetComponentInChildren<LineRenderer>();
         BoxLaser = GetComponent<BoxCollider2D>();
-        wfs1 = new WaitForSeconds(TimeScaleLaser);
+        wfsScale = new WaitForSeconds(TimeScaleLaser);
         EndPos.x = 0;
         EndPos.y = LenghtLaser;
     }
@@ -63,7 +63,7 @@ public class LaserB5 : MonoBehaviour
         {
             lineRenderer.widthMultiplier -= 0.025f;
             lineRenderer.widthMultiplier = Mathf.Clamp(lineRenderer.widthMultiplier, 0, LaserWidth);
-            yield return wfs1;
+            yield return wfsScale;
         }
         PoolManagerController.Bullet.Despawn(transform);
     }

@@ -29,12 +29,12 @@ public class LaserBeam : MonoBehaviour
     GameObject hitParticle;
     GameObject meltParticle;
     Vector3 EndPos;
-    WaitForSeconds wfs1, wfs2;
+    WaitForSeconds wfsScale, wfsLife;
     void Awake()
     {
         lineRenderer = GetComponent<LineRenderer>();
-        wfs1 = new WaitForSeconds(TimeScale);
-        wfs2 = new WaitForSeconds(TimeLife);
+        wfsScale = new WaitForSeconds(TimeScale);
+        wfsLife = new WaitForSeconds(TimeLife);
     }
     private void OnEnable()
     {
@@ -55,11 +55,11 @@ public class LaserBeam : MonoBehaviour
             lineRenderer.widthMultiplier += 0.02f;
             yield return WaiForSecondManager.Instance.LASERBEAN;
         }
-        yield return wfs2;
+        yield return wfsLife;
         while(lineRenderer.widthMultiplier > 0)
         {
             lineRenderer.widthMultiplier -= 0.025f;
-            yield return wfs1;
+            yield return wfsScale;
         }
         Destroy(gameObject);
     }

@@ -39,16 +39,16 @@ public class LaserBeamB4 : MonoBehaviour
     [SerializeField]
     float TimeScale;
 
-    WaitForSeconds wfs1;
-    WaitForSeconds wfs2;
+    WaitForSeconds wfsScale;
+    WaitForSeconds wfsLife;
 
     private float lerpTime = 1;
 
     private void Awake()
     {
         lineRenderer = GetComponent<LineRenderer>();
-        wfs1 = new WaitForSeconds(TimeScale);
-        wfs2 = new WaitForSeconds(TimeLife);
+        wfsScale = new WaitForSeconds(TimeScale);
+        wfsLife = new WaitForSeconds(TimeLife);
         EndPos.y = 10;
     }
 
@@ -66,12 +66,12 @@ public class LaserBeamB4 : MonoBehaviour
             lineRenderer.widthMultiplier += 0.02f;
             yield return WaiForSecondManager.Instance.LASERBEAN;
         }
-        yield return wfs2;
+        yield return wfsLife;
         while (lineRenderer.widthMultiplier > 0)
         {
             lineRenderer.widthMultiplier -= 0.025f;
             lineRenderer.widthMultiplier = Mathf.Clamp(lineRenderer.widthMultiplier, 0, LaserWidth);
-            yield return wfs1;
+            yield return wfsScale;
         }
         PoolManagerController.Bullet.Despawn(gameObject.transform);
     }
