@@ -31,7 +31,7 @@ public class Pause : MonoBehaviour
             case StatePause.Restart:
                 SoundController.Instance.SoundButtonClick();
                 GameHelper.TimeGameNormal();
-                UIManager.Instance.ListUI[3].SetActive(true);
+                UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(true);
                 EventDispatcherExtension.PostEvent(this, EventID.OnRestart);
                 gameObject.SetActive(false);
                 break;
@@ -39,8 +39,8 @@ public class Pause : MonoBehaviour
 
                 GameHelper.TimeGameNormal();
                 SoundController.PlayBackgroundSound(SoundController.Instance.Menu, true);
-                UIManager.Instance.ListUI[8].SetActive(true);
-                UIManager.Instance.ListUI[3].SetActive(false);
+                UIManager.Instance.ListUI[(int)Page.Map].SetActive(true);
+                UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
                 UIManager.Instance.BG.SetActive(true);
                 EventDispatcherExtension.PostEvent(this, EventID.OnUI,1);
                 gameObject.SetActive(false);
@@ -63,7 +63,7 @@ public class Pause : MonoBehaviour
         GameManager.Instance.GameStates = GameState.Playing;
         SoundController.Instance.SoundButtonClick();
         SoundController.PlayBackgroundSound(SoundController.Instance.GamePlay, true);
-        UIManager.Instance.ListUI[3].SetActive(true);
+        UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(true);
         gameObject.SetActive(false);
     }
 

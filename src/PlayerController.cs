@@ -79,7 +79,7 @@ public class PlayerController : MonoBehaviour, IHealth
         if (collider.tag == "IconBoss")
         {
             Destroy(collider.gameObject);
-            UIManager.Instance.ListUI[3].SetActive(false);
+            UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
             StartCoroutine(ActiveUnlockDrone(0.6f));
         }
     }
@@ -472,8 +472,8 @@ public class PlayerController : MonoBehaviour, IHealth
             }
             SoundController.StopBackgroundSound();
             transform.position = (Vector3.down * 8);
-            UIManager.Instance.ListUI[0].SetActive(true);
-            UIManager.Instance.ListUI[3].SetActive(false);
+            UIManager.Instance.ListUI[(int)Page.Victory].SetActive(true);
+            UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
             PoolManagerController.Ship.Despawn(Cat.transform);
         });
     }
@@ -585,8 +585,8 @@ public class PlayerController : MonoBehaviour, IHealth
         yield return new WaitForSeconds(1.5f);
         SoundController.StopBackgroundSound();
         this.PostEvent(EventID.OnGameOver);
-        UIManager.Instance.ListUI[1].SetActive(true);
-        UIManager.Instance.ListUI[3].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.GameOver].SetActive(true);
+        UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
     }
 
     void SetLevelBullet(int level)

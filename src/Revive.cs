@@ -48,8 +48,8 @@ public class Revive :MonoBehaviour {
             SoundController.StopBackgroundSound();
             CancelInvoke("SetTime");
             this.PostEvent(EventID.OnGameOver);
-            UIManager.Instance.ListUI[1].SetActive(true);
-            UIManager.Instance.ListUI[3].SetActive(false);
+            UIManager.Instance.ListUI[(int)Page.GameOver].SetActive(true);
+            UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
             this.gameObject.SetActive(false);
         }
     }
@@ -83,8 +83,8 @@ public class Revive :MonoBehaviour {
         SoundController.StopBackgroundSound();
         SoundController.Instance.SoundButtonClick();
         this.PostEvent(EventID.OnGameOver);
-        UIManager.Instance.ListUI[1].SetActive(true);
-        UIManager.Instance.ListUI[3].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.GameOver].SetActive(true);
+        UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
         this.gameObject.SetActive(false);
     }
     private void OnDisable() {

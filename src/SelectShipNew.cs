@@ -177,7 +177,7 @@ public class SelectShipNew : MonoBehaviour
         this.PostEvent(EventID.OnSelectDrone, idDrone);
         PlayerPrefs.SetInt("IdDrone", idDrone);
         UIManager.Instance.BG.SetActive(false);
-        UIManager.Instance.ListUI[3].SetActive(true);
+        UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(true);
         gameObject.SetActive(false);
     }
 
@@ -186,7 +186,7 @@ public class SelectShipNew : MonoBehaviour
         GameManager.Instance.StateUIs = StateUI.Shop;
         UIManager.Instance.LoadingUI();
         UIManager.Instance.BG.SetActive(true);
-        UIManager.Instance.ListUI[3].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
         UIManager.Instance.ActiveUI(Page.Shop, 0.5f, gameObject);
         SoundController.Instance.SoundButtonClick();
 
