@@ -152,7 +152,7 @@ public class SelectShipNew : MonoBehaviour
                 }
                 if (total >= ArrCat.Length - 1 && GameData.Instance.ArrayShipState[ArrCat.Length-1] != (int)TypeState.UnLocked)
                 {
-                    GameData.Instance.SaveShipState(2,6,ArrCat.Length - 1);
+                    GameData.Instance.SaveShipState((int)TypeState.BuyCoin,6,ArrCat.Length - 1);
                 }
             }
         }
