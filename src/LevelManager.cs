@@ -508,8 +508,7 @@ public class LevelManager : MonoBehaviour
         if(GameManager.Instance.TypeMode == GameManager.TypeModeGame.Classic)
         {
             ResetWayIndex();
-            int currentLevel = GameManager.Instance.LevelCurrent;
-            LoadLevelData(currentLevel);
+            LoadLevelData(GameManager.Instance.LevelCurrent);
         }
         else if(GameManager.Instance.TypeMode == GameManager.TypeModeGame.Endless)
         {
@@ -592,8 +591,7 @@ public class LevelManager : MonoBehaviour
         // Send to UI_Gameplay;
         if(GameManager.Instance.TypeMode == GameManager.TypeModeGame.Classic)
         {
-            Wave w = new Wave(waveIndex + 1, WaveCF.Waves.Count);
-            this.PostEvent(EventID.OnWayStart, w);
+            this.PostEvent(EventID.OnWayStart, new Wave(waveIndex + 1, WaveCF.Waves.Count));
         }
       
 
@@ -617,8 +615,7 @@ public class LevelManager : MonoBehaviour
         // Send to UI_Gameplay;
         if (GameManager.Instance.TypeMode == GameManager.TypeModeGame.Classic)
         {
-            Wave w = new Wave(waveIndex + 1, WaveCF.Waves.Count);
-            this.PostEvent(EventID.OnWayStart, w);
+            this.PostEvent(EventID.OnWayStart, new Wave(waveIndex + 1, WaveCF.Waves.Count));
         }
 
         while (waveIndex < waveCf.Waves.Count)
@@ -654,8 +651,7 @@ public class LevelManager : MonoBehaviour
         // Send to UI_Gameplay;
         if (GameManager.Instance.TypeMode == GameManager.TypeModeGame.Classic)
         {
-            Wave w = new Wave(waveIndex + 1, waveCf.Waves.Count);
-            this.PostEvent(EventID.OnWayStart, w);
+            this.PostEvent(EventID.OnWayStart, new Wave(waveIndex + 1, waveCf.Waves.Count));
         }
 
         while (waveIndex < waveCf.Waves.Count)
@@ -669,9 +665,7 @@ public class LevelManager : MonoBehaviour
 
             MeteorsManager meteorites = new MeteorsManager();
 
-            WaveTrapInfos _wave = waveCf.Waves[waveIndex].TrapWaves;
-
-            TypeMeteorite(meteorites, _wave);
+            TypeMeteorite(meteorites, waveCf.Waves[waveIndex].TrapWaves);
 
             yield break;
         }
@@ -710,8 +704,7 @@ public class LevelManager : MonoBehaviour
         if (GameManager.Instance.TypeMode == GameManager.TypeModeGame.Classic)
         {
             yield return WaiForSecondManager.Instance.WFSLOADWAVE;
-            Wave w = new Wave(waveIndex + 1, waveCf.Waves.Count);
-            this.PostEvent(EventID.OnWayStart, w);
+            this.PostEvent(EventID.OnWayStart, new Wave(waveIndex + 1, waveCf.Waves.Count));
         }
 
         while (waveIndex < waveCf.Waves.Count)

@@ -27,8 +27,7 @@ public class LoadingController : MonoBehaviour {
     }
 
     void OnEnable() {
-        int x = Random.Range(0, Tips.Length);
-        TxtTip.text = Tips[x];
+        TxtTip.text = Tips[Random.Range(0, Tips.Length)];
     }
 
     void Start() {

@@ -54,8 +54,7 @@ public class PoolManagerController :MonoBehaviour
     {
        GameObject Obj=new GameObject(groupName);
        Obj.transform.parent = this.transform; 
-        SpawnPool pool= Obj.AddComponent<SpawnPool>();
-        return pool;
+        return Obj.AddComponent<SpawnPool>();
     }
     /// <summary>
     /// Needs Awake to have run first, since Pools is null until Inits assigns it.
