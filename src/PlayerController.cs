@@ -913,7 +913,7 @@ public class PlayerController : MonoBehaviour, IHealth
         EventDispatcher.Instance.RegisterListener(EventID.OnRestart, (param) => OnRestart());
         EventDispatcher.Instance.RegisterListener(EventID.OnUI, (param) => OnMap((int)param));
         EventDispatcher.Instance.RegisterListener(EventID.OnBossDie, (param) => OnBossDie((int)param));
-        healthPlayer.OnStateDead += new System.Action(OnPlayerDie);
+        healthPlayer.OnStateDead += OnPlayerDie;
 
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
