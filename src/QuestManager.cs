@@ -84,10 +84,10 @@ public class QuestManager : MonoBehaviour
     /// </summary>
     public void A()
     {
-        foreach (Transform var in ContentAchievement)
+        foreach (Transform row in ContentAchievement)
         {
-            var script = var.GetComponent<ItemAchi>();
-            if (script.BtnReward.gameObject.activeInHierarchy) var.SetSiblingIndex(0);
+            var script = row.GetComponent<ItemAchi>();
+            if (script.BtnReward.gameObject.activeInHierarchy) row.SetSiblingIndex(0);
         }
     }
 
