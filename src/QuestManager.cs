@@ -116,7 +116,7 @@ public class QuestManager : MonoBehaviour
             var savedDay = PlayerPrefs.GetInt("Day");
             if (today == savedDay)
             {
-                CreateItemD();
+                CreateItemDaily();
             }
             else
             {
@@ -139,7 +139,7 @@ public class QuestManager : MonoBehaviour
     }
 
 
-    private void CreateItemD()
+    private void CreateItemDaily()
     {
         // Rows are stacked by world y from 1.65 down in steps of 1.35, giving 1.65, 0.30, -1.05,
         // -2.40 and -3.75 for five rows.
@@ -186,7 +186,7 @@ public class QuestManager : MonoBehaviour
         GameManager.Instance.SaveListIdDaily();
         // Old rows are removed before the new set is instantiated.
         GameHelper.RemoveAllChildOnEditor(ContentDaily);
-        CreateItemD();
+        CreateItemDaily();
     }
 
     private void ClickAchievement()
