@@ -31,7 +31,7 @@ public class QuestManager : MonoBehaviour
 
     [SerializeField] private Button BtnClose;
 
-    private Image ImgChi;
+    private Image ImgAchi;
 
     private Image ImgDaily;
     [Space(10)] [SerializeField] private Image ImgArrowAchie;
@@ -63,7 +63,7 @@ public class QuestManager : MonoBehaviour
     {
         // Instance is set in Awake so that rows created later in Start can reach TxtCoinTotal.
         Instance = this;
-        ImgChi = BtnAchi.GetComponent<Image>();
+        ImgAchi = BtnAchi.GetComponent<Image>();
         ImgDaily = BtnDaily.GetComponent<Image>();
         TxtAchie = BtnAchi.GetComponentInChildren<TextMeshProUGUI>();
         TxtDaily = BtnDaily.GetComponentInChildren<TextMeshProUGUI>();
@@ -193,8 +193,8 @@ public class QuestManager : MonoBehaviour
     {
         // The selected tab uses SpOn, FontOn and size 30, and the other tab is reset to SpOff,
         // FontOff and size 26. ClickDaily mirrors this for the daily tab.
-        ImgChi.sprite = SpOn;
-        ImgChi.SetNativeSize();
+        ImgAchi.sprite = SpOn;
+        ImgAchi.SetNativeSize();
         TxtAchie.font = FontOn;
         TxtAchie.fontSize = 30;
         SetupBtnDaily();
@@ -226,8 +226,8 @@ public class QuestManager : MonoBehaviour
 
     private void SetupBtnAchie()
     {
-        ImgChi.sprite = SpOff;
-        ImgChi.SetNativeSize();
+        ImgAchi.sprite = SpOff;
+        ImgAchi.SetNativeSize();
         TxtAchie.font = FontOff;
         TxtAchie.fontSize = 26;
     }
