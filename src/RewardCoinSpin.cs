@@ -63,13 +63,13 @@ public class RewardCoinSpin : MonoBehaviour
     /// <summary>
     /// Sets all five images at once, so passing a single true leaves exactly one visible.
     /// </summary>
-    void ActiveCoin(bool b1, bool b2, bool b3, bool b4, bool b5)
+    void ActiveCoin(bool showCoin, bool showD2, bool showD3, bool showS4, bool showS5)
     {
-        Coin.gameObject.SetActive(b1);
-        D2.gameObject.SetActive(b2);
-        D3.gameObject.SetActive(b3);
-        S4.gameObject.SetActive(b4);
-        S5.gameObject.SetActive(b5);
+        Coin.gameObject.SetActive(showCoin);
+        D2.gameObject.SetActive(showD2);
+        D3.gameObject.SetActive(showD3);
+        S4.gameObject.SetActive(showS4);
+        S5.gameObject.SetActive(showS5);
     }
 
     private void OnDestroy()
