@@ -28,8 +28,8 @@ public class UIManager : MonoBehaviour
     void Start()
     {
         SoundController.PlayBackgroundSound(SoundController.Instance.Menu, true);
-        CurPage = ListUI[4];
-        ListUI[4].SetActive(true);
+        CurPage = ListUI[(int)Page.Home];
+        ListUI[(int)Page.Home].SetActive(true);
         ListUI[13].SetActive(true);
 
         if (PlayerPrefs.GetString("Overdrive") == "true")
