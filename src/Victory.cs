@@ -85,7 +85,7 @@ public class Victory : MonoBehaviour {
         SoundController.PlayBackgroundSound(SoundController.Instance.Menu,true);
         this.PostEvent(EventID.OnUI, 1);
         UIManager.Instance.BG.SetActive(true);
-        UIManager.Instance.ListUI[3].SetActive(false);
+        UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(false);
         UIManager.Instance.ActiveUI(Page.Home, 0, gameObject);
         if(!PlayerPrefs.HasKey("cat2.removeads")) {
             API.Instance.ShowFull(() => {
@@ -102,14 +102,14 @@ public class Victory : MonoBehaviour {
         
         GameManager.Instance.LevelCurrent++;
         this.PostEvent(EventID.OnReady);
-        UIManager.Instance.ListUI[3].SetActive(true);
+        UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(true);
         this.gameObject.SetActive(false);
     }
     public void Restart() {
         SoundController.Instance.SoundButtonClick();
 
         this.PostEvent(EventID.OnRestart);
-        UIManager.Instance.ListUI[3].SetActive(true);
+        UIManager.Instance.ListUI[(int)Page.GamePlay].SetActive(true);
         this.gameObject.SetActive(false);
     }
 
