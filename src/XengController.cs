@@ -378,9 +378,9 @@ public class XengController : MonoBehaviour
                  _lstXengScroll[1].Result == "J1")
         {
             Debug.Log("3 imgage J1");
-            if (GameData.Instance.ArrayDroneState[1] == 3)
+            if (GameData.Instance.ArrayDroneState[1] == (int)TypeState.UnLocked)
             {
-                if (GameData.Instance.ArrayDroneState[2] == 3)
+                if (GameData.Instance.ArrayDroneState[2] == (int)TypeState.UnLocked)
                 {
                     this.PostEvent(EventID.OnReward, 1);
                     CoinReward = 2000;
@@ -394,7 +394,7 @@ public class XengController : MonoBehaviour
                     // Unlock paths hide the coin label, and the reward panel then appears without
                     // an amount.
                     TxtCoinReward.gameObject.SetActive(false);
-                    GameData.Instance.SaveDroneState(3, 3, 2);
+                    GameData.Instance.SaveDroneState((int)TypeState.UnLocked, 3, 2);
                     StartCoroutine(ActiveReward(delay));
                 }
             }
@@ -402,7 +402,7 @@ public class XengController : MonoBehaviour
             {
                 this.PostEvent(EventID.OnReward, 3);
                 TxtCoinReward.gameObject.SetActive(false);
-                GameData.Instance.SaveDroneState(3, 2, 1);
+                GameData.Instance.SaveDroneState((int)TypeState.UnLocked, 2, 1);
                 StartCoroutine(ActiveReward(delay));
             }
         }
@@ -410,10 +410,10 @@ public class XengController : MonoBehaviour
                  _lstXengScroll[1].Result == _lstXengScroll[2].Result &&
                  _lstXengScroll[1].Result == "J2")
         {
-            if (GameData.Instance.ArrayShipState[3] == 3)
+            if (GameData.Instance.ArrayShipState[3] == (int)TypeState.UnLocked)
             {
                 Debug.Log("S4 da unlock");
-                if (GameData.Instance.ArrayShipState[4] == 3)
+                if (GameData.Instance.ArrayShipState[4] == (int)TypeState.UnLocked)
                 {
                     this.PostEvent(EventID.OnReward, 1);
                     CoinReward = 2000;
@@ -425,7 +425,7 @@ public class XengController : MonoBehaviour
                 {
                     this.PostEvent(EventID.OnReward, 6);
                     TxtCoinReward.gameObject.SetActive(false);
-                    GameData.Instance.SaveShipState(3, 5, 4);
+                    GameData.Instance.SaveShipState((int)TypeState.UnLocked, 5, 4);
                     StartCoroutine(ActiveReward(delay));
                 }
             }
@@ -433,7 +433,7 @@ public class XengController : MonoBehaviour
             {
                 this.PostEvent(EventID.OnReward, 5);
                 TxtCoinReward.gameObject.SetActive(false);
-                GameData.Instance.SaveShipState(3, 4, 3);
+                GameData.Instance.SaveShipState((int)TypeState.UnLocked, 4, 3);
                 StartCoroutine(ActiveReward(delay));
             }
         }
