@@ -340,7 +340,7 @@ public class XengController : MonoBehaviour
             CoinReward = 100;
             TxtCoinReward.gameObject.SetActive(true);
             TxtCoinReward.text = CoinReward.ToString();
-            this.PostEvent(EventID.OnReward, 0);
+            this.PostEvent(EventID.OnReward, (int)SlotID.S1);
             StartCoroutine(ActiveReward(delay));
         }
         else if (_lstXengScroll[0].Result != _lstXengScroll[1].Result &&
@@ -350,7 +350,7 @@ public class XengController : MonoBehaviour
             CoinReward = 500;
             TxtCoinReward.gameObject.SetActive(true);
             TxtCoinReward.text = CoinReward.ToString();
-            this.PostEvent(EventID.OnReward, 1);
+            this.PostEvent(EventID.OnReward, (int)SlotID.S2);
             StartCoroutine(ActiveReward(delay));
         }
         else if (_lstXengScroll[0].Result == _lstXengScroll[1].Result &&
@@ -360,7 +360,7 @@ public class XengController : MonoBehaviour
             CoinReward = 500;
             TxtCoinReward.gameObject.SetActive(true);
             TxtCoinReward.text = CoinReward.ToString();
-            this.PostEvent(EventID.OnReward, 1);
+            this.PostEvent(EventID.OnReward, (int)SlotID.S2);
             StartCoroutine(ActiveReward(delay));
         }
         else if (_lstXengScroll[0].Result != _lstXengScroll[1].Result &&
@@ -370,7 +370,7 @@ public class XengController : MonoBehaviour
             CoinReward = 500;
             TxtCoinReward.gameObject.SetActive(true);
             TxtCoinReward.text = CoinReward.ToString();
-            this.PostEvent(EventID.OnReward, 1);
+            this.PostEvent(EventID.OnReward, (int)SlotID.S2);
             StartCoroutine(ActiveReward(delay));
         }
         else if (_lstXengScroll[0].Result == _lstXengScroll[1].Result &&
@@ -382,7 +382,7 @@ public class XengController : MonoBehaviour
             {
                 if (GameData.Instance.ArrayDroneState[2] == (int)TypeState.UnLocked)
                 {
-                    this.PostEvent(EventID.OnReward, 1);
+                    this.PostEvent(EventID.OnReward, (int)SlotID.S2);
                     CoinReward = 2000;
                     TxtCoinReward.gameObject.SetActive(true);
                     TxtCoinReward.text = CoinReward.ToString();
@@ -390,7 +390,7 @@ public class XengController : MonoBehaviour
                 }
                 else
                 {
-                    this.PostEvent(EventID.OnReward, 4);
+                    this.PostEvent(EventID.OnReward, (int)SlotID.S5);
                     // Unlock paths hide the coin label, and the reward panel then appears without
                     // an amount.
                     TxtCoinReward.gameObject.SetActive(false);
@@ -400,7 +400,7 @@ public class XengController : MonoBehaviour
             }
             else
             {
-                this.PostEvent(EventID.OnReward, 3);
+                this.PostEvent(EventID.OnReward, (int)SlotID.S4);
                 TxtCoinReward.gameObject.SetActive(false);
                 GameData.Instance.SaveDroneState((int)TypeState.UnLocked, 2, 1);
                 StartCoroutine(ActiveReward(delay));
@@ -415,7 +415,7 @@ public class XengController : MonoBehaviour
                 Debug.Log("S4 da unlock");
                 if (GameData.Instance.ArrayShipState[4] == (int)TypeState.UnLocked)
                 {
-                    this.PostEvent(EventID.OnReward, 1);
+                    this.PostEvent(EventID.OnReward, (int)SlotID.S2);
                     CoinReward = 2000;
                     TxtCoinReward.gameObject.SetActive(true);
                     TxtCoinReward.text = CoinReward.ToString();
@@ -423,7 +423,7 @@ public class XengController : MonoBehaviour
                 }
                 else
                 {
-                    this.PostEvent(EventID.OnReward, 6);
+                    this.PostEvent(EventID.OnReward, (int)SlotID.S7);
                     TxtCoinReward.gameObject.SetActive(false);
                     GameData.Instance.SaveShipState((int)TypeState.UnLocked, 5, 4);
                     StartCoroutine(ActiveReward(delay));
@@ -431,7 +431,7 @@ public class XengController : MonoBehaviour
             }
             else
             {
-                this.PostEvent(EventID.OnReward, 5);
+                this.PostEvent(EventID.OnReward, (int)SlotID.S6);
                 TxtCoinReward.gameObject.SetActive(false);
                 GameData.Instance.SaveShipState((int)TypeState.UnLocked, 4, 3);
                 StartCoroutine(ActiveReward(delay));
@@ -442,7 +442,7 @@ public class XengController : MonoBehaviour
                  _lstXengScroll[1].Result == "J3")
         {
             // J3, J4 and J5 triples always pay 2000.
-            this.PostEvent(EventID.OnReward, 1);
+            this.PostEvent(EventID.OnReward, (int)SlotID.S2);
             Debug.Log("3 imgage J3");
             TxtCoinReward.gameObject.SetActive(true);
             CoinReward = 2000;
@@ -454,7 +454,7 @@ public class XengController : MonoBehaviour
                  _lstXengScroll[1].Result == "J4")
         {
             Debug.Log("3 imgage J4");
-            this.PostEvent(EventID.OnReward, 1);
+            this.PostEvent(EventID.OnReward, (int)SlotID.S2);
             TxtCoinReward.gameObject.SetActive(true);
             CoinReward = 2000;
             TxtCoinReward.text = CoinReward.ToString();
@@ -465,7 +465,7 @@ public class XengController : MonoBehaviour
                  _lstXengScroll[1].Result == "J5")
         {
             Debug.Log("3 imgage J5");
-            this.PostEvent(EventID.OnReward, 1);
+            this.PostEvent(EventID.OnReward, (int)SlotID.S2);
             TxtCoinReward.gameObject.SetActive(true);
             CoinReward = 2000;
             TxtCoinReward.text = CoinReward.ToString();
