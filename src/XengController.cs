@@ -126,8 +126,7 @@ public class XengController : MonoBehaviour
         Init();
         _freeRun = _countDown.Done;
 
-        int num = PlayerPrefs.GetInt("Coin");
-        CurrentCoin = num;
+        CurrentCoin = PlayerPrefs.GetInt("Coin");
         TxtCoin.text = CurrentCoin.ToString();
     }
 
