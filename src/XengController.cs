@@ -253,12 +253,12 @@ public class XengController : MonoBehaviour
     public void ButtonDolarClick()
     {
         SoundController.Instance.SoundButtonClick();
-        int num = PlayerPrefs.GetInt("Coin");
-        if (num >= 500)
+        int coin = PlayerPrefs.GetInt("Coin");
+        if (coin >= 500)
         {
-            num -= 500;
-            PlayerPrefs.SetInt("Coin", num);
-            TxtCoin.text = num.ToString();
+            coin -= 500;
+            PlayerPrefs.SetInt("Coin", coin);
+            TxtCoin.text = coin.ToString();
             RunSpin2();
             BtnClose.interactable = false;
             BtnDolar.interactable = false;
