@@ -63,23 +63,23 @@ public class SpawnTrap : MonoBehaviour
 			yield return new WaitForSeconds (TimeRate);
 			if (Sprite.activeInHierarchy) {
 				PoolManagerController.Effect.Spawn (EffectManager.Instance.Fx_Spawn_Enemy, transform.position, Quaternion.identity);
-				EnemyBalloon E1 = PoolManagerController.Enemy.Spawn (ListEnemy [TotalEnemy - 1], posNew, Quaternion.identity).GetComponent<EnemyBalloon> ();
+				EnemyBalloon enemy = PoolManagerController.Enemy.Spawn (ListEnemy [TotalEnemy - 1], posNew, Quaternion.identity).GetComponent<EnemyBalloon> ();
 				SoundController.PlaySoundEffect (SoundController.Instance.EnemySpawn);
-				E1.ResetItem ();
-				E1.ProtectedSpawn ();
+				enemy.ResetItem ();
+				enemy.ProtectedSpawn ();
 				for (int i = 0; i < ListIndexPower.Count; i++) {
 					if (ListIndexPower [i] == TotalEnemy - 1) {
-						E1.itemDrop = TypeItem.Power;
+						enemy.itemDrop = TypeItem.Power;
 					}
 				}
 				for (int i = 0; i < ListIndexSuper.Count; i++) {
 					if (ListIndexSuper [i] == TotalEnemy - 1) {
-						E1.itemDrop = TypeItem.Super;
+						enemy.itemDrop = TypeItem.Super;
 					}
 				}
 				for (int i = 0; i < ListIndexHaveCoin.Count; i++) {
 					if (ListIndexHaveCoin [i] == TotalEnemy - 1) {
-						E1.coinDrop = TypeCoin.Coin5;
+						enemy.coinDrop = TypeCoin.Coin5;
 					}
 
 				}
