@@ -19,8 +19,8 @@ public class TrapController
 		}
 
 		for (int i = 0; i < wave.Boombs.Count; i++) {
-			BoombController rocket = PoolManagerController.Enemy.Spawn (TrapManager.Instance.BombPrefabs.gameObject, new Vector3 (wave.Boombs [i].PositionX, 8f, 0), Quaternion.identity).GetComponent<BoombController> ();
-			rocket.StartMove (wave.Boombs [i].Time, wave.Boombs [i].Speed);
+			BoombController bomb = PoolManagerController.Enemy.Spawn (TrapManager.Instance.BombPrefabs.gameObject, new Vector3 (wave.Boombs [i].PositionX, 8f, 0), Quaternion.identity).GetComponent<BoombController> ();
+			bomb.StartMove (wave.Boombs [i].Time, wave.Boombs [i].Speed);
 		}
 
 		for (int i = 0; i < wave.Lasers.Count; i++) {
