@@ -44,19 +44,19 @@ public  class SingletonManager :MonoBehaviour
     }
     public static T AddComponent<T>() where T : Component
     {
-        Type T1 = typeof(T);
+        Type componentType = typeof(T);
         // GetComponentInChildren also checks the host object itself, so a component already on the
         // host or on any child is reused rather than added twice.
-        T type = Instance.gameObject.GetComponentInChildren<T>();
-        if (type != null)
+        T component = Instance.gameObject.GetComponentInChildren<T>();
+        if (component != null)
         {
-            return type;
+            return component;
         }
         // The new child is named after the type's full name, and parenting it to the persistent
         // host keeps it alive across scene loads as well.
-        GameObject obj = new GameObject(T1.ToString());
-         type = obj.AddComponent<T>();
-        type.transform.SetParent(Instance.transform);
-        return type;
+        GameObject obj = new GameObject(componentType.ToString());
+         component = obj.AddComponent<T>();
+        component.transform.SetParent(Instance.transform);
+        return component;
     }
 }
