@@ -51,13 +51,13 @@ public class UnlockDrone : MonoBehaviour
         }
     }
 
-    void ActiveDrone(bool b1, bool b2, bool b3, bool b4, bool b5)
+    void ActiveDrone(bool showD4, bool showD6, bool showD8, bool showD9, bool showD10)
     {
-        D4.SetActive(b1);
-        D6.SetActive(b2);
-        D8.SetActive(b3);
-        D9.SetActive(b4);
-        D10.SetActive(b5);
+        D4.SetActive(showD4);
+        D6.SetActive(showD6);
+        D8.SetActive(showD8);
+        D9.SetActive(showD9);
+        D10.SetActive(showD10);
     }
 
     public void TapScreen()
