@@ -71,9 +71,9 @@ public class XengScroll : MonoBehaviour
         IsRuning = true;
         // The step is one row, truncated to whole units. Integer Random.Range excludes 30, so the
         // reel travels 20 to 29 rows and ends on a row boundary.
-        int y = -(int) XengController.Height;
-        int j = Random.Range(20, 30);
-        RectTransform.DOAnchorPosY(j * y, time).SetRelative()
+        int step = -(int) XengController.Height;
+        int rows = Random.Range(20, 30);
+        RectTransform.DOAnchorPosY(rows * step, time).SetRelative()
             .OnUpdate(() =>
             {
                 foreach (RectTransform item in ItemsRect)
