@@ -69,14 +69,14 @@ public class SpawnController
 		}
 	}
 
-	void RandomList (List<GameObject> a)
+	void RandomList (List<GameObject> list)
 	{
-		int random = UnityEngine.Random.Range (0, a.Count);
-		for (int i = 0; i < a.Count; i++) {
-			GameObject temp = a [i];
-			a [i] = a [random];
-			a [random] = temp;
-			random = UnityEngine.Random.Range (0, a.Count);
+		int random = UnityEngine.Random.Range (0, list.Count);
+		for (int i = 0; i < list.Count; i++) {
+			GameObject temp = list [i];
+			list [i] = list [random];
+			list [random] = temp;
+			random = UnityEngine.Random.Range (0, list.Count);
 		}
 	}
 }
