@@ -50,7 +50,7 @@ public class E6 : Enemy
                 PosAttack.y = transform.position.y + 1;
                 transform.DOMove(PosAttack, SpeedMoveAttack).SetSpeedBased().SetEase(Ease.OutSine).OnComplete(()=> {
                     transform.DOMove(Player.transform.position+ PosDelta, 8f).SetSpeedBased().SetEase(Ease.OutSine).OnComplete(() => {
-                        Hydrangeas();
+                        SelfDestruct();
                     });
                     });
             }
@@ -60,7 +60,7 @@ public class E6 : Enemy
                 PosAttack.y = transform.position.y + 1;
                 transform.DOMove(PosAttack, SpeedMoveAttack).SetSpeedBased().SetEase(Ease.OutSine).OnComplete(() => {
                     transform.DOMove(Player.transform.position + PosDelta, 8f).SetSpeedBased().SetEase(Ease.OutSine).OnComplete(() => { 
-                        Hydrangeas();
+                        SelfDestruct();
                     });
                     
                 });
@@ -69,7 +69,7 @@ public class E6 : Enemy
            
         }
     }
-    void Hydrangeas()
+    void SelfDestruct()
     {
         TakeDamage(100);
         PoolManagerController.Effect.Spawn(EffectManager.Instance.EnemyDie[1], transform.position, Quaternion.identity);
