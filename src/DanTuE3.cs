@@ -26,12 +26,12 @@ public class DanTuE3 : MonoBehaviour
     }
     private void CreateBullet()
     {
-        float a = -10;
+        float angle = -10;
         Sprite.enabled = false;
         for (int i = 0; i < 3; i++)
         {
-            PoolManagerController.Bullet.Spawn(BulletManager.Instance.ArrBulletEnemy[0], transform.position, Quaternion.Euler(0, 0, a));
-            a = a + 10;
+            PoolManagerController.Bullet.Spawn(BulletManager.Instance.ArrBulletEnemy[0], transform.position, Quaternion.Euler(0, 0, angle));
+            angle = angle + 10;
         }
         transform.localScale = Vector3.zero;
         StartCoroutine(IEDespwan(0.2f));
