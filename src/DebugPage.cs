@@ -20,9 +20,9 @@ public class DebugPage : MonoBehaviour
     public void AddCoin()
     {
         // An empty or non-numeric field adds nothing.
-        if (int.TryParse(TxtNumCoin.text, out int num))
+        if (int.TryParse(TxtNumCoin.text, out int numCoin))
         {
-            GameManager.Instance.TotalCoin += num;
+            GameManager.Instance.TotalCoin += numCoin;
             GameManager.Instance.SaveCoinData();
         }
     }
