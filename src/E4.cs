@@ -28,14 +28,14 @@ public class E4 : Enemy
     }
     IEnumerator SpawnLaser()
     {
-        dantu = Instantiate(BulletManager.Instance.ArrBulletEnemy[3], PosFire.position, Quaternion.identity) as GameObject;
+        dantu = Instantiate(BulletManager.Instance.ArrBulletEnemy[3], PosFire.position, Quaternion.identity);
         dantu.transform.SetParent(transform);
         yield return new WaitForSeconds(0.3f);
-        fx = Instantiate(Fx_Laser, PosFire.position , Quaternion.identity) as GameObject;
+        fx = Instantiate(Fx_Laser, PosFire.position , Quaternion.identity);
         fx.transform.SetParent(transform);
         yield return WaiForSecondManager.Instance.WFSENEMY4_1;
         SoundController.PlaySoundEffect(SoundController.Instance.LaserE6);
-        laser = Instantiate(Laser, PosFire.position + Vector3.down * 7.5f, Quaternion.identity) as GameObject;
+        laser = Instantiate(Laser, PosFire.position + Vector3.down * 7.5f, Quaternion.identity);
         laser.transform.localScale = DefaultScaleLaser;
         laser.transform.SetParent(transform);
         Destroy(dantu);
