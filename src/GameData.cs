@@ -46,21 +46,18 @@ public class GameData : MonoBehaviour
     #region DATA_ACHIEMENT
     public void GetDataAchievements()
     {
-        string JsonData = string.Empty;
         if (PlayerPrefs.GetString("DataAchievements") == string.Empty)
         {
             SetDataAchievements();
         }
-        JsonData = PlayerPrefs.GetString("DataAchievements");
-        DataAchievements = JsonUtility.FromJson<AchievementManagers>(JsonData);
+        DataAchievements = JsonUtility.FromJson<AchievementManagers>(PlayerPrefs.GetString("DataAchievements"));
     }
 
     void SetDataAchievements()
     {
         AchievementManagers _data1 = new AchievementManagers();
         _data1.ArrayAchievements = new int[17];
-        string _data2 = JsonUtility.ToJson(_data1);
-        PlayerPrefs.SetString("DataAchievements", _data2);
+        PlayerPrefs.SetString("DataAchievements", JsonUtility.ToJson(_data1));
     }
     public static void SaveDataAchievements()
     {
@@ -73,13 +70,11 @@ public class GameData : MonoBehaviour
     #region DATA_DAILY_QUEST
     public void GetDataDailyQuest()
     {
-        string JsonData = string.Empty;
         if (PlayerPrefs.GetString("DataQuests") == string.Empty)
         {
             SetDataDailyQuest();
         }
-        JsonData = PlayerPrefs.GetString("DataQuests");
-        DataDailyQuest = JsonUtility.FromJson<DailyQuestManagers>(JsonData);
+        DataDailyQuest = JsonUtility.FromJson<DailyQuestManagers>(PlayerPrefs.GetString("DataQuests"));
     }
 
     public static void SetDataDailyQuest()
@@ -90,8 +85,7 @@ public class GameData : MonoBehaviour
         {
             _data1.ListDailyQuests.Add(0);
         }
-        string _data2 = JsonUtility.ToJson(_data1);
-        PlayerPrefs.SetString("DataQuests", _data2);
+        PlayerPrefs.SetString("DataQuests", JsonUtility.ToJson(_data1));
     }
 
     public static void ResetDataDailyQuest()
@@ -165,14 +159,11 @@ public class GameData : MonoBehaviour
 
                 PiDatas.ShipInfos.Add(_playerInfo);
             }
-            string _data = JsonUtility.ToJson(PiDatas);
-            PlayerPrefs.SetString("ShipData", _data);
+            PlayerPrefs.SetString("ShipData", JsonUtility.ToJson(PiDatas));
         }
         else
         {
-            string _data = string.Empty;
-            _data = PlayerPrefs.GetString("ShipData");
-            PiDatas = JsonUtility.FromJson<PlayerInfoManager>(_data);
+            PiDatas = JsonUtility.FromJson<PlayerInfoManager>(PlayerPrefs.GetString("ShipData"));
         }
     }
 
