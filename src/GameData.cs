@@ -55,15 +55,15 @@ public class GameData : MonoBehaviour
 
     void SetDataAchievements()
     {
-        AchievementManagers _data1 = new AchievementManagers();
-        _data1.ArrayAchievements = new int[17];
-        PlayerPrefs.SetString("DataAchievements", JsonUtility.ToJson(_data1));
+        AchievementManagers _data = new AchievementManagers();
+        _data.ArrayAchievements = new int[17];
+        PlayerPrefs.SetString("DataAchievements", JsonUtility.ToJson(_data));
     }
     public static void SaveDataAchievements()
     {
-        string _data1 = JsonUtility.ToJson(DataAchievements);
-        PlayerPrefs.SetString("DataAchievements", _data1);
-        DataAchievements = JsonUtility.FromJson<AchievementManagers>(_data1);
+        string _data = JsonUtility.ToJson(DataAchievements);
+        PlayerPrefs.SetString("DataAchievements", _data);
+        DataAchievements = JsonUtility.FromJson<AchievementManagers>(_data);
     } 
     #endregion
 
@@ -79,13 +79,13 @@ public class GameData : MonoBehaviour
 
     public static void SetDataDailyQuest()
     {
-        DailyQuestManagers _data1 = new DailyQuestManagers();
-        _data1.ListDailyQuests = new List<int>();
+        DailyQuestManagers _data = new DailyQuestManagers();
+        _data.ListDailyQuests = new List<int>();
         for (int i = 0; i < 18; i++)
         {
-            _data1.ListDailyQuests.Add(0);
+            _data.ListDailyQuests.Add(0);
         }
-        PlayerPrefs.SetString("DataQuests", JsonUtility.ToJson(_data1));
+        PlayerPrefs.SetString("DataQuests", JsonUtility.ToJson(_data));
     }
 
     public static void ResetDataDailyQuest()
@@ -98,9 +98,9 @@ public class GameData : MonoBehaviour
     }
     public static void SaveDataDailyQuest()
     {
-        string _data1 = JsonUtility.ToJson(DataDailyQuest);
-        PlayerPrefs.SetString("DataQuests", _data1);
-        DataDailyQuest = JsonUtility.FromJson<DailyQuestManagers>(_data1);
+        string _data = JsonUtility.ToJson(DataDailyQuest);
+        PlayerPrefs.SetString("DataQuests", _data);
+        DataDailyQuest = JsonUtility.FromJson<DailyQuestManagers>(_data);
     }
     #endregion
 
