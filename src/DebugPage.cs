@@ -73,7 +73,7 @@ public class DebugPage : MonoBehaviour
         for (int i = 1; i<= 8; i++)
         {
             int value = PlayerPrefs.GetInt("Dro"+i);
-            value = 3;
+            value = (int)TypeState.UnLocked;
             PlayerPrefs.SetInt("Dro"+i, value);
         }
     }

@@ -176,24 +176,24 @@ public class GameData : MonoBehaviour
 
     void DroneState()
     {
-        SetKeyDrone(1, 3, 0);
-        SetKeyDrone(2, 2, 1);
-        SetKeyDrone(3, 2, 2);
-        SetKeyDrone(4, 2, 3);
-        SetKeyDrone(5, 2, 4);
-        SetKeyDrone(6, 2, 5);
-        SetKeyDrone(7, 2, 6);
-        SetKeyDrone(8, 2, 7);
+        SetKeyDrone(1, (int)TypeState.UnLocked, 0);
+        SetKeyDrone(2, (int)TypeState.BuyCoin, 1);
+        SetKeyDrone(3, (int)TypeState.BuyCoin, 2);
+        SetKeyDrone(4, (int)TypeState.BuyCoin, 3);
+        SetKeyDrone(5, (int)TypeState.BuyCoin, 4);
+        SetKeyDrone(6, (int)TypeState.BuyCoin, 5);
+        SetKeyDrone(7, (int)TypeState.BuyCoin, 6);
+        SetKeyDrone(8, (int)TypeState.BuyCoin, 7);
     }
 
     void ShipState()
     {
-        SetKeyShip(1, 3, 0);
-        SetKeyShip(2, 1, 1);
-        SetKeyShip(3, 1, 2);
-        SetKeyShip(4, 2, 3);
-        SetKeyShip(5, 2, 4);
-        SetKeyShip(6, 1, 5);
+        SetKeyShip(1, (int)TypeState.UnLocked, 0);
+        SetKeyShip(2, (int)TypeState.Locked, 1);
+        SetKeyShip(3, (int)TypeState.Locked, 2);
+        SetKeyShip(4, (int)TypeState.BuyCoin, 3);
+        SetKeyShip(5, (int)TypeState.BuyCoin, 4);
+        SetKeyShip(6, (int)TypeState.Locked, 5);
 
     }
     #endregion
