@@ -78,7 +78,7 @@ public class B3 : Boss
                 {
                     transform.DOPause();
                     BS = BossStates.Attack;
-                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, new System.Action(DespawnObjSkill1));
+                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, DespawnObjSkill1);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -175,7 +175,7 @@ public class B3 : Boss
                 {
                     transform.DOPause();
                     BS = BossStates.Attack;
-                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, new System.Action(DespawnObjSkill1));
+                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, DespawnObjSkill1);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -269,7 +269,7 @@ public class B3 : Boss
                 {
                     transform.DOPause();
                     BS = BossStates.Attack;
-                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, new System.Action(DespawnObjSkill1));
+                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, DespawnObjSkill1);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -363,7 +363,7 @@ public class B3 : Boss
                 {
                     transform.DOPause();
                     BS = BossStates.Attack;
-                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, new System.Action(DespawnObjSkill1));
+                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, DespawnObjSkill1);
                 }
                 yield return new WaitForSeconds(0.5f);
 
@@ -458,7 +458,7 @@ public class B3 : Boss
                 {
                     transform.DOPause();
                     BS = BossStates.Attack;
-                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, new System.Action(DespawnObjSkill1));
+                    ListObjSkill1[j].MoveTarget(this.transform.position, 0.5f, DespawnObjSkill1);
                 }
                 yield return new WaitForSeconds(0.5f);
                 if (i >= 0)
