@@ -20,11 +20,10 @@ public class RocketController : MonoBehaviour
 	void Awake ()
 	{
 		spriteLine = LineWaring.GetComponentInChildren<SpriteRenderer> ();
+		onGameOverListener = (param) => OnGameOver ();
 	}
 	void OnEnable ()
 	{	
-		if (onGameOverListener == null)
-			onGameOverListener = (param) => OnGameOver ();
 		EventDispatcher.Instance.RegisterListener (EventID.OnGameOver, onGameOverListener);
 
 		Vector3Manager.Instance.POSWARNINGROCKET.x = transform.position.x - 1;
