@@ -97,15 +97,7 @@ public class DebugTests : GameTest
         Sydelio.GooglePlayServicesScript.ReportScore("leaderboard_highscoreclassic", 1234);
         Sydelio.GooglePlayServicesScript.ReportScore("leaderboard_highscoreclassic", 99);
 
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        Debug.logEnabled = true;
-        Home.Instance.LeaderBoard();
-        Debug.logEnabled = false;
-        Console.SetOut(console);
-
-        Assert.Contains("Leaderboard leaderboard_highscoreclassic: 1234, 99", output.ToString());
+        Assert.Contains("Leaderboard leaderboard_highscoreclassic: 1234, 99", Logged(() => Home.Instance.LeaderBoard()));
     }
 
     [Fact]

@@ -28,6 +28,19 @@ public abstract class GameTest : IDisposable
         typeof(UnityIap).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
+    // What the game logs while act runs (an exception in a script is logged with its stack).
+    protected static string Logged(Action act)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        Debug.logEnabled = true;
+        act();
+        Debug.logEnabled = false;
+        Console.SetOut(console);
+        return log.ToString();
+    }
+
     // Builds the scene and runs the first second: Home is up.
     protected void Start()
     {

@@ -108,16 +108,13 @@ public class OwnTypesTests : GameTest
         API api = Live<API>("API");
         Run(0.1f);
         int calls = 0;
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        Debug.logEnabled = true;
-        api.ShowVideo(() => calls++);
-        Run(0.1f);
-        Debug.logEnabled = false;
-        System.Console.SetOut(console);
+        string log = Logged(() =>
+        {
+            api.ShowVideo(() => calls++);
+            Run(0.1f);
+        });
 
         Assert.Equal(1, calls);
-        Assert.Contains("Admob: showing rewarded video", log.ToString());
+        Assert.Contains("Admob: showing rewarded video", log);
     }
 }
